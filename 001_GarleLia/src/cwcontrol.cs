@@ -1,0 +1,4 @@
+namespace GarleLia
+{
+	using System.Windows.Forms;
+}

@@ -1,0 +1,5 @@
+namespace GarleLia
+{
+	using System.Windows.Forms;
+	using GarleLia;
+}

@@ -1,0 +1,20 @@
+namespace CWReport
+{
+    public class ExcelDataItem
+    {
+        public string SQL_query = "";
+        public bool SingleCell = true;
+        public string Variable_Name = "";
+        public string Extended_data = "";
+        public string Command = "";
+
+        public ExcelDataItem(string theCommand, string VariableName, string SQLquery, string Ext_data, bool IsSingleCell)
+        {
+            Variable_Name = VariableName;
+            SQL_query = SQLquery;
+            SingleCell = IsSingleCell;
+            Extended_data = Ext_data;
+            Command = theCommand;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace CWReport
+{
+	#region ListValueData
+
+	// **** ListValueData Class ****
+
+	// This contains a single name/value pair that is held in an arraylist
+	// in the ReportData class.  These name/value pairs can be individually 
+    // placed on a report page.
+
+	public class ListValueData
+	{
+		public string LVName="";
+		public string LVValue="";
+
+		public ListValueData(string lvName, string lvData)
+		{
+			this.LVName=lvName;
+			this.LVValue=lvData;
+		}
+	}
+	#endregion
+}

@@ -1,0 +1,13 @@
+namespace BeltaRix 
+{
+	public class CWTableChange
+	{
+		public string FieldName = "";
+		public object OriginalValue;
+		public object NewValue;
+
+		public CWTableChange()
+		{
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace BeltaRix 
+{
+	public class CWTableChanges
+	{
+		public ChangeType changeType;
+		public CWTableChange[] changeList;
+
+		public CWTableChanges()
+		{
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace BeltaRix
+{
+	public class FieldDefinition
+	{
+		public Type DataType;
+		public string FieldName = "";
+		public int Index = 0;
+		public object Default = null;
+
+		public FieldDefinition()
+		{
+		}
+	}
+}

@@ -1,0 +1,42 @@
+namespace Premises2009
+{
+	/// <summary>List of country names for postcode checking</summary>
+	public enum CWPostcodeCheckType
+	{
+		None,
+		United_Kingdom,
+		United_States,
+		Australia,
+		Canada,
+        Algeria,
+        Argentina,
+        Azerbaijan,
+        Bangladesh,
+        Belarus,
+		Belgium,
+        Bahrain,
+        Brazil,
+        Brunei,
+        Chile,
+		Croatia,
+		Cyprus,
+        Eygpt,
+		Estonia,
+		Ethiopia,
+		Faroe_Isles,
+		France,
+		French_Polynesia,
+		Germany,
+		Guadeloupe,
+		Guinea,
+		Guinea_Bissau,
+		India,
+		Italy,
+		Latvia,
+		Netherlands,
+		Portugal,
+        Spain,
+		Sweden,
+        Switzerland
+	}
+}

@@ -1,0 +1,4 @@
+namespace Premises2009
+{
+    public delegate void TimeLineControlEventHandler(object sender, TimeLineControlEventArgs e);
+}

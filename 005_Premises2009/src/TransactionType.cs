@@ -1,0 +1,7 @@
+namespace Premises2009
+{
+    public enum TransactionType
+    {
+        Invoice, CreditNote, Payment, Refund
+    }
+}
