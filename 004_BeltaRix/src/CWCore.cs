@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Management;
 
-namespace BeltaRix
+namespace CWSystem2
 {
 	public class CWCore
 	{

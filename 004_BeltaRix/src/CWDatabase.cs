@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.Odbc;
 
-namespace BeltaRix
+namespace CWSystem2
 {
 	public class CWDatabase
 	{

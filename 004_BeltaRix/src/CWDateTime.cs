@@ -1,6 +1,6 @@
 using System;
 
-namespace BeltaRix
+namespace CWSystem2
 {
 	public class CWDateTime
 	{
@@ -36,6 +36,11 @@ namespace BeltaRix
 		{
 			TimeSpan ts = theDate - StartOfYear;
 			return 1 + ts.Days/7;
+		}
+
+		public static TimeSpan MultiplyByScalar(TimeSpan ts, int scalar)
+		{
+			return new TimeSpan(ts.Ticks * scalar);
 		}
 
 

@@ -1,6 +1,6 @@
 using System.Management;          // use this for WMI technology 
 
-namespace BeltaRix 
+namespace CWSystem2 
 {
   /// <summary>
   /// Used to enumerate a drive's type.

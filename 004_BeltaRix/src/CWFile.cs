@@ -4,7 +4,7 @@ using System.IO;
 using System.Resources;
 using Microsoft.Win32;
 
-namespace BeltaRix
+namespace CWSystem2
 {
     public class CWFile
     {

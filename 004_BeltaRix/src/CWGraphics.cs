@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
-namespace BeltaRix
+namespace CWSystem2
 {
     public class CWColorPos
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace BeltaRix 
+namespace CWSystem2 
 {
 	public class CWRecord
 	{

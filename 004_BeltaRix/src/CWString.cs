@@ -12,7 +12,7 @@ using System.Security.Cryptography;
 
 //This class holds various handy string relating functions
 
-namespace BeltaRix {
+namespace CWSystem2 {
 	public class CWString {
 	
 		public CWString() {

@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 
-namespace BeltaRix 
+namespace CWSystem2 
 {
   /// <summary>
   /// Some static TCP-related utility functions.

@@ -4,7 +4,7 @@ using System.Text;
 using System.Net.Sockets;
 using System.IO;
 
-namespace BeltaRix 
+namespace CWSystem2 
 {
 
   /// <summary>

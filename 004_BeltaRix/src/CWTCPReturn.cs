@@ -1,6 +1,6 @@
 using System.Net.Sockets;
 
-namespace BeltaRix{
+namespace CWSystem2{
     public enum CWTCPReturn : int
     {
         OK = 0,

@@ -5,7 +5,7 @@ using System.Collections;
 using System.Text;
 using System.Net.Sockets;
 
-namespace BeltaRix 
+namespace CWSystem2 
 {
 
   /// <summary>

@@ -5,7 +5,7 @@ using System.Data.SqlClient;	// for MS SQL Server databases
 using System.Data;
 using System.Windows.Forms;
 
-namespace BeltaRix 
+namespace CWSystem2 
 {
 	public class CWTable
 	{

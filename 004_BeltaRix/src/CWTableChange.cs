@@ -1,4 +1,4 @@
-namespace BeltaRix 
+namespace CWSystem2 
 {
 	public class CWTableChange
 	{

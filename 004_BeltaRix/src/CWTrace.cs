@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 
-namespace BeltaRix 
+namespace CWSystem2 
 {
 
   /// <summary>

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-namespace BeltaRix
+namespace CWSystem2
 {
 	/// <summary>
 	/// Shows the data received by a TCP server on port 166.

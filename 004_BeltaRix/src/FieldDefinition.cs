@@ -1,6 +1,6 @@
 using System;
 
-namespace BeltaRix
+namespace CWSystem2
 {
 	public class FieldDefinition
 	{

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace BeltaRix
+namespace CWSystem2
 {   
     public enum CloseMatch { Match, Close, NoMatch }
 
