@@ -9,8 +9,6 @@ using System.Security.Cryptography;
 using System.Reflection;
 
 using CWSystem2;
-using CWSystem2.SQLPersist;
-using CWSystem2.SQLSchema;
 
 
 namespace CWProfiler {

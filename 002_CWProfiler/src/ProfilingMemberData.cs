@@ -1,8 +1,6 @@
 using System.Reflection;
 
 using CWSystem2;
-using CWSystem2.SQLPersist;
-using CWSystem2.SQLSchema;
 
 
 namespace CWProfiler {
