@@ -30,7 +30,7 @@ namespace Premises2009
             for (int n = 0; n < this.ImageCollection.Count; n++)
             {
                 newitem = this.ImageCollection[n] as ImageData;
-                if (newitem.ImageID == "New")
+                if (newitem.ID <= 0)
                     return newitem;
             }
 

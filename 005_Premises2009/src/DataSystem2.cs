@@ -833,7 +833,7 @@ namespace Premises2009
 		///<summary>Counts all active Bookings for this Customer.</summary>
         public int CountActiveBookings() 
         {
-          return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Booking WHERE CustomerID = " + this.ID.ToString() + " AND BookingStatus <> " + ((int)BookingStatus.Cancelled).ToString() + " AND BookingStatus <> " + ((int)BookingStatus.Complete).ToString());
+          return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Booking WHERE CustomerID = " + this.ID.ToString() + " AND BookingStatus <> " + ((int)BookedStatus.Cancelled).ToString() + " AND BookingStatus <> " + ((int)BookedStatus.Completed).ToString());
         }
 
 		///<summary>Counts all future Bookings for this Customer.</summary>

@@ -8,7 +8,7 @@ using CWReport;
 
 namespace Premises2009
 {
-    public partial class EditCustomerView : GarleLia.TabView
+    public partial class EditCustomerView : TabView
     {
         public CustomerData customer;
 
@@ -290,7 +290,7 @@ namespace Premises2009
                 if (tbPostCode.Text != "" && MainForm.Globals.CheckPostCodes)
                 {
                     string CountryName = this.tbCountry.Text;
-                    if (CountryName == "" && MainForm.Globals.DefaultPostCodeCountry != Countries.None)
+                    if (CountryName == "" && MainForm.Globals.DefaultPostCodeCountry != CWPostcodeCheckType.None)
                     {
                         CountryName = MainForm.Globals.DefaultPostCodeCountry.ToString().Replace("_", " ");
                     }

@@ -9,7 +9,7 @@ using GarleLia;
 
 namespace Premises2009
 {
-    public partial class EditPaymentView : GarleLia.TabView
+    public partial class EditPaymentView : TabView
     {
 
         #region form code

@@ -7,7 +7,7 @@ using GarleLia;
 
 namespace Premises2009
 {
-    public partial class EditPaymentView : GarleLia.TabView
+    public partial class EditPaymentView : TabView
     {
 		#region class locals
 		public PaymentData payment;
@@ -184,7 +184,7 @@ namespace Premises2009
 		private void LoadStati()
 		{
 		    for (int n = 0; n < ReceiptStatusString.GetCount(); n++) {
-		        cbStatus.Items.Add(new CWImageComboBoxItem(ReceiptStatusString.ToString(n)));
+		        cbStatus.Items.Add(new CWImageComboBoxItem(ReceiptStatusString.ToString((ReceiptStatus)n)));
 		    }
 		}
 		#endregion

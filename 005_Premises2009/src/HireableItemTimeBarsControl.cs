@@ -1,9 +1,7 @@
 using Premises2009;
-using Accounting;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CWControls;
 
 namespace Premises2009
 {

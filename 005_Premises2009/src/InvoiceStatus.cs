@@ -9,6 +9,9 @@ namespace Premises2009
 		/// <summary>Not raised an invoice yet, usually new and not had time to produce it yet</summary>
         Not_raised,
 
+        /// <summary>Another name the code uses for Not_raised</summary>
+        Not_saved = Not_raised,
+
 		/// <summary>Not printed the invoice yet</summary>
 		Not_printed,
 

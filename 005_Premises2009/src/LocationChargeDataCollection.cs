@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using CWSystem2;
 using GarleLia;
-using CWBase2;
 
 namespace Premises2009
 {
@@ -208,7 +207,7 @@ namespace Premises2009
 			TimeSpan time = LocationChargeData.GetTimeFromQuarter(Quarter);
 			for (int i = 0 ; i < Count ; i ++)
 			{
-				if (this[i].RateType == LocationChargeData.LocationChargeRateType.Hourly	&&
+				if (this[i].RateType == LocationChargeType.Hourly	&&
 					this[i].IsRateValid(booking, time))
 				{
 					if (found == null)

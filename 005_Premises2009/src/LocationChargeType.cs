@@ -31,5 +31,8 @@ namespace Premises2009
         Retainer,
 		/// <summary>the retainer may be our minimum retainer against the booking amount</summary>
 		RetainerMinimum,
+
+		/// <summary>Another name the code uses for Hourly (the per-quarter slot rate)</summary>
+		Rate = Hourly,
 	}
 }

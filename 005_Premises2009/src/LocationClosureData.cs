@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing;
 
 using GarleLia;
-using CWBase2;
 using CWSystem2;
 
 namespace Premises2009

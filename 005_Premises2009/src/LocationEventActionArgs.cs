@@ -1,5 +1,3 @@
 namespace Premises2009
 {
-	/// <summary>Arguments of event</summary>
-	public delegate void LocationEventActionHandler( object sender, LocationEventActionArgs e );
 }

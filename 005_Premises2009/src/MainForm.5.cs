@@ -22,7 +22,7 @@ namespace Premises2009
 
             ContextMenuItem = tag.Data;
 
-            CWTabPanel panel = cwTabPanelControl1.GetSelectedTab();
+            CWTabPanelViewBase panel = cwTabPanelControl1.GetSelectedTab() as CWTabPanelViewBase;
 
             mnuAddDataItemToView.Enabled = false;
 

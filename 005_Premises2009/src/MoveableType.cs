@@ -5,6 +5,9 @@ namespace Premises2009
 	{
 		/// <summary>This item is fixed and can not ever be moved to another location</summary>
 		fixed_anywhere,
+
+		/// <summary>Other names the code uses for fixed_anywhere</summary>
+		None = fixed_anywhere, never_listed = fixed_anywhere, not_moveable = fixed_anywhere,
 		
 		/// <summary>This item is fixed and can not ever be moved to another location</summary>
 		fixed_listed,

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using GarleLia;
-using CWBase2;
 
 namespace Premises2009
 {

@@ -4,10 +4,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using GarleLia;
-using CWBase2;
 using CWSystem2;
 using CWAccounting.UK;
-using CWAccounting.UK.Ledger;
 
 namespace Premises2009
 {

@@ -1,4 +1,3 @@
 namespace Premises2009
 {
-    public delegate void TimeLineControlEventHandler(object sender, TimeLineControlEventArgs e);
 }
