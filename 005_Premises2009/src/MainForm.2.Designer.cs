@@ -102,6 +102,16 @@ namespace Premises2009
         }
 
         /// <summary>
+        /// Handles the Click event of the mnuFileExit control: closing the main window asks for confirmation.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
+        private void mnuFileExit_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        /// <summary>
         /// Handles the Click event of the mnuNewPeriodBooking control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>

@@ -188,6 +188,7 @@ namespace Premises2009 {
             this.mnuFileExit.Size = new System.Drawing.Size(183, 22);
             this.mnuFileExit.Text = "E&xit";
             this.mnuFileExit.ToolTipText = "Exit Premises 2009";
+            this.mnuFileExit.Click += new System.EventHandler(this.mnuFileExit_Click);
             // 
             // mnuViewHeader
             // 

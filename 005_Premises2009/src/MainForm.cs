@@ -199,6 +199,7 @@ namespace Premises2009 {
    if (command=="new") Data_Closure_New( data );
    else if (command=="edit") Data_Closure_Edit( data as LocationClosureData );
    else if (command=="delete") Data_Closure_Delete( data as LocationClosureData );
+   else if (command=="activate" || command=="archive") ((LocationClosureData) data).SetArchived();
    else throw new ArgumentException("data.closure." + command + " is not a valid command.");
   }//ParseCommand_Data_Closure
   private void ParseCommand_Data_ClosureClass(string command, CWTabDropTreeData data) {
@@ -444,7 +445,7 @@ namespace Premises2009 {
     System.Windows.Forms.MessageBox.Show( "You have insufficient rights to view closure types.", "User " + DataSystem.User.Name + " rights", MessageBoxButtons.OK, MessageBoxIcon.Error );
     return;
    }//if
-   EditClosureClassView EditControl=cwTabPanelControl1.FindTab( "Closure Class" ) as EditClosureClassView;
+   EditClosureClassView EditControl=cwTabPanelControl1.FindTab( "Closure Group" ) as EditClosureClassView;
    if (EditControl==null ) {
     EditControl=new EditClosureClassView(locationClosureClassData, new CWTabDropTreeDataActionHandler(ActionRequested));
     EditControl.MainTitle="Closure Group";
