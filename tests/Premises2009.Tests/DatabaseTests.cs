@@ -52,15 +52,17 @@ namespace Premises2009.Tests
         {
             DateTime when = new DateTime(2009, 5, 1, 14, 5, 9);
             string date = "#" + when.ToString("MM/dd/yyyy HH:mm:ss") + "#";
-            Assert.Equal(1, CWDatabase.ExecuteQuery("INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogLatest) VALUES (" + date + ", 1, 'BookingData', 5, 'OBJECT CREATED', false)"));
-            Assert.Equal(1, CWDatabase.ExecuteQuery("INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogNewValue, LogLatest) VALUES (" + date + ", 1, 'BookingData', 5, 'Notes', 'x', true)"));
+            string insert = "INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogNewValue, LogLatest) VALUES (" + date + ", 1, 'BookingData', 5, 'Notes', 'x', true)";
+            Assert.Equal(1, CWDatabase.ExecuteQuery(insert));
             Assert.Equal(1, CWDatabase.ExecuteQuery("UPDATE Log SET LogLatest = false WHERE LogDataType = 'bookingdata' AND LogDataID = 5 AND LogField = 'Notes'"));
+            Assert.Equal(1, CWDatabase.ExecuteQuery(insert));
 
             DataRowCollection rows = Rows("SELECT TOP 20 Log.*, User.UserName FROM Log INNER JOIN [User] ON Log.LogUserID = User.UserID WHERE Log.LogDataType = 'BookingData' ORDER BY Log.LogID DESC");
             Assert.Equal(2, rows.Count);
             Assert.Equal(2, CWDatabase.GetInt(rows[0], "LogID"));
             Assert.Equal(5, CWDatabase.GetInt(rows[0], "LogDataID"));
-            Assert.Equal("False", CWDatabase.GetString(rows[0], "LogLatest"));
+            Assert.Equal("True", CWDatabase.GetString(rows[0], "LogLatest"));
+            Assert.Equal("False", CWDatabase.GetString(rows[1], "LogLatest"));
             Assert.Equal("Administrator", CWDatabase.GetString(rows[0], "UserName"));
             Assert.Equal(when, CWDatabase.GetDateTime(rows[1], "LogDate"));
         }
