@@ -563,8 +563,8 @@ namespace Premises2009
 							"', '" + tempTotal.Replace("'","''") +
 							"', " + summary.TotalRate.ToString("0.00") +
 							", " + Section +
-							", " + summary.SalesTaxRate.ID +
-							", " + summary.SalesTaxRate.RatePercent.ToString("0.00") + ")";
+							", " + (summary.SalesTaxRate == null ? 0 : summary.SalesTaxRate.ID) +
+							", " + (summary.SalesTaxRate == null ? 0 : summary.SalesTaxRate.RatePercent).ToString("0.00") + ")";
 					
 						CWDatabase.ExecuteQuery(query);
 						SavedIndex++;

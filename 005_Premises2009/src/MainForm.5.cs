@@ -321,6 +321,7 @@ namespace Premises2009
         private void cwBookings_SelectedItemChanged(object sender, EventArgs e)
         {
             ContextBookingItem = DataSystem.GetBookingByID((int)cwBookings.SelectedControl.Tag);
+            bookingContextMenu1.Booking = ContextBookingItem;
             ShowInfo(ContextBookingItem);
         }
 
