@@ -7,16 +7,11 @@ namespace CWReport
 	using System.Data;
 	using CWSystem2;
 	using GarleLia;
+	using ColumnData = GarleLia.CWReportColumnData;
 
 	#region Delegates
 
-	public delegate void CommandActionEvent(object sender, CommandActionEventArgs e);
-
-	#endregion
-
-	#region PeriodEnum
-
-	public enum PeriodEnum { All, ThisMonth, ThisQtr, ThisFY, LastMonth, LastQtr, LastFY, Custom }
+	public delegate void CommandActionEvent(object sender, CWCommandActionEventArgs e);
 
 	#endregion
 

@@ -2,7 +2,7 @@ namespace CWReport
 {
 	#region Delegates
 
-	public delegate void ReportActionEvent(object sender, ReportActionEventArgs e);
+	public delegate void ReportActionEvent(object sender, GarleLia.CWCommandActionEventArgs e);
 
 	#endregion
 

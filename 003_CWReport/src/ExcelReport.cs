@@ -10,12 +10,12 @@ namespace CWReport
     using System.Collections;
     using Excel = Microsoft.Office.Interop.Excel;
 
-    enum PeriodEnum { Custom, ThisFY, LastFY, ThisQtr, LastQtr, ThisMonth, LastMonth, All };
+    using PeriodEnum = GarleLia.CWReportPeriodEnum;
     
     public class ExcelReport
     {
         private string[] Variables;
-        private PeriodEnum Period;
+        private PeriodEnum Period = PeriodEnum.Custom;
         private string ExcelFileName = "";
         private string ReportName = "";
         private DateTime StartDate = CWDateTime.UnassignedDate;
@@ -452,7 +452,7 @@ namespace CWReport
                         string newresult = "";
                         if (startidx > 0)
                             newresult = result.Substring(0, startidx);
-                        newresult += ExcelFile.MakeColNumber(newcolnum);
+                        newresult += GarleLia.CWExcelFile.MakeColNumber(newcolnum);
                         if (endidx < result.Length - 1)
                             newresult += result.Substring(endidx + 1);
                         result = newresult;

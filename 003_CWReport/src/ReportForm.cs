@@ -7,6 +7,10 @@ using System.Drawing.Printing;
 
 using CWSystem2;
 using GarleLia;
+using ColumnData = GarleLia.CWReportColumnData;
+using DefinedLine = GarleLia.CWReportDefinedLine;
+using IgnoreCondition = GarleLia.CWReportIgnoreCondition;
+using PeriodEnum = GarleLia.CWReportPeriodEnum;
 
 namespace CWReport
 {
@@ -1381,7 +1385,7 @@ namespace CWReport
 		}
 
         public event ReportActionEvent reportAction;
-		private void ReportAction_Fired(object sender, ReportActionEventArgs e)
+		private void ReportAction_Fired(object sender, CWCommandActionEventArgs e)
 		{
 			if (reportAction != null)
 			{
@@ -1422,7 +1426,7 @@ namespace CWReport
 			{
 				RequiredVariable rv = (RequiredVariable)report.RequiredVariables[j];
                 string varvalue="";
-                if (rv.VariableType == RequiredVariableEnum.SQLQuery)
+                if (rv.VariableType == RequiredVariableType.set)
 				{
 					string sql = report.Process(rv.VarSQL, true);
 					varvalue = CWDatabase.GetSingleString(sql);
@@ -1475,7 +1479,7 @@ namespace CWReport
 					{
                         if (reportAction != null)
 						{
-							ReportActionEventArgs raea = new ReportActionEventArgs();
+							CWCommandActionEventArgs raea = new CWCommandActionEventArgs();
 							raea.Command = rco.Command;
 							raea.Parameters = new string[rco.Variables.Length];
 							for (int i = 0; i < rco.Variables.Length; i++)
@@ -1512,8 +1516,13 @@ namespace CWReport
 			sfd.OverwritePrompt = true;
 			sfd.Title = "Select a file to save this report to";
 			if (sfd.ShowDialog() == DialogResult.OK)
+				SaveReport(sfd.FileName);
+		}
+
+		///<summary>Save the report as shown to a file: CSV, tab-delimited text or Excel, by the file's extension</summary>
+		public void SaveReport(string SaveFileName)
+		{
 			{
-				string SaveFileName = sfd.FileName;
 				int p = SaveFileName.LastIndexOf(".");
 				if (p == -1) return;
 				string Extension = SaveFileName.Substring(p + 1).ToUpper();
@@ -1573,7 +1582,7 @@ namespace CWReport
 					//Use Excel Template
 					if (System.IO.File.Exists(SaveFileName))
 						System.IO.File.Delete(SaveFileName);
-					ExcelFile ef = new ExcelFile();
+					CWExcelFile ef = new CWExcelFile();
 					ef.NewFile(SaveFileName, Microsoft.Office.Interop.Excel.XlFileFormat.xlWK1, false);
 					int cols = 0;
 					for (int j = 0; j < report.Columns.Count; j++)
