@@ -15,11 +15,28 @@ namespace GarleLia
 	public enum CWReportPeriodEnum {All, ThisMonth, ThisQtr, ThisFY, LastMonth, LastQtr, LastFY, Custom}
 	public enum CWMonitorDataType {manualData, SQLData, IISLogData, systemData, fileData}
 	public enum CWMonitorGaugeType {positiveBarChart, negativeBarChart, posnegBarChart, numeric, numericleadingzero, needlegauge, textstring, currency, linegraph}
-	public enum CWTabDropTreeAllowDropType {Manual, AllowAll, AllowMoveBetweenParents, AllowMoveToParents}
+	public enum CWTabDropTreeAllowDropType {Manual, AllowAll, AllowMoveBetweenParents, AllowMoveToParents,
+		All = AllowAll, Items = AllowMoveBetweenParents, None = Manual}
 	public enum CWTemplateItemType {None, Text, Image, Line, Rectangle, Fill}
 	public enum CWPositionType {Absolute, Percentage, Relative}
 	public enum CWPositionRelation {left, right, top, bottom, width, height}
-	public enum CWTabDropTreeDataActionType {Custom, Created, Deleted, Modified, ReloadRequest}
+	/// <summary>
+	/// Data classes name their actions in their own words; each such name is an alias of one of
+	/// the five kinds, so a listener waiting for one name hears every sender of the same kind.
+	/// </summary>
+	public enum CWTabDropTreeDataActionType {Custom, Created, Deleted, Modified, ReloadRequest,
+		Create = Created, Add = Created, Added = Created, New = Created, ItemAdded = Created, Item_Added = Created,
+		List_ItemAdded = Created, DatabaseRowInserted = Created, dataAdd = Created,
+		Modify = Modified, Save = Modified, SaveExisting = Modified, Edit = Modified, Edited = Modified,
+		Update = Modified, Updated = Modified, ItemUpdated = Modified, Item_Changed = Modified, List_ItemSaved = Modified,
+		DatabaseRowUpdated = Modified, Change = Modified, Changing = Modified, GlobalVariablesChanged = Modified,
+		MemberModified = Modified, AfterSaved = Modified, Moved = Modified, Rename = Modified, StatusChanged = Modified,
+		Delete = Deleted, delete = Deleted, DeleteMe = Deleted, Item_Deleted = Deleted, List_ItemDeleted = Deleted,
+		DatabaseRowDeleted = Deleted,
+		GetFromDatabase = ReloadRequest, Refresh = ReloadRequest, RefreshAll = ReloadRequest, Reload = ReloadRequest,
+		ReloadJustThisItem = ReloadRequest, List_Rebuild = ReloadRequest, List_Changed = ReloadRequest,
+		Clear = ReloadRequest, Detail = ReloadRequest,
+		ItemSelected = Custom, TabDelegate = Custom, ActionRequested = Custom, Unknown = Custom}
 	public enum CWMonitorStatus {unknown, normal, warning, error}
 	public enum CWCollectionEventType {unknown, insert, add, remove, removeat}
 	public enum CWButtonState {normal, over, down}

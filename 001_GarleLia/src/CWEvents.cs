@@ -17,7 +17,7 @@ namespace GarleLia
 	/// the rest.
 	/// </summary>
 	public delegate void CWCommandActionEvent(object sender, CWCommandActionEventArgs e);
-	public delegate void CWReportActionEvent(object sender, CWReportActionEventArgs e);
+	public delegate void CWReportActionEvent(object sender, CWCommandActionEventArgs e);
 	public delegate void CWTabItemAddedEventHandler(object sender, CWTabItemAddedEventArgs e);
 	public delegate void CWTabClosingEventHandler(object sender, CWTabClosingEventArgs e);
 	public delegate void CWTabClosedEventHandler(object sender, CWTabClosedEventArgs e);

@@ -167,7 +167,7 @@ namespace CWSystem2
 			return ExecuteQuery(SQLString, new string[0]);
 		}
 
-		private static int ExecuteQuery(string SQLString, string[] values)
+		public static int ExecuteQuery(string SQLString, string[] values)
 		{
 			StartInstance();
 			try 
