@@ -149,6 +149,7 @@ namespace Premises2009 {
    else if (FirstWord == "payment") ParseCommand_Data_Payment(command, data);
    else if (FirstWord == "creditnote") ParseCommand_Data_CreditNote(command, data);
    else if (FirstWord == "refund") ParseCommand_Data_Refund(command, data);
+   else if (FirstWord == "transaction") ParseCommand_Data_Transaction(command, data as TransactionData);
    else throw new ArgumentException("data." + FirstWord + " is not a valid command.");
   }//ParseCommand_Data
   private void ParseCommand_Set(string command, object data) {
@@ -177,6 +178,7 @@ namespace Premises2009 {
    else {
     string FirstWord=GetFirstWord(ref command);
     if (FirstWord=="open") ParseCommand_Window_Open(command, data as CWTabDropTreeData );
+    else if (FirstWord=="receivepayments" && command=="open") Data_Payment_New(data as CWTabDropTreeData);
     else throw new ArgumentException("window." + command + " is not a valid command.");
    }//else
   }//ParseCommand_Window
@@ -193,6 +195,7 @@ namespace Premises2009 {
    else if (command=="receivepayment") Data_Booking_ReceivePayment( data as BookingData );
    else if (command=="invoice") Data_Booking_Invoice( data as BookingData );
    else if (command=="cancel") Data_Booking_Cancel( data as BookingData );
+   else if (command=="viewinvoice") Data_Invoice_Edit( data is BookingData ? ((BookingData)data).Invoice : null );
    else throw new ArgumentException("data.booking." + command + " is not a valid command.");
   }//ParseCommand_Data_Booking
   private void ParseCommand_Data_Closure(string command, CWTabDropTreeData data) {
@@ -290,6 +293,7 @@ namespace Premises2009 {
   private void ParseCommand_Data_Invoice(string command, CWTabDropTreeData data) {
    if (command=="new") Data_Invoice_New(data as BookingData);
    else if (command=="view") Data_Invoice_Edit(data as InvoiceData);
+   else if (command=="open") Data_Invoice_Edit(data as InvoiceData);
    else if (command=="edit" ) Data_Invoice_Edit(data as InvoiceData);
    else if (command=="delete" ) Data_Invoice_Delete(data as InvoiceData);
    else if (command=="void" ) Data_Invoice_Void(data as InvoiceData);
@@ -299,6 +303,7 @@ namespace Premises2009 {
    if (command=="new") Data_Payment_New( data );
    else if (command=="edit" ) Data_Payment_Edit( data as PaymentData);
    else if (command=="delete" ) Data_Payment_Delete( data as PaymentData );
+   else if (command=="void" ) TransactionDataCollection.VoidPaymentTransactions( data as PaymentData );
   }//ParseCommand_Data_Payment
   private void ParseCommand_Data_CreditNote(string command, CWTabDropTreeData data) {
    if (command == "new") Data_CreditNote_New(data as InvoiceData);
@@ -311,7 +316,14 @@ namespace Premises2009 {
    if (command=="new") Data_Refund_New(data);
    else if (command=="edit" ) Data_Refund_Edit(data as PaymentData);
    else if (command=="delete" ) Data_Refund_Delete(data as PaymentData );
+   else if (command=="void" ) TransactionDataCollection.VoidPaymentTransactions( data as PaymentData );
   }//ParseCommand_Data_Refund
+  private void ParseCommand_Data_Transaction(string command, TransactionData data) {
+   if (command=="edit") ShowInfo(data);
+   else if (command=="void") { data.Amount=0; data.Name="VOID: " + data.Name; data.Save("Voided"); }
+   else if (command=="delete") data.Delete();
+   else throw new ArgumentException("data.transaction." + command + " is not a valid command.");
+  }//ParseCommand_Data_Transaction
   private void ParseCommand_Window_Open(string command, CWTabDropTreeData data) {
    if (command=="diary") Window_Open_Diary( data as ViewData );
    else if (command=="todolist") Window_Open_ToDoList();
