@@ -22,7 +22,7 @@ namespace Premises2009
 
             ContextMenuItem = tag.Data;
 
-            CWTabPanel panel = cwTabPanelControl1.GetSelectedTab();
+            CWTabPanelViewBase panel = cwTabPanelControl1.GetSelectedTab() as CWTabPanelViewBase;
 
             mnuAddDataItemToView.Enabled = false;
 
@@ -321,6 +321,7 @@ namespace Premises2009
         private void cwBookings_SelectedItemChanged(object sender, EventArgs e)
         {
             ContextBookingItem = DataSystem.GetBookingByID((int)cwBookings.SelectedControl.Tag);
+            bookingContextMenu1.Booking = ContextBookingItem;
             ShowInfo(ContextBookingItem);
         }
 
