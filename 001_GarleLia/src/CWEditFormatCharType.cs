@@ -1,5 +1,7 @@
 /*
- * Declares a two-value enumeration separating normal characters from number characters.
+ * Declares a two-value enumeration separating normal characters from number characters. The
+ * program's forms also name the number type Currency, CurrencyFormat, Decimal and NumericOnly;
+ * these are the same value as ftNumber, each field setting its own DecimalPlaces.
  */
 namespace GarleLia
 {
@@ -8,6 +10,10 @@ namespace GarleLia
 	public enum CWEditFormatCharType
 	{
 		ftNormal,
-		ftNumber
+		ftNumber,
+		Currency = ftNumber,
+		CurrencyFormat = ftNumber,
+		Decimal = ftNumber,
+		NumericOnly = ftNumber
 	}
 }

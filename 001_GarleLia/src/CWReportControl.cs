@@ -6,6 +6,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
+using Excel = Microsoft.Office.Interop.Excel;
 
 using CWSystem2;
 using GarleLia;
@@ -1204,7 +1205,7 @@ namespace GarleLia
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CWReportShowForm));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CWReportControl));
 			this.timer1 = new System.Windows.Forms.Timer(this.components);
 			this.btnPrint = new System.Windows.Forms.Button();
 			this.printDialog1 = new System.Windows.Forms.PrintDialog();

@@ -7,6 +7,7 @@ namespace CWReport
     using System.Runtime.InteropServices;
     using System.Diagnostics;
     using CWSystem2;
+    using GarleLia;
     using System.Collections;
     using Excel = Microsoft.Office.Interop.Excel;
 
@@ -98,11 +99,11 @@ namespace CWReport
                     string ArrayText = Sections[i1];
                     string[] ArrayItems = ArrayText.Split('|');
                     if ((ArrayItems[0] == "CELL") && (ArrayItems.Length >= 3)) {
-                        arrCellItems.Add(new ExcelDataItem("CELL", ArrayItems[1], ArrayItems[2], "", true));
+                        arrCellItems.Add(new CWExcelDataItem("CELL", ArrayItems[1], ArrayItems[2], "", true));
                     }
                     if ((ArrayItems[0] == "QUERY") && (ArrayItems.Length >= 3))
                     {
-                        arrCellItems.Add(new ExcelDataItem("QUERY", ArrayItems[1], ArrayItems[2], "", false));
+                        arrCellItems.Add(new CWExcelDataItem("QUERY", ArrayItems[1], ArrayItems[2], "", false));
                     }
                     if ((ArrayItems[0] == "TABLE") && (ArrayItems.Length >= 3))
                     {
@@ -111,10 +112,10 @@ namespace CWReport
                             _EXT += ArrayItems[i2] + "|";
                         if (_EXT != "")
                             _EXT = _EXT.Substring(0, _EXT.Length - 1);
-                        arrCellItems.Add(new ExcelDataItem("TABLE", ArrayItems[1], ArrayItems[2], _EXT, false));
+                        arrCellItems.Add(new CWExcelDataItem("TABLE", ArrayItems[1], ArrayItems[2], _EXT, false));
                     }
                     if ((ArrayItems[0] == "COPY") && (ArrayItems.Length >= 3))
-                        arrCellItems.Add(new ExcelDataItem("COPY", ArrayItems[1], ArrayItems[2], ArrayItems[3], false));
+                        arrCellItems.Add(new CWExcelDataItem("COPY", ArrayItems[1], ArrayItems[2], ArrayItems[3], false));
 
                 }
                 r.Close();
@@ -313,7 +314,7 @@ namespace CWReport
                             string _CellReference = o.ToString();
                             for (int arrIndex = 0; arrIndex < arrCellItems.Count; arrIndex++)
                             {
-                                ExcelDataItem CellInfo = (ExcelDataItem)(arrCellItems[arrIndex]);
+                                CWExcelDataItem CellInfo = (CWExcelDataItem)(arrCellItems[arrIndex]);
                                 if (CellInfo.Variable_Name == _CellReference)
                                 {
                                     if (CellInfo.Command == "CELL")

@@ -855,7 +855,7 @@ namespace CWReport
 				{
 					for (int j = 0; j<lv.arrValues.Count; j++)
 					{
-						ListValueData lvv=(ListValueData)lv.arrValues[j];
+						CWReportListValueData lvv=(CWReportListValueData)lv.arrValues[j];
 						if (lvv.LVName==ListDataName)
 						{
 							return lvv.LVValue;

@@ -1,6 +1,6 @@
-namespace CWReport
+namespace GarleLia
 {
-    public class ExcelDataItem
+    public class CWExcelDataItem
     {
         public string SQL_query = "";
         public bool SingleCell = true;
@@ -8,7 +8,7 @@ namespace CWReport
         public string Extended_data = "";
         public string Command = "";
 
-        public ExcelDataItem(string theCommand, string VariableName, string SQLquery, string Ext_data, bool IsSingleCell)
+        public CWExcelDataItem(string theCommand, string VariableName, string SQLquery, string Ext_data, bool IsSingleCell)
         {
             Variable_Name = VariableName;
             SQL_query = SQLquery;
