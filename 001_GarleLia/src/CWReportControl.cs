@@ -1721,7 +1721,7 @@ namespace GarleLia
 					{
 						if (reportAction != null)
 						{
-							CWReportActionEventArgs sendArgs = new CWReportActionEventArgs();
+							CWCommandActionEventArgs sendArgs = new CWCommandActionEventArgs();
 							sendArgs.Command = popup.Command;
 							sendArgs.Parameters = new string[popup.Variables.Length];
 							for (int i=0; i < popup.Variables.Length; i++)
@@ -1746,7 +1746,7 @@ namespace GarleLia
 			}
 		}
 
-		private void ReportAction_Fired(object sender, CWReportActionEventArgs e)
+		private void ReportAction_Fired(object sender, CWCommandActionEventArgs e)
 		{
 			if (reportAction != null)
 			{
