@@ -63,6 +63,7 @@ namespace Premises2009.Tests
             room.Name = "Hall";
 
             CWTemplate template = new CWTemplate(file, room);
+            File.Delete(file);
 
             Assert.Equal(120, template.RequestedWidth);
             Assert.Equal(-1, template.RequestedHeight);
@@ -78,6 +79,7 @@ namespace Premises2009.Tests
             CWTemplate template = new CWTemplate();
 
             template.LoadTemplate(file);
+            File.Delete(file);
 
             Assert.Equal(-1, template.RequestedWidth);
             Font font = new Font("Arial", 10);
@@ -86,7 +88,7 @@ namespace Premises2009.Tests
                 g.FillRectangle(Brushes.Red, 90, 0, 10, 20);
                 g.DrawString("Welcome", font, Brushes.Black, new Rectangle(0, 0, 80, 20), new StringFormat());
             }), Render(template.DrawFromTemplate));
-            template.LoadTemplate(file + ".missing");
+            template.LoadTemplate(file);
             Assert.Equal(Render((g, r) => { }), Render(template.DrawFromTemplate));
         }
 
@@ -172,6 +174,7 @@ namespace Premises2009.Tests
 
             Excel.Workbook book = new Excel.ApplicationClass().Workbooks.Open(path, 0, true, 5, "", "", false,
                 Excel.XlPlatform.xlWindows, "\t", true, false, 0, false, null, null);
+            File.Delete(path);
             Excel.Worksheet sheet = (Excel.Worksheet)book.Worksheets[1];
             Assert.Equal("Bookings", ((Excel.Range)sheet.Cells[1, 1]).Value2);
             Assert.Null(((Excel.Range)sheet.Cells[1, 2]).Value2);
