@@ -6,6 +6,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
+using Excel = Microsoft.Office.Interop.Excel;
 
 using CWSystem2;
 using GarleLia;
@@ -1204,7 +1205,7 @@ namespace GarleLia
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CWReportShowForm));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CWReportControl));
 			this.timer1 = new System.Windows.Forms.Timer(this.components);
 			this.btnPrint = new System.Windows.Forms.Button();
 			this.printDialog1 = new System.Windows.Forms.PrintDialog();
@@ -1720,7 +1721,7 @@ namespace GarleLia
 					{
 						if (reportAction != null)
 						{
-							CWReportActionEventArgs sendArgs = new CWReportActionEventArgs();
+							CWCommandActionEventArgs sendArgs = new CWCommandActionEventArgs();
 							sendArgs.Command = popup.Command;
 							sendArgs.Parameters = new string[popup.Variables.Length];
 							for (int i=0; i < popup.Variables.Length; i++)
@@ -1745,7 +1746,7 @@ namespace GarleLia
 			}
 		}
 
-		private void ReportAction_Fired(object sender, CWReportActionEventArgs e)
+		private void ReportAction_Fired(object sender, CWCommandActionEventArgs e)
 		{
 			if (reportAction != null)
 			{
