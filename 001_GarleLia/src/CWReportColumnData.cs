@@ -37,5 +37,10 @@ namespace GarleLia {
             ShowColumn = ColumnShowColumn;
             TotalFlag = ColumnTotalFlag;
         }
+
+        /// <summary>A shown text column, left-aligned and not totalled.</summary>
+        public CWReportColumnData( string ColumnName, int ColumnWidth, string ColumnField )
+            : this( ColumnName, ColumnWidth, ColumnField, "T", "L", "Y", "N" ) {
+        }
     }
 }

@@ -453,7 +453,7 @@ namespace CWReport
                         string newresult = "";
                         if (startidx > 0)
                             newresult = result.Substring(0, startidx);
-                        newresult += GarleLia.CWExcelFile.MakeColNumber(newcolnum);
+                        newresult += CWExcelFile.MakeColNumber(newcolnum);
                         if (endidx < result.Length - 1)
                             newresult += result.Substring(endidx + 1);
                         result = newresult;

@@ -100,7 +100,7 @@ namespace CWReport
 						{
 							string[] pair = bits[i].Split('=');
 							if (pair.Length >= 2)
-								list.arrValues.Add(new ListValueData(pair[0], pair[1]));
+								list.arrValues.Add(new CWReportListValueData(pair[0], pair[1]));
 						}
 						if (list.arrValues.Count > 0)
 							Lists.Add(list);

@@ -1399,8 +1399,8 @@ namespace CWReport
 
 		private void btnreport_Click(object sender, EventArgs e)
 		{
-			reportDialog d = new reportDialog();
-			d.report = report;
+			CWReportSettingsDialog d = new CWReportSettingsDialog();
+			d.reportSettings = report;
 			if (d.ShowDialog() == DialogResult.OK)
 			{
 				for (int i = 0; i < report.Columns.Count; i++)
