@@ -746,7 +746,7 @@ namespace Premises2009
                 cbChargeIcon.SelectedIndex = 0;
             }
             DateTime dteStart = selCharge.StartDate;
-            if (dteStart.Date == CWSystem2.CWDateTime.UnassignedDate)
+            if (dteStart.Date >= CWSystem2.CWDateTime.UnassignedDate.Date)
             {
                 dtValidFrom.Value = DateTime.Today;
                 dtValidFrom.Checked = false;
@@ -757,7 +757,7 @@ namespace Premises2009
                 dtValidFrom.Value = selCharge.StartDate.Date;
             }
             DateTime dteEnd = selCharge.EndDate;
-            if (dteEnd.Date == CWSystem2.CWDateTime.UnassignedDate)
+            if (dteEnd.Date >= CWSystem2.CWDateTime.UnassignedDate.Date)
             {
                 dtValidTo.Value = DateTime.Today;
                 dtValidTo.Checked = false;
@@ -788,8 +788,8 @@ namespace Premises2009
                 dtSellTo.Value = selCharge.LastSaleDate.Date;
                 dtSellTo.Checked = true;
             }
-            dtStartTime.Value = selCharge.StartDate;
-            dtEndTime.Value = selCharge.EndDate;
+            dtStartTime.Value = DateTime.Today.Add(selCharge.StartDate.TimeOfDay);
+            dtEndTime.Value = DateTime.Today.Add(selCharge.EndDate.TimeOfDay);
             cbMondays.Checked = selCharge.DaysOfWeek.Monday;
             cbTuesdays.Checked = selCharge.DaysOfWeek.Tuesday;
             cbWednesdays.Checked = selCharge.DaysOfWeek.Wednesday;
