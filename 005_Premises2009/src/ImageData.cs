@@ -78,7 +78,7 @@ namespace Premises2009
 
             try
             {
-                InternalImage = Image.FromFile(MainForm.Globals.SharedDataPath + "Images\\" + FileName);
+                InternalImage = Image.FromFile((MainForm.Globals.SharedDataPath + "Images\\" + FileName).Replace('\\', Path.DirectorySeparatorChar));
             }
             catch (Exception)
             {
@@ -107,7 +107,7 @@ namespace Premises2009
             try
             {
                 FileName = NewFileName;
-                int fileNameStart = FileName.LastIndexOf('\\');
+                int fileNameStart = FileName.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar });
                 if (fileNameStart > -1)
                 {
                     FileName = FileName.Substring(fileNameStart + 1);
@@ -119,7 +119,7 @@ namespace Premises2009
                     File.Copy(NewFileName, imageFile, true);
                 }
 
-                InternalImage = Image.FromFile(imageFile);
+                InternalImage = Image.FromFile(imageFile.Replace('\\', Path.DirectorySeparatorChar));
             }
             catch (Exception)
             {
