@@ -112,9 +112,9 @@ namespace Premises2009
             cbAdministrator.Enabled = !(MainForm.DataSystem.User == user);//do not allow person to unset own admin rights
 
 			cbIcon.SelectedIndex=cbIcon.FindObject(user.IconImage);
-            if (cbIcon.SelectedIndex == -1 && cbIcon.Items.Count > 0) cbIcon.SelectedIndex = 0;
 			cbDisabled.Checked=user.IsDisabled;
 			LoadingData=false;
+            if (cbIcon.SelectedIndex == -1 && cbIcon.Items.Count > 0) cbIcon.SelectedIndex = 0;
 		}
 		
         protected override void DoPaint(Rectangle ClipRectangle, Graphics g)
