@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -70,6 +71,51 @@ namespace Premises2009.Tests
         public static T Field<T>(object owner, string name) where T : class
         {
             return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner) as T;
+        }
+
+        /// <summary>
+        /// Runs a job while a timer answers each modal dialog it shows (a message box, a question), the
+        /// latest first, as its button that gives answer does; returns the dialogs' titles in order.
+        /// </summary>
+        public static List<string> Answering(DialogResult answer, Action job)
+        {
+            return Answering(dialog => dialog.DialogResult = answer, job);
+        }
+
+        /// <summary>Runs a job while a timer hands each modal dialog it shows, the latest first, to answer.</summary>
+        public static List<string> Answering(Action<Form> answer, Action job)
+        {
+            List<string> answered = new List<string>();
+            Form last = null;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                Form dialog = null;
+                foreach (Form form in Application.OpenForms)
+                    if (form.Modal && form.Visible)
+                        dialog = form;
+                if (dialog == null || dialog == last)
+                    return;
+                last = dialog;
+                answered.Add(dialog.Text);
+                answer(dialog);
+            };
+            timer.Start();
+            try { job(); }
+            finally { timer.Dispose(); }
+            return answered;
+        }
+
+        /// <summary>Types text into a named box of a view and leaves it, as a user does.</summary>
+        public static void Type(Control view, string name, string text)
+        {
+            Control box = Find<Control>(view, name);
+            if (box is NumericUpDown)
+                ((NumericUpDown)box).Value = decimal.Parse(text);
+            else
+                box.Text = text;
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { EventArgs.Empty });
         }
 
         public static T Find<T>(Control parent, string name) where T : Control
