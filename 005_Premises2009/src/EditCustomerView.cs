@@ -600,8 +600,8 @@ namespace Premises2009
                     MainForm.Globals.GetTWDates(ref StatementStartDate, ref StatementEndDate, -1);
                     break;
             }
-            this.dtStartDate.Value = StatementStartDate;
-            this.dtEndDate.Value = StatementEndDate;
+            if (StatementStartDate != CWDateTime.UnassignedDate) this.dtStartDate.Value = StatementStartDate;
+            if (StatementEndDate != CWDateTime.UnassignedDate) this.dtEndDate.Value = StatementEndDate;
             LoadingData = false;
             LoadStatement();
         }
