@@ -29,8 +29,16 @@ namespace Premises2009.Tests
                 CustomerData customer = view.customer;
                 RunningProgram.Type(view, "tbTelephone", "0123 456");
                 Assert.Equal("0123 456", Read("Customer", "CustomerTelephone", customer.ID));
+                RunningProgram.Type(view, "tbOpeningBalance", "50");
+                RunningProgram.Find<ComboBox>(view, "cbDates").SelectedIndex = 0;
+                ListView statement = RunningProgram.Find<ListView>(view, "lvStatement");
+                Assert.Equal("50.00 ", statement.Items[statement.Items.Count - 1].SubItems[5].Text);
                 Assert.NotNull(Node(main, "cwCustomers", customer));
 
+                // A customer who owes money is not archived.
+                Assert.Equal(new[] { "Unable to archive customer" }, RunningProgram.Answering(DialogResult.OK, () => SideBar(main, "cwCustomers", customer, "mnuMarkArchived")));
+                Assert.Equal("False", Read("Customer", "Archived", customer.ID));
+                RunningProgram.Type(view, "tbOpeningBalance", "0");
                 SideBar(main, "cwCustomers", customer, "mnuMarkArchived");
                 Assert.Equal("True", Read("Customer", "Archived", customer.ID));
                 SideBar(main, "cwCustomers", customer, "mnuMarkActive");
