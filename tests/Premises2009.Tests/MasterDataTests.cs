@@ -351,7 +351,7 @@ namespace Premises2009.Tests
             return CWDatabase.GetSingleString("SELECT " + column + " FROM [" + table + "] WHERE " + table + "ID = " + id);
         }
 
-        private static void Menu(MainForm main, string item)
+        internal static void Menu(MainForm main, string item)
         {
             RunningProgram.Field<ToolStripMenuItem>(main, item).PerformClick();
         }
@@ -415,8 +415,8 @@ namespace Premises2009.Tests
                 new object[] { new DragEventArgs(dragged, 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
         }
 
-        // Types a file's path into a file dialog and opens it.
-        private static void ChooseFile(Form dialog, string path)
+        // Types a file's path into a file dialog and opens (or saves) it.
+        internal static void ChooseFile(Form dialog, string path)
         {
             // Mono's file dialog makes thumbnails of the folder's pictures on a thread that waits for this one:
             // let it finish before the dialog closes, or the two wait for each other.
@@ -429,7 +429,7 @@ namespace Premises2009.Tests
                 if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
                     control.Text = path;
             foreach (Control control in dialog.Controls)
-                if (control is Button && control.Text.Contains("Open"))
+                if (control is Button && (control.Text.Contains("Open") || control.Text.Contains("Save")))
                     ((Button)control).PerformClick();
         }
 

@@ -99,7 +99,8 @@ namespace Premises2009.Tests
                     return;
                 last = dialog;
                 answered.Add(dialog.Text);
-                answer(dialog);
+                // Answered from the dialog's own loop, so that a dialog the answer opens is answered in turn.
+                dialog.BeginInvoke(answer, dialog);
             };
             timer.Start();
             try { job(); }
