@@ -131,6 +131,7 @@ namespace Premises2009.Tests
                 Assert.Equal(location.ParentID, back.ParentID);
                 Assert.Equal(image.ID, back.ImageID);
 
+                Assert.Equal(new[] { "Unable to delete image" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.image.delete", image)));
                 SideBar(main, "cwLocations", location, "mnuMarkArchived");
                 Assert.Equal("True", Read("Location", "Archived", location.ID));
                 SideBar(main, "cwLocations", location, "mnuMarkActive");
@@ -333,11 +334,20 @@ namespace Premises2009.Tests
                 Assert.True(users.Find(user.ID).CustomerRights.CanCreate);
                 Assert.False(users.Find(user.ID).CustomerRights.CanDelete);
 
+                SideBar(main, "cwUsers", user, "mnuMarkArchived");
+                Assert.Equal("True", Read("User", "Disabled", user.ID));
+                SideBar(main, "cwUsers", user, "mnuMarkActive");
+                Assert.Equal("False", Read("User", "Disabled", user.ID));
+                Assert.Equal(new[] { "User Administrator rights" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.user.delete", MainForm.DataSystem.User)));
+
                 RunningProgram.Answering(dialog => LogOn(dialog, "Clerk", null), () => Menu(main, "mnuLogOut"));
                 Assert.Equal("Clerk", MainForm.DataSystem.User.Name);
                 Assert.True(RunningProgram.Field<ToolStripMenuItem>(main, "mnuNewCustomer").Available);
                 Assert.False(RunningProgram.Field<ToolStripMenuItem>(main, "mnuNewCustomerGroup").Available);
                 Assert.False(RunningProgram.Field<ToolStripMenuItem>(main, "mnuUsersHeader").Available);
+                RunningProgram.Answering(dialog => LogOn(dialog, "Administrator", null), () => Menu(main, "mnuLogOut"));
+                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwUsers", MainForm.DataSystem.Users.Find(user.ID), "mnuDeleteDataItem"));
+                Assert.Equal("0", Read("User", "COUNT(*)", user.ID));
             }
             finally
             {
@@ -356,7 +366,7 @@ namespace Premises2009.Tests
             RunningProgram.Field<ToolStripMenuItem>(main, item).PerformClick();
         }
 
-        private static Control Tab(MainForm main, string title)
+        internal static Control Tab(MainForm main, string title)
         {
             return RunningProgram.Field<CWTabPanelControl>(main, "cwTabPanelControl1").FindTab(title);
         }

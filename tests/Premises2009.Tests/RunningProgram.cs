@@ -53,6 +53,8 @@ namespace Premises2009.Tests
             };
             logOn.Start();
             MainForm main = new MainForm();
+            // As Program.Main keeps it, for the dialogs that send their commands through Program.RequestAction.
+            typeof(MainForm).Assembly.GetType("Premises2009.Program").GetField("theMainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, main);
             main.Show();
             logOn.Dispose();
             Application.DoEvents();

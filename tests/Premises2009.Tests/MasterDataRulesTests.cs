@@ -1,0 +1,109 @@
+using System;
+using System.Windows.Forms;
+using CWSystem2;
+using GarleLia;
+using Xunit;
+
+namespace Premises2009.Tests
+{
+    /// <summary>The master data rules that guard bookings: items booked stay, a closure over a booking asks first.</summary>
+    public class MasterDataRulesTests
+    {
+        [Fact]
+        public void ClosureOverABookingIsSavedOnlyOnceTheBookingIsDeletedFromTheDialog()
+        {
+            MainForm main = RunningProgram.Start();
+            try
+            {
+                BookingData booking = Booking();
+                LocationData location = booking.Locations[0];
+                main.ParseCommand("data.location.edit", location);
+                Control locationView = MasterDataTests.Tab(main, "Location");
+                RunningProgram.Find<TabControl>(locationView, "tabControl1").SelectedTab = RunningProgram.Find<TabPage>(locationView, "tabClosures");
+                RunningProgram.Find<Button>(locationView, "btnAddClosure").PerformClick();
+                EditClosureView view = (EditClosureView)MasterDataTests.Tab(main, "Closure");
+                Assert.Same(location, view.closure.Location);
+                Button save = RunningProgram.Find<Button>(view, "btnSaveClosure");
+
+                ClosureCoversBookingsDialog shown = null;
+                RunningProgram.Answering(dialog =>
+                {
+                    shown = (ClosureCoversBookingsDialog)dialog;
+                    // The group "Closed" shuts the location: its bookings cannot be ignored.
+                    Assert.False(RunningProgram.Field<Button>(dialog, "btnIgnore").Enabled);
+                    Assert.False(RunningProgram.Field<Button>(dialog, "btnOK").Enabled);
+                    dialog.DialogResult = DialogResult.Cancel;
+                }, () => save.PerformClick());
+                Assert.Equal(booking.ID, shown.bookings[0].ID);
+                Assert.Equal(0, view.closure.ID);
+
+                RunningProgram.Answering(dialog =>
+                {
+                    if (!(dialog is ClosureCoversBookingsDialog))
+                    {
+                        dialog.DialogResult = DialogResult.Yes;
+                        return;
+                    }
+                    RunningProgram.Field<ListView>(dialog, "lvBookings").Items[0].Selected = true;
+                    RunningProgram.Field<Button>(dialog, "btnDeleteBooking").PerformClick();
+                    RunningProgram.Field<Button>(dialog, "btnOK").PerformClick();
+                }, () => save.PerformClick());
+                Assert.Equal(0, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Booking WHERE BookingID = " + booking.ID));
+                Assert.Equal(location.ID, CWDatabase.GetSingleInt("SELECT LocationID FROM Closure WHERE ClosureID = " + view.closure.ID));
+            }
+            finally
+            {
+                RunningProgram.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void BookedCustomersLocationsAndTheirGroupsAreNotArchivedOrDeleted()
+        {
+            MainForm main = RunningProgram.Start();
+            try
+            {
+                BookingData booking = Booking();
+                CustomerData customer = booking.Customer;
+                LocationData location = booking.Locations[0];
+                Assert.Equal(new[] { "Unable to delete customer" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.customer.delete", customer)));
+                Assert.Equal(new[] { "Unable to archive customer" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.customer.archive", customer)));
+                Assert.Equal(new[] { "Cannot delete customer class" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.customerclass.delete", customer.Class)));
+                Assert.Equal(new[] { "Unable to delete location" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.location.delete", location)));
+                Assert.Equal(new[] { "Unable to archive location" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.location.archive", location)));
+                Assert.Equal(new[] { "Unable to archive location group" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.locationclass.archive", location.Class)));
+                Assert.Equal(new[] { "Unable to delete location group" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.locationclass.delete", location.Class)));
+                Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Customer WHERE Archived = 0 AND CustomerID = " + customer.ID));
+                Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Location WHERE Archived = 0 AND LocationID = " + location.ID));
+            }
+            finally
+            {
+                RunningProgram.Stop(main);
+            }
+        }
+
+        // A provisional booking of a new customer in a new location, from 10:00 to 12:00 today.
+        private static BookingData Booking()
+        {
+            CustomerData customer = MainForm.DataSystem.CreateCustomerData();
+            customer.Name = "Jones";
+            customer.SetParent(MainForm.DataSystem.CustomerClasses[0]);
+            MainForm.DataSystem.Customers.Add(customer);
+            customer.Save("Create");
+            LocationData location = MainForm.DataSystem.CreateLocationData();
+            location.Name = "Small hall";
+            location.SetParent(MainForm.DataSystem.LocationClasses[0]);
+            MainForm.DataSystem.Locations.Add(location);
+            location.Save("Create");
+
+            BookingData booking = MainForm.DataSystem.CreateBookingData();
+            booking.Customer = customer;
+            booking.Locations.Add(location);
+            booking.BookingStart = DateTime.Today.AddHours(10);
+            booking.BookingEnd = DateTime.Today.AddHours(12);
+            booking.BookingStatus = BookedStatus.Provisional;
+            booking.Save("Create");
+            return booking;
+        }
+    }
+}
