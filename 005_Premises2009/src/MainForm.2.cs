@@ -127,7 +127,6 @@ namespace Premises2009
 			newCustomer.SetImage(customerClassData.IconImage);
 			newCustomer.Name = "New customer";
 
-			newCustomer.Action+=new GarleLia.CWTabDropTreeDataActionHandler(this.DataSystem_Action);
 
 			Data_Customer_Edit(newCustomer);
 		}
@@ -398,7 +397,6 @@ namespace Premises2009
 			newLocation.SetParent(ParentClass);
 			newLocation.Name = "New location";
 
-			newLocation.Action+=new GarleLia.CWTabDropTreeDataActionHandler(this.DataSystem_Action);
 			
 			newLocation.SetLocationImage(ParentClass.IconImage);
 
@@ -573,7 +571,6 @@ namespace Premises2009
 				newLocationClass.SetImage(ParentClass.IconImage);
 			}
 			newLocationClass.Name = "New location group";
-			newLocationClass.Action+=new GarleLia.CWTabDropTreeDataActionHandler(this.DataSystem_Action);
 			Data_LocationClass_Edit(newLocationClass);
 		}
 

@@ -289,7 +289,6 @@ namespace Premises2009
 			}
 			UserData userData = DataSystem.CreateUserData();
 			userData.Name = "New User";
-			userData.Action += DataSystem_Action;
 			this.ParseCommand("data.user.edit", userData);
 		}
 
@@ -389,7 +388,6 @@ namespace Premises2009
 				return;
 			}
 			UsageData usageData = DataSystem.CreateUsageData();
-			usageData.Action += DataSystem_Action;
 			this.ParseCommand("data.usage.edit", usageData);
 		}
 
@@ -496,7 +494,6 @@ namespace Premises2009
 				return;
 			}
 			SalesTaxRateData salesTaxRateData = DataSystem.CreateSalesTaxRateData();
-			salesTaxRateData.Action += DataSystem_Action;
 			this.Data_SalesTaxRate_Edit(salesTaxRateData);
 		}
 

@@ -479,7 +479,6 @@ namespace Premises2009 {
     return;
    }//if
    LocationClosureClassData NewLocationClosureClassData=DataSystem.CreateLocationClosureClassData();
-   NewLocationClosureClassData.Action+=new CWTabDropTreeDataActionHandler(DataSystem_Action);
    Data_ClosureClass_Edit(NewLocationClosureClassData);
   }//Data_ClosureClass_New
 
