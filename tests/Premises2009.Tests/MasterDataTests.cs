@@ -33,7 +33,8 @@ namespace Premises2009.Tests
                 RunningProgram.Find<ComboBox>(view, "cbDates").SelectedIndex = 0;
                 ListView statement = RunningProgram.Find<ListView>(view, "lvStatement");
                 Assert.Equal("50.00 ", statement.Items[statement.Items.Count - 1].SubItems[5].Text);
-                Assert.NotNull(Node(main, "cwCustomers", customer));
+                Assert.Equal("Smith", Node(main, "cwCustomers", customer).Text);
+                Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Log WHERE LogDataType = 'CustomerData' AND LogField = 'OBJECT CREATED' AND LogDataID = " + customer.ID));
 
                 // A customer who owes money is not archived.
                 Assert.Equal(new[] { "Unable to archive customer" }, RunningProgram.Answering(DialogResult.OK, () => SideBar(main, "cwCustomers", customer, "mnuMarkArchived")));
@@ -131,6 +132,12 @@ namespace Premises2009.Tests
                 Assert.Equal(location.ParentID, back.ParentID);
                 Assert.Equal(image.ID, back.ImageID);
 
+                LocationClassData annexe = MainForm.DataSystem.CreateLocationClassData();
+                annexe.Name = "Annexe";
+                MainForm.DataSystem.LocationClasses.Add(annexe);
+                annexe.Save("Create");
+                Drag(main, "cwLocations", location, annexe);
+                Assert.Equal(annexe.ID.ToString(), Read("Location", "LocationParentID", location.ID));
                 Assert.Equal(new[] { "Unable to delete image" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.image.delete", image)));
                 SideBar(main, "cwLocations", location, "mnuMarkArchived");
                 Assert.Equal("True", Read("Location", "Archived", location.ID));
@@ -195,6 +202,9 @@ namespace Premises2009.Tests
                 main.ParseCommand("data.closure.archive", closure);
                 Assert.Equal("False", Read("Closure", "Archived", closure.ID));
                 Assert.Equal(new[] { "Future closures exist" }, RunningProgram.Answering(DialogResult.OK, () => SideBar(main, "cwClosures", group, "mnuMarkArchived")));
+                LocationClosureClassData closed = MainForm.DataSystem.LocationClosureClasses[0];
+                Drag(main, "cwClosures", closure, closed);
+                Assert.Equal(closed.ID.ToString(), Read("Closure", "ClosureClassID", closure.ID));
                 RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwClosures", closure, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("Closure", "COUNT(*)", closure.ID));
                 SideBar(main, "cwClosures", group, "mnuMarkArchived");
@@ -232,6 +242,9 @@ namespace Premises2009.Tests
                 Assert.Equal(group.ID.ToString(), Read("HireableItem", "HireableItemParentID", item.ID));
                 RunningProgram.Find<Button>(view, "btnClose").PerformClick();
                 Assert.Null(Tab(main, "Hireable Item"));
+                Drag(main, "cwExtras", item, MainForm.DataSystem.ExtraClasses[0]);
+                Assert.Equal(MainForm.DataSystem.ExtraClasses[0].ID.ToString(), Read("HireableItem", "HireableItemParentID", item.ID));
+                Drag(main, "cwExtras", item, group);
 
                 Assert.Equal(new[] { "Unable to archive group" }, RunningProgram.Answering(DialogResult.OK, () => SideBar(main, "cwExtras", group, "mnuMarkArchived")));
                 SideBar(main, "cwExtras", item, "mnuMarkArchived");
