@@ -161,7 +161,7 @@ namespace Premises2009
                 {
                     // check that the location is in the closures group
                     bool groupOk = true;
-                    if (Location.Class != null)
+                    if (Location.Class != null && this[n].LocationGroup != null)
                         groupOk = Location.Class.IsSubClassOf(this[n].LocationGroup);
 
                     if (groupOk)

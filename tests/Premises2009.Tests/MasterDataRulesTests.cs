@@ -50,6 +50,7 @@ namespace Premises2009.Tests
                 }, () => save.PerformClick());
                 Assert.Equal(0, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Booking WHERE BookingID = " + booking.ID));
                 Assert.Equal(location.ID, CWDatabase.GetSingleInt("SELECT LocationID FROM Closure WHERE ClosureID = " + view.closure.ID));
+                Assert.Equal(1, RunningProgram.Find<ListView>(locationView, "lvClosures").Items.Count);
             }
             finally
             {
