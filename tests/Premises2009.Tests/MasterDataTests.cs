@@ -353,7 +353,16 @@ namespace Premises2009.Tests
                 Assert.Equal("False", Read("User", "Disabled", user.ID));
                 Assert.Equal(new[] { "User Administrator rights" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.user.delete", MainForm.DataSystem.User)));
 
-                RunningProgram.Answering(dialog => LogOn(dialog, "Clerk", null), () => Menu(main, "mnuLogOut"));
+                // An administrator resets another user's password without giving that user's current one.
+                RunningProgram.Answering(dialog =>
+                {
+                    Assert.False(RunningProgram.Field<TextBox>(dialog, "tbOldPassword").Visible);
+                    RunningProgram.Field<TextBox>(dialog, "tbNewPassword").Text = "clerk";
+                    RunningProgram.Field<TextBox>(dialog, "tbConfirmPassword").Text = "clerk";
+                    RunningProgram.Field<Button>(dialog, "btnOK").PerformClick();
+                }, () => RunningProgram.Find<Button>(view, "btnResetPassword").PerformClick());
+
+                RunningProgram.Answering(dialog => LogOn(dialog, "Clerk", "clerk"), () => Menu(main, "mnuLogOut"));
                 Assert.Equal("Clerk", MainForm.DataSystem.User.Name);
                 Assert.True(RunningProgram.Field<ToolStripMenuItem>(main, "mnuNewCustomer").Available);
                 Assert.False(RunningProgram.Field<ToolStripMenuItem>(main, "mnuNewCustomerGroup").Available);
