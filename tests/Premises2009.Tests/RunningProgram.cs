@@ -16,7 +16,7 @@ namespace Premises2009.Tests
         {
             // Under the test host the program folder (MainForm.ApplicationFilePath, from CWCore.SaveCWD) is
             // the host's: it gets the folders that ship beside the program and MainForm.ForceExist copies.
-            string output = Path.GetDirectoryName(typeof(RunningProgram).Assembly.Location);
+            string output = AppDomain.CurrentDomain.BaseDirectory; // the build output, not xunit's shadow copy
             CWCore.SaveCWD();
             foreach (string folder in new string[] { "Images", "Invoices", "Reports", "Templates" })
             {
