@@ -571,7 +571,15 @@ namespace Premises2009
 
             InvoiceData creditNote = DataSystem.CreateInvoiceData();
             creditNote.IsCreditNote = true;
-            if ( invoice != null ) creditNote.LinkedInvoice = invoice;
+            if ( invoice != null )
+            {
+                creditNote.LinkedInvoice = invoice;
+                // as choosing the invoice in the view does: its customer, and the whole invoice credited
+                creditNote.Customer = invoice.Customer;
+                creditNote.SubTotalAmount = -invoice.SubTotalAmount;
+                creditNote.SalesTaxAmount = -invoice.SalesTaxAmount;
+                creditNote.GrandTotalAmount = -invoice.GrandTotalAmount;
+            }
             creditNote.Action += new CWTabDropTreeDataActionHandler ( this.DataSystem_Action );
             this.Data_CreditNote_Edit ( creditNote );
             return;
