@@ -36,7 +36,7 @@ namespace Premises2009
 		public bool ContainsAllocationTo(InvoiceData Invoice)
 		{
 			for (int i=0; i<this.Count; i++)
-				if (this[i].Invoice.ID == Invoice.ID) return true;
+				if (this[i].Invoice != null && this[i].Invoice.ID == Invoice.ID) return true;
 			
 			return false;
 		}
@@ -44,7 +44,7 @@ namespace Premises2009
 		public double GetAmountPaidOnInvoice(InvoiceData Invoice)
 		{
 			for (int i=0; i<this.Count; i++)
-				if (this[i].Invoice.ID == Invoice.ID) return this[i].Amount;
+				if (this[i].Invoice != null && this[i].Invoice.ID == Invoice.ID) return this[i].Amount;
 			
 			return 0;
 		}
