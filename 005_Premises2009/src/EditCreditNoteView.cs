@@ -968,7 +968,7 @@ namespace Premises2009
             {
                 return;
             }
-            this.wbInvoice.ShowPrintDialog();
+            ShowBrowserDialog(this.wbInvoice.ShowPrintDialog, MainForm.Globals.SharedDataPath + "Invoices\\creditNote_" + this.creditNote.ID.ToString() + ".html");
             if (this.creditNote.Status == InvoiceStatus.Not_printed)
             {
                 this.creditNote.Status = InvoiceStatus.Not_sent;
@@ -1020,12 +1020,12 @@ namespace Premises2009
 
         private void btnPageSettings_Click(object sender, EventArgs e)
         {
-            this.wbInvoice.ShowPageSetupDialog();
+            ShowBrowserDialog(this.wbInvoice.ShowPageSetupDialog, MainForm.Globals.SharedDataPath + "Invoices\\creditNote_" + this.creditNote.ID.ToString() + ".html");
         }
 
         private void btnPrintPreview_Click(object sender, EventArgs e)
         {
-            this.wbInvoice.ShowPrintPreviewDialog();
+            ShowBrowserDialog(this.wbInvoice.ShowPrintPreviewDialog, MainForm.Globals.SharedDataPath + "Invoices\\creditNote_" + this.creditNote.ID.ToString() + ".html");
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

@@ -729,32 +729,6 @@ namespace Premises2009
             return "Error - file '" + FileName + "' not found";
         }
 
-        /// <summary>
-        /// The HTML engine's dialogs, or, where there is no such engine (Mono), the invoice file opened by the
-        /// system's opener, to print from there; false when neither can show it
-        /// </summary>
-        private bool ShowBrowserDialog(Action dialog)
-        {
-            try
-            {
-                dialog();
-                return true;
-            }
-            catch (NotImplementedException)
-            {
-            }
-            try
-            {
-                System.Diagnostics.Process.Start(InvoicePath());
-                return true;
-            }
-            catch (Exception)
-            {
-                MessageBox.Show("No program here can show the invoice. It is the file " + InvoicePath(), "Invoice", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
-        }
-
         public void SetTitle()
         {
             string number = "TBA";
@@ -856,17 +830,17 @@ namespace Premises2009
 
         private void btnPageSettings_Click(object sender, EventArgs e)
         {
-            ShowBrowserDialog(wbInvoice.ShowPageSetupDialog);
+            ShowBrowserDialog(wbInvoice.ShowPageSetupDialog, InvoicePath());
         }
 
         private void btnPrintPreview_Click(object sender, EventArgs e)
         {
-            ShowBrowserDialog(wbInvoice.ShowPrintPreviewDialog);
+            ShowBrowserDialog(wbInvoice.ShowPrintPreviewDialog, InvoicePath());
         }
 
         private void btnPrint_Click(object sender, EventArgs e)
         {
-            if (!ShowBrowserDialog(wbInvoice.ShowPrintDialog))
+            if (!ShowBrowserDialog(wbInvoice.ShowPrintDialog, InvoicePath()))
             {
                 return;
             }

@@ -450,7 +450,7 @@ namespace Premises2009
         {
             MarkForEditing(true);
             if (creditNote == null) { return; }
-            wbInvoice.Print();
+            ShowBrowserDialog(wbInvoice.Print, MainForm.Globals.SharedDataPath + "Invoices\\creditNote_" + creditNote.ID.ToString() + ".html");
             if (creditNote.Status == InvoiceStatus.Not_printed)
             {
                 creditNote.Status = InvoiceStatus.Not_sent;
@@ -489,12 +489,12 @@ namespace Premises2009
 
         private void btnPageSettings_Click(object sender, EventArgs e)
         {
-            wbInvoice.ShowPageSetupDialog();
+            ShowBrowserDialog(wbInvoice.ShowPageSetupDialog, MainForm.Globals.SharedDataPath + "Invoices\\creditNote_" + creditNote.ID.ToString() + ".html");
         }
 
         private void btnPrintPreview_Click(object sender, EventArgs e)
         {
-            wbInvoice.ShowPrintPreviewDialog();
+            ShowBrowserDialog(wbInvoice.ShowPrintPreviewDialog, MainForm.Globals.SharedDataPath + "Invoices\\creditNote_" + creditNote.ID.ToString() + ".html");
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

@@ -214,6 +214,30 @@ namespace Premises2009 {
             this.ReadOnly = ReadOnly;
         }
 
+        /// <summary>
+        /// Shows one of the HTML engine's dialogs (print, preview, page set-up) for the document in the view; where
+        /// there is no such engine (Mono throws NotImplementedException) the system's opener shows the written file,
+        /// to print from there. False when nothing can show it.
+        /// </summary>
+        protected bool ShowBrowserDialog(Action dialog, string file) {
+            try {
+                dialog();
+                return true;
+            } catch (NotImplementedException) {
+            }
+            try {
+                if (Environment.OSVersion.Platform == PlatformID.Unix) {
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + System.IO.Path.GetFullPath(file) + "\"");
+                } else {
+                    System.Diagnostics.Process.Start(file);
+                }
+                return true;
+            } catch (Exception) {
+                MessageBox.Show("No program here can show the document. It is the file " + file, "Print", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+        }
+
         protected override void Dispose(bool disposing) {
             if (disposing && components != null) {
                 components.Dispose();
