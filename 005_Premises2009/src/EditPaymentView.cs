@@ -275,8 +275,10 @@ namespace Premises2009
 		{
 			if(!BeingEdited && !EventsSuspended) {
 				if(Item is CustomerClassData || Item is CustomerData) {
+					SuspendEvents();	// refilling the list is no change of customer: no save
 					LoadCustomers();
 					cbCustomer.SelectedIndex = cbCustomer.FindObject(payment.Customer);
+					ResumeEvents();
 					if(cbCustomer.SelectedIndex == -1 && cbCustomer.Items.Count > 0) {
 						cbCustomer.SelectedIndex = 0;
 					}
