@@ -706,6 +706,16 @@ namespace Premises2009
             return;
         }
 
+        private void Data_Payment_Void ( PaymentData paymentData )
+        {
+            // its postings kept at zero and marked VOID; the invoices it paid are owed again
+            PaymentAllocationDataCollection Allocations = new PaymentAllocationDataCollection();
+            Allocations.LoadAllForPayment ( paymentData );
+            Allocations.DeleteAll();
+            TransactionDataCollection.VoidPaymentTransactions ( paymentData );
+            return;
+        }
+
         private void Data_Payment_Edit ( PaymentData paymentData )
         {
             #region Validation

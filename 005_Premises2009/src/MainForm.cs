@@ -304,7 +304,7 @@ namespace Premises2009 {
    if (command=="new") Data_Payment_New( data );
    else if (command=="edit" ) Data_Payment_Edit( data as PaymentData);
    else if (command=="delete" ) Data_Payment_Delete( data as PaymentData );
-   else if (command=="void" ) TransactionDataCollection.VoidPaymentTransactions( data as PaymentData );
+   else if (command=="void" ) Data_Payment_Void( data as PaymentData );
   }//ParseCommand_Data_Payment
   private void ParseCommand_Data_CreditNote(string command, CWTabDropTreeData data) {
    if (command == "new") Data_CreditNote_New(data as InvoiceData);
