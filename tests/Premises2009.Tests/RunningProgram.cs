@@ -77,5 +77,46 @@ namespace Premises2009.Tests
             Control[] found = parent.Controls.Find(name, true);
             return found.Length == 0 ? null : found[0] as T;
         }
+
+        /// <summary>
+        /// Clicks the button with this text on the next modal dialog or MessageBox when it opens (under Xvfb a
+        /// modal window blocks the test until something closes it). Call before the action that opens it.
+        /// </summary>
+        public static void Answer(string button)
+        {
+            Timer answer = new Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    Button found = form.Modal ? FindButton(form, button) : null;
+                    if (found != null)
+                    {
+                        answer.Dispose();
+                        found.PerformClick();
+                        return;
+                    }
+                }
+            };
+            answer.Start();
+        }
+
+        private static Button FindButton(Control parent, string text)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                Button found = control is Button && control.Text == text ? (Button)control : FindButton(control, text);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>Raises a control's Leave event, as moving the focus away does (where the views save a typed value).</summary>
+        public static void Leave(Control control)
+        {
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
     }
 }
