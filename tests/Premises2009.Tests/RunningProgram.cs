@@ -15,20 +15,24 @@ namespace Premises2009.Tests
         public static MainForm Start()
         {
             // Under the test host the program folder (MainForm.ApplicationFilePath, from CWCore.SaveCWD) is
-            // the host's: it gets the folders that ship beside the program and MainForm.ForceExist copies.
-            string output = Path.GetDirectoryName(typeof(RunningProgram).Assembly.Location);
+            // the host's, lower-cased, which MONO_IOMAP may map to either of its case twins: it gets the folders
+            // MainForm.ForceExist lists, and the files that ship in them go straight to the user data folder
+            // that ForceExist fills from there (copying nothing over them). The test assembly may run from a
+            // shadow copy: the shipped folders are beside the test project's output (the domain's base).
+            string output = AppDomain.CurrentDomain.BaseDirectory;
             CWCore.SaveCWD();
+            string userData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Company Works");
+            if (Directory.Exists(userData))
+                Directory.Delete(userData, true);
             foreach (string folder in new string[] { "Images", "Invoices", "Reports", "Templates" })
             {
-                string target = CWCore.GetCWD() + folder;
+                Directory.CreateDirectory(CWCore.GetCWD() + folder);
+                string target = Path.Combine(userData, "Premises 2009", folder);
                 Directory.CreateDirectory(target);
                 if (Directory.Exists(Path.Combine(output, folder)))
                     foreach (string file in Directory.GetFiles(Path.Combine(output, folder)))
                         File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
             }
-            string userData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Company Works");
-            if (Directory.Exists(userData))
-                Directory.Delete(userData, true);
 
             string database = TestDatabase.CreateNew();
             CWDatabase.CloseConnection();
@@ -76,6 +80,27 @@ namespace Premises2009.Tests
         {
             Control[] found = parent.Controls.Find(name, true);
             return found.Length == 0 ? null : found[0] as T;
+        }
+
+        /// <summary>
+        /// Answers a modal window of type T, which under Xvfb blocks the call that opens it: started before
+        /// that call, the returned timer hands the window to answer until answer returns true. Dispose it after.
+        /// </summary>
+        public static Timer Answer<T>(Func<T, bool> answer) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is T && answer((T)form))
+                    {
+                        timer.Stop();
+                        return;
+                    }
+            };
+            timer.Start();
+            return timer;
         }
     }
 }
