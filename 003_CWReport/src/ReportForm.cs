@@ -165,7 +165,7 @@ namespace CWReport
 			{
 				if (DateRangeSQL!="") DateRangeSQL += " AND ";
 				DateRangeSQL += report.DateField + " <= #" + 
-					report.EndDate.ToString("MM/dd/yyyy") + "#";
+					report.EndDate.ToString("MM/dd/yyyy") + " 23:59:59#";
 			}
 			if (report.DateField=="") DateRangeSQL = "";
 
