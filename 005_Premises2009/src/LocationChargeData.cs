@@ -446,8 +446,8 @@ namespace Premises2009
 
 			if( Usage != null && Usage != booking.Usage ) return false;
 
-			if( this.StartDate.Date != CWDateTime.UnassignedDate && this.StartDate.Date > booking.BookingStart.Date ) return false;
-			if( this.EndDate.Date != CWDateTime.UnassignedDate && this.EndDate.Date < booking.BookingEnd.Date ) return false;
+			if( this.StartDate.Date != CWDateTime.UnassignedDate.Date && this.StartDate.Date > booking.BookingStart.Date ) return false;
+			if( this.EndDate.Date != CWDateTime.UnassignedDate.Date && this.EndDate.Date < booking.BookingEnd.Date ) return false;
 
 			if( !DaysOfWeek.IsDaySet( booking.BookingStart.DayOfWeek ) ) return false;
 
