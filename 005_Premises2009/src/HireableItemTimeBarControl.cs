@@ -626,7 +626,7 @@ namespace Premises2009
             // HireableItemTimeBarControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.MintCream;
             this.Controls.Add(this.udQuantity);
             this.Controls.Add(this.cbSelected);

@@ -91,7 +91,7 @@ namespace Premises2009
 			// LocationTimeBarControl
 			//
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.BackColor = System.Drawing.Color.MintCream;
 			this.Controls.Add(this.lblClosureReason);
 			this.Controls.Add(this.cbSelected);
