@@ -345,6 +345,7 @@ namespace Premises2009 {
 			LoadingData = true;
 			LoadLocations();
 			LoadCustomers();
+			SetTimes();
 			cbHiresEvery.SelectedIndex = 0;
 			LoadingData = false;
 		}
