@@ -23,7 +23,7 @@ namespace Premises2009
         private void LoadSideBars() {
             this.cwCalendar.DBConnection = new CWTabDatabaseDefinition();
             this.cwCalendar.DBConnection.Items.TableName = "Booking";
-            this.cwCalendar.DBConnection.Items.DateField = "BookingDate";
+            this.cwCalendar.DBConnection.Items.DateField = "BookingStart";
             this.cwCalendar.LoadFromDatabase();
 
             if( DataSystem.User.LocationRights.CanView && DataSystem.User.LocationClassRights.CanView )
