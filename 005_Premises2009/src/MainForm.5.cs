@@ -303,6 +303,10 @@ namespace Premises2009
             {
                 e.Reload = e.Item is UserData;
             }
+            else if (e.Tab == cwBookings && e.Item is BookingData && cwBookings.Enabled)
+            {
+                LoadBookings(cwBookings.SelectedOption);
+            }
         }
 
         private void cwBookings_OptionChanged(object sender, EventArgs e)
