@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CWSystem2;
@@ -76,6 +78,34 @@ namespace Premises2009.Tests
         {
             Control[] found = parent.Controls.Find(name, true);
             return found.Length == 0 ? null : found[0] as T;
+        }
+
+        /// <summary>
+        /// Runs a call that may open modal message boxes or dialogs, closing each with the button named
+        /// by the given text ("Yes", "OK", ...), after fill (if given) has set the dialog's fields;
+        /// returns the titles of the windows it answered.
+        /// </summary>
+        public static List<string> Answering(string button, Action call, Action<Form> fill = null)
+        {
+            List<string> answered = new List<string>();
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    foreach (Control control in form.Controls)
+                        if (control is Button && control.Text.Replace("&", "") == button)
+                        {
+                            answered.Add(form.Text);
+                            if (fill != null) fill(form);
+                            ((Button)control).PerformClick();
+                            return;
+                        }
+            };
+            timer.Start();
+            try { call(); }
+            finally { timer.Dispose(); }
+            return answered;
         }
     }
 }
