@@ -201,6 +201,8 @@ namespace Premises2009.Tests
                 Assert.Equal(218.5, saved.TotalAmount);
                 Assert.Equal(180, CWDatabase.GetSingleDouble("SELECT SUM(Total) FROM BookingCharge WHERE Section = 0 AND VATPercentage = 15 AND BookingID = " + saved.ID));
                 Assert.Equal("BOOKING " + saved.ID, RunningProgram.Field<Label>(view, "lblTitle").Text);
+                Press(view, "btnClose");
+                Assert.Null(Tabs.FindTab("Booking"));
             }
             finally
             {
