@@ -126,7 +126,7 @@ namespace Premises2009
             ConfirmedOn = CWDatabase.GetDateTime(row, "ConfirmedOn");
             ConfirmedBy = MainForm.DataSystem.Users.Find(CWDatabase.GetInt(row, "ConfirmedBy"));
             BookingTakenBy = MainForm.DataSystem.Users.Find(CWDatabase.GetInt(row, "BookingTakenBy"));
-            RetainerCreditNoteID = CWDatabase.GetInt(row, "RetainerRefundID");
+            RetainerCreditNoteID = CWDatabase.GetInt(row, "RetainerCreditNoteID");
             
             ChargesCalculated = true;
             
