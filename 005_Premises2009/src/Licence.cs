@@ -268,7 +268,7 @@ namespace Premises2009
         }
         public void Purchase()
         {
-            System.Diagnostics.Process.Start("http://www.bluefield.example/default.asp?software/product.asp?PID=11&Tab=4");
+            MainForm.OpenDocument("http://www.bluefield.example/default.asp?software/product.asp?PID=11&Tab=4");
         }
 
         private void btnContinue_Click(object sender, EventArgs e)

@@ -342,7 +342,7 @@ namespace Premises2009
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void mnuViewManual_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(ApplicationFilePath + "\\Premises 2009 User Manual.pdf");
+            OpenDocument(ApplicationFilePath + "\\Premises 2009 User Manual.pdf");
         }
         #endregion
 

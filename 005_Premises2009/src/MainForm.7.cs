@@ -17,5 +17,18 @@ namespace Premises2009
 		
 		public static string ApplicationFilePath = "";
 		public static string UserDataFilePath = "";
+
+		/// <summary>
+		/// Opens a document or a web page with the system's opener. Mono cannot shell-execute a
+		/// document (Process.Start refuses it), so on Unix the desktop's opener, xdg-open, is given
+		/// the document, its path with the system's separator.
+		/// </summary>
+		public static void OpenDocument(string document)
+		{
+			if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+				System.Diagnostics.Process.Start("xdg-open", "\"" + document.Replace('\\', '/') + "\"");
+			else
+				System.Diagnostics.Process.Start(document);
+		}
 	}
 }

@@ -226,11 +226,7 @@ namespace Premises2009 {
             } catch (NotImplementedException) {
             }
             try {
-                if (Environment.OSVersion.Platform == PlatformID.Unix) {
-                    System.Diagnostics.Process.Start("xdg-open", "\"" + System.IO.Path.GetFullPath(file) + "\"");
-                } else {
-                    System.Diagnostics.Process.Start(file);
-                }
+                MainForm.OpenDocument(file);
                 return true;
             } catch (Exception) {
                 MessageBox.Show("No program here can show the document. It is the file " + file, "Print", MessageBoxButtons.OK, MessageBoxIcon.Error);
