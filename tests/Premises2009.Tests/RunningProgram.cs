@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CWSystem2;
@@ -16,20 +17,24 @@ namespace Premises2009.Tests
         public static MainForm Start()
         {
             // Under the test host the program folder (MainForm.ApplicationFilePath, from CWCore.SaveCWD) is
-            // the host's: it gets the folders that ship beside the program and MainForm.ForceExist copies.
-            string output = Path.GetDirectoryName(typeof(RunningProgram).Assembly.Location);
+            // the host's, lower-cased, which MONO_IOMAP may map to either of its case twins: it gets the folders
+            // MainForm.ForceExist lists, and the files that ship in them go straight to the user data folder
+            // that ForceExist fills from there (copying nothing over them). The test assembly may run from a
+            // shadow copy: the shipped folders are beside the test project's output (the domain's base).
+            string output = AppDomain.CurrentDomain.BaseDirectory;
             CWCore.SaveCWD();
+            string userData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Company Works");
+            if (Directory.Exists(userData))
+                Directory.Delete(userData, true);
             foreach (string folder in new string[] { "Images", "Invoices", "Reports", "Templates" })
             {
-                string target = CWCore.GetCWD() + folder;
+                Directory.CreateDirectory(CWCore.GetCWD() + folder);
+                string target = Path.Combine(userData, "Premises 2009", folder);
                 Directory.CreateDirectory(target);
                 if (Directory.Exists(Path.Combine(output, folder)))
                     foreach (string file in Directory.GetFiles(Path.Combine(output, folder)))
                         File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
             }
-            string userData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Company Works");
-            if (Directory.Exists(userData))
-                Directory.Delete(userData, true);
 
             string database = TestDatabase.CreateNew();
             CWDatabase.CloseConnection();
@@ -125,6 +130,96 @@ namespace Premises2009.Tests
         {
             Control[] found = parent.Controls.Find(name, true);
             return found.Length == 0 ? null : found[0] as T;
+        }
+
+        /// <summary>
+        /// Clicks the button with this text on the next modal dialog or MessageBox when it opens (under Xvfb a
+        /// modal window blocks the test until something closes it). Call before the action that opens it.
+        /// </summary>
+        public static void Answer(string button)
+        {
+            Timer answer = new Timer();
+            answer.Interval = 100;
+            answer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    Button found = form.Modal ? FindButton(form, button) : null;
+                    if (found != null)
+                    {
+                        answer.Dispose();
+                        found.PerformClick();
+                        return;
+                    }
+                }
+            };
+            answer.Start();
+        }
+
+        private static Button FindButton(Control parent, string text)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                Button found = control is Button && control.Text == text ? (Button)control : FindButton(control, text);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>Raises a control's Leave event, as moving the focus away does (where the views save a typed value).</summary>
+        public static void Leave(Control control)
+        {
+            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Answers a modal window of type T, which under Xvfb blocks the call that opens it: started before
+        /// that call, the returned timer hands the window to answer until answer returns true. Dispose it after.
+        /// </summary>
+        public static Timer Answer<T>(Func<T, bool> answer) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is T && answer((T)form))
+                    {
+                        timer.Stop();
+                        return;
+                    }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Runs a call that may open modal message boxes or dialogs, closing each with the button named
+        /// by the given text ("Yes", "OK", ...), after fill (if given) has set the dialog's fields;
+        /// returns the titles of the windows it answered.
+        /// </summary>
+        public static List<string> Answering(string button, Action call, Action<Form> fill = null)
+        {
+            List<string> answered = new List<string>();
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    foreach (Control control in form.Controls)
+                        if (control is Button && control.Text.Replace("&", "") == button)
+                        {
+                            answered.Add(form.Text);
+                            if (fill != null) fill(form);
+                            ((Button)control).PerformClick();
+                            return;
+                        }
+            };
+            timer.Start();
+            try { call(); }
+            finally { timer.Dispose(); }
+            return answered;
         }
     }
 }
