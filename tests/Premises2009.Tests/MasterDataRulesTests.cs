@@ -67,13 +67,13 @@ namespace Premises2009.Tests
                 BookingData booking = Booking();
                 CustomerData customer = booking.Customer;
                 LocationData location = booking.Locations[0];
-                Assert.Equal(new[] { "Unable to delete customer" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.customer.delete", customer)));
-                Assert.Equal(new[] { "Unable to archive customer" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.customer.archive", customer)));
-                Assert.Equal(new[] { "Cannot delete customer class" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.customerclass.delete", customer.Class)));
-                Assert.Equal(new[] { "Unable to delete location" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.location.delete", location)));
-                Assert.Equal(new[] { "Unable to archive location" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.location.archive", location)));
-                Assert.Equal(new[] { "Unable to archive location group" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.locationclass.archive", location.Class)));
-                Assert.Equal(new[] { "Unable to delete location group" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.locationclass.delete", location.Class)));
+                Assert.Equal(new[] { "Unable to delete customer" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.customer.delete", customer)));
+                Assert.Equal(new[] { "Unable to archive customer" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.customer.archive", customer)));
+                Assert.Equal(new[] { "Cannot delete customer class" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.customerclass.delete", customer.Class)));
+                Assert.Equal(new[] { "Unable to delete location" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.location.delete", location)));
+                Assert.Equal(new[] { "Unable to archive location" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.location.archive", location)));
+                Assert.Equal(new[] { "Unable to archive location group" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.locationclass.archive", location.Class)));
+                Assert.Equal(new[] { "Unable to delete location group" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.locationclass.delete", location.Class)));
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Customer WHERE Archived = 0 AND CustomerID = " + customer.ID));
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Location WHERE Archived = 0 AND LocationID = " + location.ID));
             }

@@ -37,7 +37,7 @@ namespace Premises2009.Tests
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Log WHERE LogDataType = 'CustomerData' AND LogField = 'OBJECT CREATED' AND LogDataID = " + customer.ID));
 
                 // A customer who owes money is not archived.
-                Assert.Equal(new[] { "Unable to archive customer" }, RunningProgram.Answering(DialogResult.OK, () => SideBar(main, "cwCustomers", customer, "mnuMarkArchived")));
+                Assert.Equal(new[] { "Unable to archive customer" }, RunningProgram.Answering("OK", () => SideBar(main, "cwCustomers", customer, "mnuMarkArchived")));
                 Assert.Equal("False", Read("Customer", "Archived", customer.ID));
                 RunningProgram.Type(view, "tbOpeningBalance", "0");
                 SideBar(main, "cwCustomers", customer, "mnuMarkArchived");
@@ -52,7 +52,7 @@ namespace Premises2009.Tests
                 Drag(main, "cwCustomers", customer, other);
                 Assert.Equal(other.ID.ToString(), Read("Customer", "CustomerClassID", customer.ID));
 
-                Assert.Equal(new[] { "Confirm delete" }, RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwCustomers", customer, "mnuDeleteDataItem")));
+                Assert.Equal(new[] { "Confirm delete" }, RunningProgram.Answering("Yes", () => SideBar(main, "cwCustomers", customer, "mnuDeleteDataItem")));
                 Assert.Equal("0", Read("Customer", "COUNT(*)", customer.ID));
                 Assert.Null(Node(main, "cwCustomers", customer));
                 Assert.Null(Tab(main, "Customer"));
@@ -85,7 +85,7 @@ namespace Premises2009.Tests
                 Assert.Equal("True", Read("CustomerClass", "Archived", sub.ID));
                 SideBar(main, "cwCustomers", sub, "mnuMarkActive");
                 Assert.Equal("False", Read("CustomerClass", "Archived", sub.ID));
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwCustomers", sub, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwCustomers", sub, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("CustomerClass", "COUNT(*)", sub.ID));
             }
             finally
@@ -138,12 +138,12 @@ namespace Premises2009.Tests
                 annexe.Save("Create");
                 Drag(main, "cwLocations", location, annexe);
                 Assert.Equal(annexe.ID.ToString(), Read("Location", "LocationParentID", location.ID));
-                Assert.Equal(new[] { "Unable to delete image" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.image.delete", image)));
+                Assert.Equal(new[] { "Unable to delete image" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.image.delete", image)));
                 SideBar(main, "cwLocations", location, "mnuMarkArchived");
                 Assert.Equal("True", Read("Location", "Archived", location.ID));
                 SideBar(main, "cwLocations", location, "mnuMarkActive");
                 Assert.Equal("False", Read("Location", "Archived", location.ID));
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwLocations", location, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwLocations", location, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("Location", "COUNT(*)", location.ID));
             }
             finally
@@ -168,7 +168,7 @@ namespace Premises2009.Tests
                 Assert.Equal("True", Read("LocationClass", "Archived", group.ID));
                 SideBar(main, "cwLocations", group, "mnuMarkActive");
                 Assert.Equal("False", Read("LocationClass", "Archived", group.ID));
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwLocations", group, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwLocations", group, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("LocationClass", "COUNT(*)", group.ID));
             }
             finally
@@ -201,16 +201,16 @@ namespace Premises2009.Tests
                 // A closure's archived flag follows its dates: one that has not ended is active.
                 main.ParseCommand("data.closure.archive", closure);
                 Assert.Equal("False", Read("Closure", "Archived", closure.ID));
-                Assert.Equal(new[] { "Future closures exist" }, RunningProgram.Answering(DialogResult.OK, () => SideBar(main, "cwClosures", group, "mnuMarkArchived")));
+                Assert.Equal(new[] { "Future closures exist" }, RunningProgram.Answering("OK", () => SideBar(main, "cwClosures", group, "mnuMarkArchived")));
                 LocationClosureClassData closed = MainForm.DataSystem.LocationClosureClasses[0];
                 Drag(main, "cwClosures", closure, closed);
                 Assert.Equal(closed.ID.ToString(), Read("Closure", "ClosureClassID", closure.ID));
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwClosures", closure, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwClosures", closure, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("Closure", "COUNT(*)", closure.ID));
                 SideBar(main, "cwClosures", group, "mnuMarkArchived");
                 Assert.Equal("True", Read("ClosureClass", "Archived", group.ID));
                 SideBar(main, "cwClosures", group, "mnuMarkActive");
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwClosures", group, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwClosures", group, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("ClosureClass", "COUNT(*)", group.ID));
             }
             finally
@@ -246,17 +246,17 @@ namespace Premises2009.Tests
                 Assert.Equal(MainForm.DataSystem.ExtraClasses[0].ID.ToString(), Read("HireableItem", "HireableItemParentID", item.ID));
                 Drag(main, "cwExtras", item, group);
 
-                Assert.Equal(new[] { "Unable to archive group" }, RunningProgram.Answering(DialogResult.OK, () => SideBar(main, "cwExtras", group, "mnuMarkArchived")));
+                Assert.Equal(new[] { "Unable to archive group" }, RunningProgram.Answering("OK", () => SideBar(main, "cwExtras", group, "mnuMarkArchived")));
                 SideBar(main, "cwExtras", item, "mnuMarkArchived");
                 SideBar(main, "cwExtras", group, "mnuMarkArchived");
                 Assert.Equal("True", Read("HireableItemClass", "Archived", group.ID));
                 // Activating an item of an archived group activates the group too, once asked.
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwExtras", item, "mnuMarkActive"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwExtras", item, "mnuMarkActive"));
                 Assert.Equal("False", Read("HireableItem", "Archived", item.ID));
                 Assert.Equal("False", Read("HireableItemClass", "Archived", group.ID));
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwExtras", item, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwExtras", item, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("HireableItem", "COUNT(*)", item.ID));
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwExtras", group, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwExtras", group, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("HireableItemClass", "COUNT(*)", group.ID));
             }
             finally
@@ -280,7 +280,7 @@ namespace Premises2009.Tests
                 SideBar(main, "cwUsages", usage, "mnuMarkArchived");
                 Assert.Equal("True", Read("Usage", "Archived", usage.ID));
                 SideBar(main, "cwUsages", usage, "mnuMarkActive");
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwUsages", usage, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwUsages", usage, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("Usage", "COUNT(*)", usage.ID));
 
                 Menu(main, "mnuAddSalesTaxRate");
@@ -293,7 +293,7 @@ namespace Premises2009.Tests
                 SideBar(main, "cwSalesTaxRates", rate, "mnuMarkArchived");
                 Assert.Equal("True", Read("VATRate", "Archived", rate.ID));
                 SideBar(main, "cwSalesTaxRates", rate, "mnuMarkActive");
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwSalesTaxRates", rate, "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwSalesTaxRates", rate, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("VATRate", "COUNT(*)", rate.ID));
             }
             finally
@@ -351,7 +351,7 @@ namespace Premises2009.Tests
                 Assert.Equal("True", Read("User", "Disabled", user.ID));
                 SideBar(main, "cwUsers", user, "mnuMarkActive");
                 Assert.Equal("False", Read("User", "Disabled", user.ID));
-                Assert.Equal(new[] { "User Administrator rights" }, RunningProgram.Answering(DialogResult.OK, () => main.ParseCommand("data.user.delete", MainForm.DataSystem.User)));
+                Assert.Equal(new[] { "User Administrator rights" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.user.delete", MainForm.DataSystem.User)));
 
                 // An administrator resets another user's password without giving that user's current one.
                 RunningProgram.Answering(dialog =>
@@ -368,7 +368,7 @@ namespace Premises2009.Tests
                 Assert.False(RunningProgram.Field<ToolStripMenuItem>(main, "mnuNewCustomerGroup").Available);
                 Assert.False(RunningProgram.Field<ToolStripMenuItem>(main, "mnuUsersHeader").Available);
                 RunningProgram.Answering(dialog => LogOn(dialog, "Administrator", null), () => Menu(main, "mnuLogOut"));
-                RunningProgram.Answering(DialogResult.Yes, () => SideBar(main, "cwUsers", MainForm.DataSystem.Users.Find(user.ID), "mnuDeleteDataItem"));
+                RunningProgram.Answering("Yes", () => SideBar(main, "cwUsers", MainForm.DataSystem.Users.Find(user.ID), "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("User", "COUNT(*)", user.ID));
             }
             finally

@@ -81,15 +81,10 @@ namespace Premises2009.Tests
         }
 
         /// <summary>
-        /// Runs a job while a timer answers each modal dialog it shows (a message box, a question), the
-        /// latest first, as its button that gives answer does; returns the dialogs' titles in order.
+        /// Runs a job while a timer hands each modal dialog it shows, the latest first, to answer, from the
+        /// dialog's own loop, so that a dialog the answer opens (a message box over a dialog) is answered in
+        /// turn; returns the dialogs' titles in order.
         /// </summary>
-        public static List<string> Answering(DialogResult answer, Action job)
-        {
-            return Answering(dialog => dialog.DialogResult = answer, job);
-        }
-
-        /// <summary>Runs a job while a timer hands each modal dialog it shows, the latest first, to answer.</summary>
         public static List<string> Answering(Action<Form> answer, Action job)
         {
             List<string> answered = new List<string>();
@@ -106,7 +101,6 @@ namespace Premises2009.Tests
                     return;
                 last = dialog;
                 answered.Add(dialog.Text);
-                // Answered from the dialog's own loop, so that a dialog the answer opens is answered in turn.
                 dialog.BeginInvoke(answer, dialog);
             };
             timer.Start();
@@ -123,7 +117,7 @@ namespace Premises2009.Tests
                 ((NumericUpDown)box).Value = decimal.Parse(text);
             else
                 box.Text = text;
-            typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { EventArgs.Empty });
+            Leave(box);
         }
 
         public static T Find<T>(Control parent, string name) where T : Control

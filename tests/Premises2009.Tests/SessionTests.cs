@@ -129,9 +129,9 @@ namespace Premises2009.Tests
                 }, () => MasterDataTests.Menu(main, "mnuAbout"));
                 Assert.Equal("Premises 2009 Version 2009.2", about);
 
-                Assert.Equal(new[] { "Confirm application exit" }, RunningProgram.Answering(DialogResult.No, () => MasterDataTests.Menu(main, "mnuFileExit")));
+                Assert.Equal(new[] { "Confirm application exit" }, RunningProgram.Answering("No", () => MasterDataTests.Menu(main, "mnuFileExit")));
                 Assert.False(main.IsDisposed);
-                RunningProgram.Answering(DialogResult.Yes, () => MasterDataTests.Menu(main, "mnuFileExit"));
+                RunningProgram.Answering("Yes", () => MasterDataTests.Menu(main, "mnuFileExit"));
                 Assert.True(main.IsDisposed);
             }
             finally
