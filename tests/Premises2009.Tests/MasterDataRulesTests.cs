@@ -6,7 +6,10 @@ using Xunit;
 
 namespace Premises2009.Tests
 {
-    /// <summary>The master data rules that guard bookings: items booked stay, a closure over a booking asks first.</summary>
+    /// <summary>
+    /// The master data rules: items booked stay, a closure over a booking asks first, a customer's postcode and
+    /// e-mail address are checked.
+    /// </summary>
     public class MasterDataRulesTests
     {
         [Fact]
@@ -76,6 +79,35 @@ namespace Premises2009.Tests
                 Assert.Equal(new[] { "Unable to delete location group" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.locationclass.delete", location.Class)));
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Customer WHERE Archived = 0 AND CustomerID = " + customer.ID));
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Location WHERE Archived = 0 AND LocationID = " + location.ID));
+            }
+            finally
+            {
+                RunningProgram.Stop(main);
+            }
+        }
+
+        [Fact]
+        public void CustomersPostcodeIsCheckedForTheDefaultCountryAndTheirEmailAddressAlways()
+        {
+            MainForm main = RunningProgram.Start();
+            try
+            {
+                MainForm.Globals.CheckPostCodes = true;
+                MainForm.Globals.DefaultPostCodeCountry = CWPostcodeCheckType.United_Kingdom;
+                MasterDataTests.Menu(main, "mnuNewCustomer");
+                EditCustomerView view = (EditCustomerView)MasterDataTests.Tab(main, "Customer");
+                RunningProgram.Find<Button>(view, "btnCreate").PerformClick();
+                string row = "FROM Customer WHERE CustomerID = " + view.customer.ID;
+
+                Assert.Equal(new[] { "Postcode invalid" }, RunningProgram.Answering("OK", () => RunningProgram.Type(view, "tbPostCode", "12345")));
+                Assert.Equal("", CWDatabase.GetSingleString("SELECT CustomerPostCode " + row));
+                RunningProgram.Type(view, "tbPostCode", "SW1A 1AA");
+                Assert.Equal("SW1A 1AA", CWDatabase.GetSingleString("SELECT CustomerPostCode " + row));
+
+                Assert.Equal(new[] { "E-mail address invalid" }, RunningProgram.Answering("OK", () => RunningProgram.Type(view, "tbEmail", "not an address")));
+                Assert.Equal("", CWDatabase.GetSingleString("SELECT CustomerEmail " + row));
+                RunningProgram.Type(view, "tbEmail", "hall@example.org");
+                Assert.Equal("hall@example.org", CWDatabase.GetSingleString("SELECT CustomerEmail " + row));
             }
             finally
             {
