@@ -91,17 +91,16 @@ namespace Premises2009.Tests
                 MainForm.DataSystem.Customers.Add(customer);
                 customer.Save("Create");
 
+                NewDatabase.Create(other);  // as the dialog's New... button does (Mono's file dialog is left out)
                 RunningProgram.Answering(dialog =>
                 {
                     if (dialog is SelectDatabase)
                     {
-                        RunningProgram.Field<Button>(dialog, "btnNew").PerformClick();
+                        RunningProgram.Field<TextBox>(dialog, "tbDatabase").Text = other;
                         RunningProgram.Field<Button>(dialog, "btnOK").PerformClick();
                     }
                     else if (dialog is LogOnForm)
                         MasterDataTests.LogOn(dialog, "Administrator", null);
-                    else
-                        MasterDataTests.ChooseFile(dialog, other);
                 }, () => MasterDataTests.Menu(main, "mnuFileOpenDatabase"));
 
                 Assert.Equal(other, CWRegistry.GetRegValue("Database"));
