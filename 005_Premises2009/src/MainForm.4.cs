@@ -580,7 +580,6 @@ namespace Premises2009
                 creditNote.SalesTaxAmount = -invoice.SalesTaxAmount;
                 creditNote.GrandTotalAmount = -invoice.GrandTotalAmount;
             }
-            creditNote.Action += new CWTabDropTreeDataActionHandler ( this.DataSystem_Action );
             this.Data_CreditNote_Edit ( creditNote );
             return;
         }
