@@ -386,5 +386,30 @@ namespace Premises2009.Tests
             Assert.Equal(0, Number("SELECT COUNT(*) FROM Transaction WHERE TransactionID = " + adjustment.ID));
             Assert.Equal(92, CustomerBalance());
         }
+
+        /// <summary>
+        /// Booking menu "Credit retainer" on a cancelled booking that needs its retainer back: the retainer is credited
+        /// in full, the booking completed and linked to its credit note, which is written from the templates.
+        /// </summary>
+        [Fact]
+        public void RetainerIsCreditedInFullToACancelledBookingThatNeedsIt()
+        {
+            BookingData booking = Booking(3, 2);
+            booking.RetainerAmount = 50;
+            booking.BookingStatus = BookedStatus.NeedRefund;
+            booking.Save("BookingStatus");
+            main.ParseCommand("data.creditnote.newretainercredit", booking);
+            EditRetainerCreditView view = Tab<EditRetainerCreditView>("Retainer Credit");
+            Page(view, 0);
+            RunningProgram.Find<ListView>(view, "lvBookings").Items[0].Selected = true;
+            Page(view, 1);
+            Click(view, "btnCreateCreditNote");
+            InvoiceData credit = MainForm.DataSystem.CreateInvoiceData((int)Number("SELECT MAX(InvoiceID) FROM Invoice WHERE IsCreditNote = 1"));
+            Assert.Equal(-50, credit.GrandTotalAmount);
+            BookingData saved = MainForm.DataSystem.CreateBookingData(booking.ID);
+            Assert.Equal(BookedStatus.Completed, saved.BookingStatus);
+            Assert.Equal(credit.ID, saved.RetainerCreditNoteID);
+            Assert.Contains("Retainer for booking", InvoiceFile(credit, "creditNote"));
+        }
     }
 }
