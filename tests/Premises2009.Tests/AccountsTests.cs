@@ -266,8 +266,7 @@ namespace Premises2009.Tests
                     foreach (string part in new[] { "Credit note 2", "To: Ann", "Credit note against invoice 1", "<b>&pound; 230.00</b>" })
                         Assert.Contains(part, html);
 
-                    RunningProgram.Answer("Send");
-                    Click(view, "btnEmail");
+                    RunningProgram.Answering("Send", () => Click(view, "btnEmail"));
                     for (int wait = 0; wait < 50 && !received.ToString().Contains("END MESSAGE"); wait++)
                         Thread.Sleep(100);
                     string mail = received.ToString();
@@ -276,8 +275,7 @@ namespace Premises2009.Tests
                     Assert.Equal(InvoiceStatus.Unpaid, creditNote.Status);
 
                     // once sent it can no longer be voided
-                    RunningProgram.Answer("OK");
-                    main.ParseCommand("data.creditnote.void", creditNote);
+                    RunningProgram.Answering("OK", () => main.ParseCommand("data.creditnote.void", creditNote));
                     Assert.Equal(-230, Number("SELECT GrandTotalAmount FROM Invoice WHERE InvoiceID = " + creditNote.ID));
                 }
                 finally
@@ -342,8 +340,7 @@ namespace Premises2009.Tests
         {
             BookingData booking = Booking(3, 2);
             InvoiceData invoice = Invoice(booking);
-            RunningProgram.Answer("OK");
-            main.ParseCommand("data.invoice.markassent", invoice);
+            RunningProgram.Answering("OK", () => main.ParseCommand("data.invoice.markassent", invoice));
             Assert.Equal((int)InvoiceStatus.Not_printed, (int)Number("SELECT Status FROM Invoice WHERE InvoiceID = " + invoice.ID));
 
             Click(Tab<EditInvoiceView>("Invoice"), "btnCancel");
@@ -360,8 +357,7 @@ namespace Premises2009.Tests
             InvoiceData invoice = Invoice(booking);
             main.ParseCommand("window.close", invoice);
             booking.Reload();
-            RunningProgram.Answer("OK");
-            main.ParseCommand("data.booking.invoice", booking);
+            RunningProgram.Answering("OK", () => main.ParseCommand("data.booking.invoice", booking));
             Assert.Equal(invoice.ID, Tab<EditInvoiceView>("Invoice").invoice.ID);
             main.ParseCommand("window.close", Tab<EditInvoiceView>("Invoice").invoice);
             main.ParseCommand("data.booking.viewinvoice", booking);

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CWReport;
-using GarleLia;
 using Xunit;
 
 namespace Premises2009.Tests
@@ -61,14 +60,12 @@ namespace Premises2009.Tests
                     string day = thisMonth.ToString("dd MMM yyyy");
                     Assert.Equal(new[] { day + " 10:00|" + day + " 12:00|Gamma Hall Users|(no locations)|£40.00", "TOTAL||||£ 40" }, Rows(form));
 
-                    using (RunningProgram.Answer<CWReportSettingsDialog>(settings =>
+                    RunningProgram.Answering(settings =>
                     {
                         ((ComboBox)settings.Controls["cbPeriod"]).SelectedItem = "LastMonth";
                         ((ListView)settings.Controls["lvColumns"]).Items[3].Checked = false;
                         ((Button)settings.Controls["btnOK"]).PerformClick();
-                        return true;
-                    }))
-                        ((Button)form.Controls["btnreport"]).PerformClick();
+                    }, () => ((Button)form.Controls["btnreport"]).PerformClick());
                     day = lastMonth.ToString("dd MMM yyyy");
                     Assert.Equal(new[] { day + " 10:00|" + day + " 12:00|Gamma Hall Users|(no locations)|£25.00", "TOTAL||||£ 25" }, Rows(form));
 

@@ -126,66 +126,10 @@ namespace Premises2009.Tests
             return found.Length == 0 ? null : found[0] as T;
         }
 
-        /// <summary>
-        /// Clicks the button with this text on the next modal dialog or MessageBox when it opens (under Xvfb a
-        /// modal window blocks the test until something closes it). Call before the action that opens it.
-        /// </summary>
-        public static void Answer(string button)
-        {
-            Timer answer = new Timer();
-            answer.Interval = 100;
-            answer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    Button found = form.Modal ? FindButton(form, button) : null;
-                    if (found != null)
-                    {
-                        answer.Dispose();
-                        found.PerformClick();
-                        return;
-                    }
-                }
-            };
-            answer.Start();
-        }
-
-        private static Button FindButton(Control parent, string text)
-        {
-            foreach (Control control in parent.Controls)
-            {
-                Button found = control is Button && control.Text == text ? (Button)control : FindButton(control, text);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         /// <summary>Raises a control's Leave event, as moving the focus away does (where the views save a typed value).</summary>
         public static void Leave(Control control)
         {
             typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
-        }
-
-        /// <summary>
-        /// Answers a modal window of type T, which under Xvfb blocks the call that opens it: started before
-        /// that call, the returned timer hands the window to answer until answer returns true. Dispose it after.
-        /// </summary>
-        public static Timer Answer<T>(Func<T, bool> answer) where T : Form
-        {
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                    if (form is T && answer((T)form))
-                    {
-                        timer.Stop();
-                        return;
-                    }
-            };
-            timer.Start();
-            return timer;
         }
 
         /// <summary>

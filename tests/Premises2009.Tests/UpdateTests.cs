@@ -46,16 +46,15 @@ namespace Premises2009.Tests
                         else
                             File.WriteAllText(version, check.Latest + "\n");
                         string shown = null;
-                        using (RunningProgram.Answer<UpdateDialog>(dialog =>
+                        RunningProgram.Answering(dialog =>
                         {
+                            // the dialog asks the site once its timer ticks, then enables its button
                             Button button = (Button)dialog.Controls["btnUpdate"];
-                            if (!button.Enabled)
-                                return false;
+                            while (!button.Enabled)
+                                Application.DoEvents();
                             shown = dialog.Controls["lblUpdate"].Text + "|" + button.Text;
                             dialog.Close();
-                            return true;
-                        }))
-                            RunningProgram.Field<ToolStripMenuItem>(main, "mnuUpdateApplication").PerformClick();
+                        }, () => RunningProgram.Field<ToolStripMenuItem>(main, "mnuUpdateApplication").PerformClick());
                         Assert.Equal(check.Shown, shown);
                     }
                     Assert.False(main.IsDisposed);
