@@ -18,14 +18,12 @@ namespace Premises2009.Tests
     public class AccountsTests : IDisposable
     {
         private readonly MainForm main;
-        private readonly CWTabPanelControl tabs;
         private readonly CustomerData customer;
         private readonly LocationData hall;
 
         public AccountsTests()
         {
             main = RunningProgram.Start();
-            tabs = RunningProgram.Field<CWTabPanelControl>(main, "cwTabPanelControl1");
             customer = MainForm.DataSystem.CreateCustomerData();
             customer.SetParent(MainForm.DataSystem.CustomerClasses[0]);
             customer.Name = "Ann";
@@ -76,18 +74,12 @@ namespace Premises2009.Tests
         private InvoiceData Invoice(params BookingData[] bookings)
         {
             main.ParseCommand("data.booking.invoice", bookings[0]);
-            EditInvoiceView view = Tab<EditInvoiceView>("Invoice");
+            EditInvoiceView view = RunningProgram.Tab<EditInvoiceView>(main, "Invoice");
             foreach (ListViewItem item in RunningProgram.Find<ListView>(view, "lvBookings").Items)
                 item.Checked = Array.Exists(bookings, b => b.ID == (item.Tag as BookingData).ID);
             Page(view, 1);
-            Click(view, "btnCreateInvoice");
+            RunningProgram.Click(view, "btnCreateInvoice");
             return view.invoice;
-        }
-
-        private T Tab<T>(string title) where T : TabView
-        {
-            Application.DoEvents();
-            return tabs.FindTab(title) as T;
         }
 
         private static void Page(Control view, int page)
@@ -96,29 +88,10 @@ namespace Premises2009.Tests
             Application.DoEvents();
         }
 
-        private static void Click(Control view, string button)
-        {
-            RunningProgram.Find<Button>(view, button).PerformClick();
-            Application.DoEvents();
-        }
-
-        private static void Type(Control view, string box, string text)
-        {
-            CWEdit edit = RunningProgram.Find<CWEdit>(view, box);
-            edit.Text = text;
-            RunningProgram.Leave(edit);
-        }
-
         private static void Choose(Control view, string combo, object item)
         {
             CWImageComboBox box = RunningProgram.Find<CWImageComboBox>(view, combo);
             box.SelectedIndex = box.FindObject(item);
-            Application.DoEvents();
-        }
-
-        private static void Menu(object owner, string item)
-        {
-            RunningProgram.Field<ToolStripMenuItem>(owner, item).PerformClick();
             Application.DoEvents();
         }
 
@@ -146,8 +119,8 @@ namespace Premises2009.Tests
         public void InvoiceForTwoBookingsTakesTheNextNumberShowsItsLinesAndPostsItsTransactions()
         {
             BookingData first = Booking(3, 2), second = Booking(4, 3);
-            Menu(main, "mnuCreateInvoices");
-            EditInvoiceView view = Tab<EditInvoiceView>("Invoice");
+            RunningProgram.Menu(main, "mnuCreateInvoices");
+            EditInvoiceView view = RunningProgram.Tab<EditInvoiceView>(main, "Invoice");
             Choose(view, "cbCustomers", customer);
             foreach (ListViewItem item in RunningProgram.Find<ListView>(view, "lvBookings").Items)
                 item.Checked = true;
@@ -155,7 +128,7 @@ namespace Premises2009.Tests
             Assert.Equal(new[] { "Hourly Hall: 10:00 - 12:00", "Hourly Hall: 10:00 - 13:00" }, new[] { lines.Items[0].Text, lines.Items[1].Text });
             Assert.Equal("Sub-total £200.00    VAT £30.00    Total £230.00", RunningProgram.Find<Label>(view, "lblTotals").Text);
             Page(view, 1);
-            Click(view, "btnCreateInvoice");
+            RunningProgram.Click(view, "btnCreateInvoice");
 
             InvoiceData invoice = view.invoice;
             Assert.Equal(1, invoice.InvoiceNum);
@@ -178,10 +151,10 @@ namespace Premises2009.Tests
             BookingData first = Booking(3, 2), second = Booking(4, 3);
             InvoiceData invoice = Invoice(first, second);
             main.ParseCommand("data.booking.receivepayment", MainForm.DataSystem.CreateBookingData(first.ID));
-            EditPaymentView view = Tab<EditPaymentView>("Payment");
+            EditPaymentView view = RunningProgram.Tab<EditPaymentView>(main, "Payment");
             Assert.Equal("230.00", RunningProgram.Find<CWEdit>(view, "tbAmount").Text);
-            Type(view, "tbAmount", "100");
-            Click(view, "btnCreate");
+            RunningProgram.Type(view, "tbAmount", "100");
+            RunningProgram.Click(view, "btnCreate");
 
             Assert.Equal(100, Number("SELECT Amount FROM PaymentAllocation WHERE InvoiceID = " + invoice.ID + " AND PaymentID = " + view.payment.ID));
             Assert.Equal(130, Number("SELECT Balance FROM Invoice WHERE InvoiceID = " + invoice.ID));
@@ -196,9 +169,9 @@ namespace Premises2009.Tests
         public void PaymentWithAnUnallocatedRemainderReopensBesideTheCustomersInvoice()
         {
             main.ParseCommand("data.payment.new", customer);
-            EditPaymentView view = Tab<EditPaymentView>("Payment");
-            Type(view, "tbAmount", "50");
-            Click(view, "btnCreate");
+            EditPaymentView view = RunningProgram.Tab<EditPaymentView>(main, "Payment");
+            RunningProgram.Type(view, "tbAmount", "50");
+            RunningProgram.Click(view, "btnCreate");
             PaymentData payment = view.payment;
             Assert.Equal(50, Number("SELECT Amount FROM PaymentAllocation WHERE InvoiceID = 0 AND PaymentID = " + payment.ID));
             InvoiceData invoice = Invoice(Booking(3, 2));
@@ -206,7 +179,7 @@ namespace Premises2009.Tests
 
             main.ParseCommand("window.close", payment);
             main.ParseCommand("data.payment.edit", MainForm.DataSystem.CreatePaymentData(payment.ID));
-            view = Tab<EditPaymentView>("Payment");
+            view = RunningProgram.Tab<EditPaymentView>(main, "Payment");
             ListViewItem listed = RunningProgram.Find<ListView>(view, "lvInvoices").Items[0];
             Assert.Equal(new[] { invoice.InvoiceNum.ToString(), "92.00", "0.00" }, new[] { listed.SubItems[1].Text, listed.SubItems[3].Text, listed.SubItems[4].Text });
             Assert.Contains("overpayment of £ 50.00", RunningProgram.Find<Label>(view, "lblOverPayment").Text);
@@ -215,11 +188,11 @@ namespace Premises2009.Tests
         [Fact]
         public void RefundIsAPaymentBackToTheCustomer()
         {
-            Menu(main, "mnuMakeRefund");
-            EditRefundView view = Tab<EditRefundView>("Refund");
+            RunningProgram.Menu(main, "mnuMakeRefund");
+            EditRefundView view = RunningProgram.Tab<EditRefundView>(main, "Refund");
             Choose(view, "cbCustomer", customer);
-            Type(view, "tbAmount", "70");
-            Click(view, "btnCreate");
+            RunningProgram.Type(view, "tbAmount", "70");
+            RunningProgram.Click(view, "btnCreate");
 
             string where = " WHERE PaymentID = " + view.refund.ID;
             Assert.Equal(-70, Number("SELECT Amount FROM Payment" + where + " AND IsRefund = 1 AND CustomerID = " + customer.ID));
@@ -255,9 +228,9 @@ namespace Premises2009.Tests
                     MainForm.Globals.Save();
 
                     main.ParseCommand("data.creditnote.new", invoice);
-                    EditCreditNoteView view = Tab<EditCreditNoteView>("Credit");
+                    EditCreditNoteView view = RunningProgram.Tab<EditCreditNoteView>(main, "Credit");
                     Page(view, 1);
-                    Click(view, "btnCreateCreditNote");
+                    RunningProgram.Click(view, "btnCreateCreditNote");
                     InvoiceData creditNote = view.creditNote;
                     Assert.Equal(new object[] { 2, -230.0, invoice.ID }, new object[] { creditNote.InvoiceNum, creditNote.GrandTotalAmount, creditNote.LinkedInvoice.ID });
                     Assert.Equal(creditNote.ID, Number("SELECT CreditNoteID FROM Invoice WHERE InvoiceID = " + invoice.ID));
@@ -266,7 +239,7 @@ namespace Premises2009.Tests
                     foreach (string part in new[] { "Credit note 2", "To: Ann", "Credit note against invoice 1", "<b>&pound; 230.00</b>" })
                         Assert.Contains(part, html);
 
-                    RunningProgram.Answering("Send", () => Click(view, "btnEmail"));
+                    RunningProgram.Answering("Send", () => RunningProgram.Click(view, "btnEmail"));
                     for (int wait = 0; wait < 50 && !received.ToString().Contains("END MESSAGE"); wait++)
                         Thread.Sleep(100);
                     string mail = received.ToString();
@@ -304,19 +277,19 @@ namespace Premises2009.Tests
         {
             InvoiceData invoice = Invoice(Booking(3, 2));
             main.ParseCommand("data.payment.new", invoice);
-            EditPaymentView payment = Tab<EditPaymentView>("Payment");
-            Type(payment, "tbAmount", "50");
-            Click(payment, "btnCreate");
+            EditPaymentView payment = RunningProgram.Tab<EditPaymentView>(main, "Payment");
+            RunningProgram.Type(payment, "tbAmount", "50");
+            RunningProgram.Click(payment, "btnCreate");
             Assert.Equal(42, CustomerBalance());
 
             // the payment stays open in its tab while it is voided from the customer's statement
             main.ParseCommand("data.customer.edit", customer);
-            EditCustomerView customerView = Tab<EditCustomerView>("Customer");
+            EditCustomerView customerView = RunningProgram.Tab<EditCustomerView>(main, "Customer");
             Page(customerView, 2);
             ListView statement = RunningProgram.Find<ListView>(customerView, "lvStatement");
             foreach (ListViewItem line in statement.Items)
                 line.Selected = line.Tag is TransactionData && (line.Tag as TransactionData).PaymentID == payment.payment.ID;
-            Menu(RunningProgram.Field<TransactionContextMenu>(customerView, "transactionContextMenu1"), "mnuVoidTransaction");
+            RunningProgram.Menu(RunningProgram.Field<TransactionContextMenu>(customerView, "transactionContextMenu1"), "mnuVoidTransaction");
             string ofPayment = " WHERE PaymentID = " + payment.payment.ID;
             Assert.Equal(new[] { 0.0, 2, 0 }, new[] { Number("SELECT SUM(ABS(Amount)) FROM Transaction" + ofPayment),
                 Number("SELECT COUNT(*) FROM Transaction" + ofPayment + " AND Memo LIKE 'VOID: %'"), Number("SELECT COUNT(*) FROM PaymentAllocation" + ofPayment) });
@@ -324,10 +297,10 @@ namespace Premises2009.Tests
             Assert.Equal(92, CustomerBalance());
 
             main.ParseCommand("window.open.todolist", null);
-            TabView toDo = Tab<TabView>("TO DO");
+            TabView toDo = RunningProgram.Tab<TabView>(main, "TO DO");
             Page(toDo, 1);
             RunningProgram.Find<ListView>(toDo, "lvInvoices").Items[0].Selected = true;
-            Menu(RunningProgram.Field<InvoiceContextMenu>(toDo, "invoiceContextMenu1"), "mnuVoidInvoice");
+            RunningProgram.Menu(RunningProgram.Field<InvoiceContextMenu>(toDo, "invoiceContextMenu1"), "mnuVoidInvoice");
             string ofInvoice = " WHERE InvoiceID = " + invoice.ID;
             Assert.Equal("VOID: ", CWDatabase.GetSingleString("SELECT Memo FROM Invoice" + ofInvoice));
             Assert.Equal(new[] { 0.0, (int)InvoiceStatus.Fully_paid, 0, 0 }, new[] { Number("SELECT GrandTotalAmount FROM Invoice" + ofInvoice),
@@ -343,8 +316,8 @@ namespace Premises2009.Tests
             RunningProgram.Answering("OK", () => main.ParseCommand("data.invoice.markassent", invoice));
             Assert.Equal((int)InvoiceStatus.Not_printed, (int)Number("SELECT Status FROM Invoice WHERE InvoiceID = " + invoice.ID));
 
-            Click(Tab<EditInvoiceView>("Invoice"), "btnCancel");
-            Assert.Null(Tab<EditInvoiceView>("Invoice"));
+            RunningProgram.Click(RunningProgram.Tab<EditInvoiceView>(main, "Invoice"), "btnCancel");
+            Assert.Null(RunningProgram.Tab<EditInvoiceView>(main, "Invoice"));
             Assert.Equal(new[] { 0.0, 0, 0 }, new[] { Number("SELECT COUNT(*) FROM Invoice"), Number("SELECT InvoiceID FROM Booking WHERE BookingID = " + booking.ID),
                 Number("SELECT COUNT(*) FROM Transaction") });
             Assert.Equal(0, CustomerBalance());
@@ -358,15 +331,15 @@ namespace Premises2009.Tests
             main.ParseCommand("window.close", invoice);
             booking.Reload();
             RunningProgram.Answering("OK", () => main.ParseCommand("data.booking.invoice", booking));
-            Assert.Equal(invoice.ID, Tab<EditInvoiceView>("Invoice").invoice.ID);
-            main.ParseCommand("window.close", Tab<EditInvoiceView>("Invoice").invoice);
+            Assert.Equal(invoice.ID, RunningProgram.Tab<EditInvoiceView>(main, "Invoice").invoice.ID);
+            main.ParseCommand("window.close", RunningProgram.Tab<EditInvoiceView>(main, "Invoice").invoice);
             main.ParseCommand("data.booking.viewinvoice", booking);
-            Assert.Equal(invoice.ID, Tab<EditInvoiceView>("Invoice").invoice.ID);
+            Assert.Equal(invoice.ID, RunningProgram.Tab<EditInvoiceView>(main, "Invoice").invoice.ID);
 
             main.ParseCommand("data.refund.new", customer);
-            EditRefundView refund = Tab<EditRefundView>("Refund");
-            Type(refund, "tbAmount", "10");
-            Click(refund, "btnCreate");
+            EditRefundView refund = RunningProgram.Tab<EditRefundView>(main, "Refund");
+            RunningProgram.Type(refund, "tbAmount", "10");
+            RunningProgram.Click(refund, "btnCreate");
             main.ParseCommand("data.refund.void", refund.refund);
             Assert.Equal(0, Number("SELECT SUM(ABS(Amount)) FROM Transaction WHERE PaymentID = " + refund.refund.ID));
 

@@ -130,11 +130,6 @@ namespace Premises2009.Tests
             return box.Enabled;
         }
 
-        private static void Press(Control view, string button)
-        {
-            RunningProgram.Field<Button>(view, button).PerformClick();
-        }
-
         private static object Call(object owner, Type type, string method, params object[] args)
         {
             return type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
@@ -184,7 +179,7 @@ namespace Premises2009.Tests
                 RunningProgram.Field<ComboBox>(view, "cbExtrasLocation").SelectedIndex = 0;
                 foreach (HireableItemTimeBarControl bar in RunningProgram.Field<HireableItemTimeBarsControl>(view, "extraBars").Controls)
                     Assert.True(Tick(bar));
-                Press(view, "btnSave");
+                RunningProgram.Click(view, "btnSave");
 
                 BookingData saved = data.CreateBookingData(view.mainBooking.ID);
                 Assert.True(saved.ID > 0);
@@ -201,7 +196,7 @@ namespace Premises2009.Tests
                 Assert.Equal(218.5, saved.TotalAmount);
                 Assert.Equal(180, CWDatabase.GetSingleDouble("SELECT SUM(Total) FROM BookingCharge WHERE Section = 0 AND VATPercentage = 15 AND BookingID = " + saved.ID));
                 Assert.Equal("BOOKING " + saved.ID, RunningProgram.Field<Label>(view, "lblTitle").Text);
-                Press(view, "btnClose");
+                RunningProgram.Click(view, "btnClose");
                 Assert.Null(Tabs.FindTab("Booking"));
             }
             finally
@@ -409,7 +404,7 @@ namespace Premises2009.Tests
                 EditBookingView view = (EditBookingView)Tabs.FindTab("Booking");
                 Assert.Equal(booking.ID, view.mainBooking.ID);
                 RunningProgram.Field<DateTimePicker>(view, "dtpEnd").Value = day.AddHours(13);
-                Press(view, "btnSave");
+                RunningProgram.Click(view, "btnSave");
                 BookingData saved = data.CreateBookingData(booking.ID);
                 Assert.Equal(day.AddHours(13), saved.BookingEnd);
                 Assert.Equal(60, saved.HireAmount);
@@ -473,7 +468,7 @@ namespace Premises2009.Tests
                 // moved back over the hall's booking
                 RunningProgram.Field<DateTimePicker>(view, "dtpStart").Value = day.AddHours(11);
                 Assert.Equal("Conflict", RunningProgram.Field<Label>(view, "lblAvailability").Text);
-                Assert.Contains("Booking not available", RunningProgram.Answering("OK", () => Press(view, "btnSave")));
+                Assert.Contains("Booking not available", RunningProgram.Answering("OK", () => RunningProgram.Click(view, "btnSave")));
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Booking"));
 
                 foreach (LocationTimeBarControl bar in RunningProgram.Field<LocationTimeBarsControl>(view, "locationBars").Controls)

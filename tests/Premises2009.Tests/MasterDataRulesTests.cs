@@ -21,10 +21,10 @@ namespace Premises2009.Tests
                 BookingData booking = Booking();
                 LocationData location = booking.Locations[0];
                 main.ParseCommand("data.location.edit", location);
-                Control locationView = MasterDataTests.Tab(main, "Location");
+                Control locationView = RunningProgram.Tab<Control>(main, "Location");
                 RunningProgram.Find<TabControl>(locationView, "tabControl1").SelectedTab = RunningProgram.Find<TabPage>(locationView, "tabClosures");
                 RunningProgram.Find<Button>(locationView, "btnAddClosure").PerformClick();
-                EditClosureView view = (EditClosureView)MasterDataTests.Tab(main, "Closure");
+                EditClosureView view = RunningProgram.Tab<EditClosureView>(main, "Closure");
                 Assert.Same(location, view.closure.Location);
                 Button save = RunningProgram.Find<Button>(view, "btnSaveClosure");
 
@@ -94,8 +94,8 @@ namespace Premises2009.Tests
             {
                 MainForm.Globals.CheckPostCodes = true;
                 MainForm.Globals.DefaultPostCodeCountry = CWPostcodeCheckType.United_Kingdom;
-                MasterDataTests.Menu(main, "mnuNewCustomer");
-                EditCustomerView view = (EditCustomerView)MasterDataTests.Tab(main, "Customer");
+                RunningProgram.Menu(main, "mnuNewCustomer");
+                EditCustomerView view = RunningProgram.Tab<EditCustomerView>(main, "Customer");
                 RunningProgram.Find<Button>(view, "btnCreate").PerformClick();
                 string row = "FROM Customer WHERE CustomerID = " + view.customer.ID;
 

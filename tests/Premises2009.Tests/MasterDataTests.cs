@@ -22,8 +22,8 @@ namespace Premises2009.Tests
             MainForm main = RunningProgram.Start();
             try
             {
-                Menu(main, "mnuNewCustomer");
-                EditCustomerView view = (EditCustomerView)Tab(main, "Customer");
+                RunningProgram.Menu(main, "mnuNewCustomer");
+                EditCustomerView view = RunningProgram.Tab<EditCustomerView>(main, "Customer");
                 RunningProgram.Type(view, "tbName", "Smith");
                 RunningProgram.Find<Button>(view, "btnCreate").PerformClick();
                 CustomerData customer = view.customer;
@@ -55,7 +55,7 @@ namespace Premises2009.Tests
                 Assert.Equal(new[] { "Confirm delete" }, RunningProgram.Answering("Yes", () => SideBar(main, "cwCustomers", customer, "mnuDeleteDataItem")));
                 Assert.Equal("0", Read("Customer", "COUNT(*)", customer.ID));
                 Assert.Null(Node(main, "cwCustomers", customer));
-                Assert.Null(Tab(main, "Customer"));
+                Assert.Null(RunningProgram.Tab<Control>(main, "Customer"));
             }
             finally
             {
@@ -69,8 +69,8 @@ namespace Premises2009.Tests
             MainForm main = RunningProgram.Start();
             try
             {
-                Menu(main, "mnuNewCustomerGroup");
-                EditCustomerClassView view = (EditCustomerClassView)Tab(main, "Customer Group");
+                RunningProgram.Menu(main, "mnuNewCustomerGroup");
+                EditCustomerClassView view = RunningProgram.Tab<EditCustomerClassView>(main, "Customer Group");
                 RunningProgram.Type(view, "tbName", "Schools");
                 RunningProgram.Find<Button>(view, "btnCreate").PerformClick();
                 CustomerClassData group = view.customerClass;
@@ -105,8 +105,8 @@ namespace Premises2009.Tests
                 MainForm.DataSystem.Images.Add(image);
                 image.Save("Create");
 
-                Menu(main, "mnuLocationsNewLocation");
-                EditLocationView view = (EditLocationView)Tab(main, "Location");
+                RunningProgram.Menu(main, "mnuLocationsNewLocation");
+                EditLocationView view = RunningProgram.Tab<EditLocationView>(main, "Location");
                 RunningProgram.Type(view, "tbLocationName", "Main hall");
                 RunningProgram.Type(view, "udMaxOccupants", "80");
                 RunningProgram.Find<Button>(view, "btnSaveLocation").PerformClick();
@@ -158,8 +158,8 @@ namespace Premises2009.Tests
             MainForm main = RunningProgram.Start();
             try
             {
-                Menu(main, "mnuLocationsNewLocationGroup");
-                EditLocationClassView view = (EditLocationClassView)Tab(main, "Location Group");
+                RunningProgram.Menu(main, "mnuLocationsNewLocationGroup");
+                EditLocationClassView view = RunningProgram.Tab<EditLocationClassView>(main, "Location Group");
                 RunningProgram.Type(view, "tbName", "Annexe");
                 RunningProgram.Find<Button>(view, "btnCreate").PerformClick();
                 LocationClassData group = view.locationClass;
@@ -183,15 +183,15 @@ namespace Premises2009.Tests
             MainForm main = RunningProgram.Start();
             try
             {
-                Menu(main, "mnuClosureNewClosureGroup");
-                EditClosureClassView groupView = (EditClosureClassView)Tab(main, "Closure Group");
+                RunningProgram.Menu(main, "mnuClosureNewClosureGroup");
+                EditClosureClassView groupView = RunningProgram.Tab<EditClosureClassView>(main, "Closure Group");
                 RunningProgram.Type(groupView, "tbName", "Holidays");
                 RunningProgram.Find<Button>(groupView, "btnCreate").PerformClick();
                 LocationClosureClassData group = groupView.closureClass;
                 Assert.Equal("Holidays", Read("ClosureClass", "ClosureClassName", group.ID));
 
                 SideBar(main, "cwClosures", group, "mnuAddDataItem");
-                EditClosureView view = (EditClosureView)Tab(main, "Closure");
+                EditClosureView view = RunningProgram.Tab<EditClosureView>(main, "Closure");
                 RunningProgram.Type(view, "tbClosureText", "Christmas");
                 RunningProgram.Find<Button>(view, "btnSaveClosure").PerformClick();
                 LocationClosureData closure = view.closure;
@@ -225,15 +225,15 @@ namespace Premises2009.Tests
             MainForm main = RunningProgram.Start();
             try
             {
-                Menu(main, "mnuNewExtraGroup");
-                EditHireableItemClassView groupView = (EditHireableItemClassView)Tab(main, "Hireable Group");
+                RunningProgram.Menu(main, "mnuNewExtraGroup");
+                EditHireableItemClassView groupView = RunningProgram.Tab<EditHireableItemClassView>(main, "Hireable Group");
                 RunningProgram.Type(groupView, "tbName", "Catering");
                 RunningProgram.Find<Button>(groupView, "btnCreate").PerformClick();
                 HireableItemClassData group = groupView.ExtraClass;
                 Assert.Equal("Catering", Read("HireableItemClass", "HireableItemClassName", group.ID));
 
                 SideBar(main, "cwExtras", group, "mnuAddDataItem");
-                EditHireableItemView view = (EditHireableItemView)Tab(main, "Hireable Item");
+                EditHireableItemView view = RunningProgram.Tab<EditHireableItemView>(main, "Hireable Item");
                 RunningProgram.Type(view, "tbName", "Urn");
                 RunningProgram.Find<Button>(view, "btnCreate").PerformClick();
                 HireableItemData item = view.Extra;
@@ -241,7 +241,7 @@ namespace Premises2009.Tests
                 Assert.Equal(12.5, CWDatabase.GetSingleDouble("SELECT Charge FROM HireableItem WHERE HireableItemID = " + item.ID));
                 Assert.Equal(group.ID.ToString(), Read("HireableItem", "HireableItemParentID", item.ID));
                 RunningProgram.Find<Button>(view, "btnClose").PerformClick();
-                Assert.Null(Tab(main, "Hireable Item"));
+                Assert.Null(RunningProgram.Tab<Control>(main, "Hireable Item"));
                 Drag(main, "cwExtras", item, MainForm.DataSystem.ExtraClasses[0]);
                 Assert.Equal(MainForm.DataSystem.ExtraClasses[0].ID.ToString(), Read("HireableItem", "HireableItemParentID", item.ID));
                 Drag(main, "cwExtras", item, group);
@@ -271,8 +271,8 @@ namespace Premises2009.Tests
             MainForm main = RunningProgram.Start();
             try
             {
-                Menu(main, "mnuAddUsage");
-                EditUsageView usageView = (EditUsageView)Tab(main, "Usage");
+                RunningProgram.Menu(main, "mnuAddUsage");
+                EditUsageView usageView = RunningProgram.Tab<EditUsageView>(main, "Usage");
                 RunningProgram.Type(usageView, "tbName", "Wedding");
                 RunningProgram.Find<Button>(usageView, "btnCreate").PerformClick();
                 UsageData usage = usageView.Usage;
@@ -283,8 +283,8 @@ namespace Premises2009.Tests
                 RunningProgram.Answering("Yes", () => SideBar(main, "cwUsages", usage, "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("Usage", "COUNT(*)", usage.ID));
 
-                Menu(main, "mnuAddSalesTaxRate");
-                EditSalesTaxRateView rateView = (EditSalesTaxRateView)Tab(main, "VAT Rate");
+                RunningProgram.Menu(main, "mnuAddSalesTaxRate");
+                EditSalesTaxRateView rateView = RunningProgram.Tab<EditSalesTaxRateView>(main, "VAT Rate");
                 RunningProgram.Type(rateView, "tbName", "Reduced");
                 RunningProgram.Type(rateView, "tbRate", "5");
                 RunningProgram.Find<Button>(rateView, "btnCreate").PerformClick();
@@ -311,8 +311,8 @@ namespace Premises2009.Tests
             MainForm main = RunningProgram.Start();
             try
             {
-                Menu(main, "mnuImages");
-                EditImagesView view = (EditImagesView)Tab(main, "Images");
+                RunningProgram.Menu(main, "mnuImages");
+                EditImagesView view = RunningProgram.Tab<EditImagesView>(main, "Images");
                 RunningProgram.Answering(dialog => ChooseFile(dialog, picture), () => RunningProgram.Find<Button>(view, "btnAddImage").PerformClick());
                 ImageData image = MainForm.DataSystem.Images[MainForm.DataSystem.Images.Count - 1];
                 Assert.Equal("logo.png", Read("Image", "ImageFileName", image.ID));
@@ -335,8 +335,8 @@ namespace Premises2009.Tests
             MainForm main = RunningProgram.Start();
             try
             {
-                Menu(main, "mnuNewUser");
-                EditUserView view = (EditUserView)Tab(main, "User");
+                RunningProgram.Menu(main, "mnuNewUser");
+                EditUserView view = RunningProgram.Tab<EditUserView>(main, "User");
                 RunningProgram.Type(view, "tbUserName", "Clerk");
                 RunningProgram.Find<Button>(view, "btnSaveUser").PerformClick();
                 UserData user = view.user;
@@ -362,12 +362,12 @@ namespace Premises2009.Tests
                     RunningProgram.Field<Button>(dialog, "btnOK").PerformClick();
                 }, () => RunningProgram.Find<Button>(view, "btnResetPassword").PerformClick());
 
-                RunningProgram.Answering(dialog => LogOn(dialog, "Clerk", "clerk"), () => Menu(main, "mnuLogOut"));
+                RunningProgram.Answering(dialog => LogOn(dialog, "Clerk", "clerk"), () => RunningProgram.Menu(main, "mnuLogOut"));
                 Assert.Equal("Clerk", MainForm.DataSystem.User.Name);
                 Assert.True(RunningProgram.Field<ToolStripMenuItem>(main, "mnuNewCustomer").Available);
                 Assert.False(RunningProgram.Field<ToolStripMenuItem>(main, "mnuNewCustomerGroup").Available);
                 Assert.False(RunningProgram.Field<ToolStripMenuItem>(main, "mnuUsersHeader").Available);
-                RunningProgram.Answering(dialog => LogOn(dialog, "Administrator", null), () => Menu(main, "mnuLogOut"));
+                RunningProgram.Answering(dialog => LogOn(dialog, "Administrator", null), () => RunningProgram.Menu(main, "mnuLogOut"));
                 RunningProgram.Answering("Yes", () => SideBar(main, "cwUsers", MainForm.DataSystem.Users.Find(user.ID), "mnuDeleteDataItem"));
                 Assert.Equal("0", Read("User", "COUNT(*)", user.ID));
             }
@@ -381,16 +381,6 @@ namespace Premises2009.Tests
         private static string Read(string table, string column, int id)
         {
             return CWDatabase.GetSingleString("SELECT " + column + " FROM [" + table + "] WHERE " + table + "ID = " + id);
-        }
-
-        internal static void Menu(MainForm main, string item)
-        {
-            RunningProgram.Field<ToolStripMenuItem>(main, item).PerformClick();
-        }
-
-        internal static Control Tab(MainForm main, string title)
-        {
-            return RunningProgram.Field<CWTabPanelControl>(main, "cwTabPanelControl1").FindTab(title);
         }
 
         // A side bar's tree and its view options (a CWTabDropTree or, for closures, a CWTabDropColorTree).

@@ -120,6 +120,27 @@ namespace Premises2009.Tests
             Leave(box);
         }
 
+        /// <summary>Clicks a named button of a view, as a user does.</summary>
+        public static void Click(Control view, string button)
+        {
+            Find<Button>(view, button).PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>Clicks a menu item, a private field of the main window or of a context menu.</summary>
+        public static void Menu(object owner, string item)
+        {
+            Field<ToolStripMenuItem>(owner, item).PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>The main window's tab of this title, or null.</summary>
+        public static T Tab<T>(MainForm main, string title) where T : Control
+        {
+            Application.DoEvents();
+            return Field<GarleLia.CWTabPanelControl>(main, "cwTabPanelControl1").FindTab(title) as T;
+        }
+
         public static T Find<T>(Control parent, string name) where T : Control
         {
             Control[] found = parent.Controls.Find(name, true);

@@ -30,7 +30,7 @@ namespace Premises2009.Tests
                 ChangePassword(main, "secret", "other", "other");
                 Assert.True(admin.PasswordMatches("other"));
 
-                RunningProgram.Answering(dialog => MasterDataTests.LogOn(dialog, "Administrator", "other"), () => MasterDataTests.Menu(main, "mnuLogOut"));
+                RunningProgram.Answering(dialog => MasterDataTests.LogOn(dialog, "Administrator", "other"), () => RunningProgram.Menu(main, "mnuLogOut"));
                 Assert.True(main.Visible);
                 Assert.Equal(admin.ID, MainForm.DataSystem.User.ID);
                 Assert.Equal("0", CWDatabase.GetSingleString("SELECT IncorrectCount FROM [User] WHERE UserID = " + admin.ID));
@@ -58,7 +58,7 @@ namespace Premises2009.Tests
                     RunningProgram.Field<TextBox>(dialog, "tbSMTPPort").Text = "2525";
                     RunningProgram.Field<CheckBox>(dialog, "cbEnableMultiUser").Checked = true;
                     RunningProgram.Field<Button>(dialog, "btnOK").PerformClick();
-                }, () => MasterDataTests.Menu(main, "mnuGlobalVariables"));
+                }, () => RunningProgram.Menu(main, "mnuGlobalVariables"));
 
                 GlobalVariables loaded = new GlobalVariables();
                 loaded.LoadVariablesFromDatabase();
@@ -101,7 +101,7 @@ namespace Premises2009.Tests
                     }
                     else if (dialog is LogOnForm)
                         MasterDataTests.LogOn(dialog, "Administrator", null);
-                }, () => MasterDataTests.Menu(main, "mnuFileOpenDatabase"));
+                }, () => RunningProgram.Menu(main, "mnuFileOpenDatabase"));
 
                 Assert.Equal(other, CWRegistry.GetRegValue("Database"));
                 Assert.Equal(0, MainForm.DataSystem.Customers.Count);
@@ -125,12 +125,12 @@ namespace Premises2009.Tests
                 {
                     about = RunningProgram.Field<Label>(dialog, "lblProductName").Text + " " + RunningProgram.Field<Label>(dialog, "lblVersion").Text;
                     dialog.DialogResult = DialogResult.OK;
-                }, () => MasterDataTests.Menu(main, "mnuAbout"));
+                }, () => RunningProgram.Menu(main, "mnuAbout"));
                 Assert.Equal("Premises 2009 Version 2009.2", about);
 
-                Assert.Equal(new[] { "Confirm application exit" }, RunningProgram.Answering("No", () => MasterDataTests.Menu(main, "mnuFileExit")));
+                Assert.Equal(new[] { "Confirm application exit" }, RunningProgram.Answering("No", () => RunningProgram.Menu(main, "mnuFileExit")));
                 Assert.False(main.IsDisposed);
-                RunningProgram.Answering("Yes", () => MasterDataTests.Menu(main, "mnuFileExit"));
+                RunningProgram.Answering("Yes", () => RunningProgram.Menu(main, "mnuFileExit"));
                 Assert.True(main.IsDisposed);
             }
             finally
@@ -158,7 +158,7 @@ namespace Premises2009.Tests
                 RunningProgram.Field<Button>(dialog, "btnOK").PerformClick();
                 if (!dialog.IsDisposed && dialog.Visible)
                     dialog.DialogResult = DialogResult.Cancel;
-            }, () => MasterDataTests.Menu(main, "mnuChangePassword"));
+            }, () => RunningProgram.Menu(main, "mnuChangePassword"));
         }
     }
 }
