@@ -368,11 +368,11 @@ namespace Premises2009.Tests
             booking.BookingStatus = BookedStatus.NeedRefund;
             booking.Save("BookingStatus");
             main.ParseCommand("data.creditnote.newretainercredit", booking);
-            EditRetainerCreditView view = Tab<EditRetainerCreditView>("Retainer Credit");
+            EditRetainerCreditView view = RunningProgram.Tab<EditRetainerCreditView>(main, "Retainer Credit");
             Page(view, 0);
             RunningProgram.Find<ListView>(view, "lvBookings").Items[0].Selected = true;
             Page(view, 1);
-            Click(view, "btnCreateCreditNote");
+            RunningProgram.Click(view, "btnCreateCreditNote");
             InvoiceData credit = MainForm.DataSystem.CreateInvoiceData((int)Number("SELECT MAX(InvoiceID) FROM Invoice WHERE IsCreditNote = 1"));
             Assert.Equal(-50, credit.GrandTotalAmount);
             BookingData saved = MainForm.DataSystem.CreateBookingData(booking.ID);
