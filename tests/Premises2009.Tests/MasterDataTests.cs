@@ -437,22 +437,26 @@ namespace Premises2009.Tests
                 new object[] { new DragEventArgs(dragged, 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
         }
 
-        // Types a file's path into a file dialog and opens (or saves) it.
+        // Types a file's folder into a file dialog and goes there, as a user does (the folder the dialog last
+        // showed may be gone), then types the file's path and opens (or saves) it.
         internal static void ChooseFile(Form dialog, string path)
         {
-            // Mono's file dialog makes thumbnails of the folder's pictures on a thread that waits for this one:
-            // let it finish before the dialog closes, or the two wait for each other.
-            for (int i = 0; i < 25; i++)
+            foreach (string text in new[] { Path.GetDirectoryName(path), path })
             {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
+                // Mono's file dialog makes thumbnails of the folder's pictures on a thread that waits for this one:
+                // let it finish before the dialog moves on or closes, or the two wait for each other.
+                for (int i = 0; i < 25; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                foreach (Control control in dialog.Controls)
+                    if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
+                        control.Text = text;
+                foreach (Control control in dialog.Controls)
+                    if (control is Button && (control.Text.Contains("Open") || control.Text.Contains("Save")))
+                        ((Button)control).PerformClick();
             }
-            foreach (Control control in dialog.Controls)
-                if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
-                    control.Text = path;
-            foreach (Control control in dialog.Controls)
-                if (control is Button && (control.Text.Contains("Open") || control.Text.Contains("Save")))
-                    ((Button)control).PerformClick();
         }
 
         // Logs on in the log-on form as the named user, giving the password when one is asked.
