@@ -305,7 +305,9 @@ namespace Premises2009.Tests
         [Fact]
         public void ImageAddedFromAPictureFileIntoTheImagesFolderRenamedAndDeleted()
         {
-            string picture = Path.Combine(Path.GetTempPath(), "logo.png");
+            // in a folder of its own: the file dialog makes thumbnails of every picture in the folder it shows
+            string folder = Path.Combine(Path.GetTempPath(), "Premises2009.Tests", "pictures"), picture = Path.Combine(folder, "logo.png");
+            Directory.CreateDirectory(folder);
             using (Bitmap bitmap = new Bitmap(8, 6))
                 bitmap.Save(picture, ImageFormat.Png);
             MainForm main = RunningProgram.Start();
