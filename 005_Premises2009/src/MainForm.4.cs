@@ -52,6 +52,12 @@ namespace Premises2009
         {
             // Check database
             this.LoadDatabase();
+            if ( this.IsDisposed )
+            {
+                // Closed while loading: Mono would still show a maximized window once Load returns
+                this.WindowState = FormWindowState.Normal;
+                return;
+            }
 
             // Load text parameters
             this.LoadGlobalTexts();
@@ -113,6 +119,7 @@ namespace Premises2009
 
             // Log in
             this.LogIn();
+            if ( this.IsDisposed ) return;
 
             // Load side bars
             this.LoadSideBars();

@@ -333,6 +333,7 @@ namespace Premises2009
         {
             DataSystem.User = DataSystem.CreateUserData();
             LogIn();
+            if (IsDisposed) return;
             this.cwTabPanelControl1.CloseAllTabs();
             LoadSideBars();
             LoadViews();

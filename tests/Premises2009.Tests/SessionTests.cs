@@ -34,6 +34,32 @@ namespace Premises2009.Tests
                 Assert.True(main.Visible);
                 Assert.Equal(admin.ID, MainForm.DataSystem.User.ID);
                 Assert.Equal("0", CWDatabase.GetSingleString("SELECT IncorrectCount FROM [User] WHERE UserID = " + admin.ID));
+
+                // Three wrong passwords at the start: after the exit question the program ends, with no exception.
+                MainForm again = new MainForm();
+                System.Collections.Generic.List<string> asked = RunningProgram.Answering(dialog =>
+                {
+                    if (!(dialog is LogOnForm))
+                    {
+                        dialog.DialogResult = DialogResult.Yes;
+                        return;
+                    }
+                    MasterDataTests.LogOn(dialog, "Administrator", "wrong");
+                    Panel panel = RunningProgram.Field<Panel>(dialog, "pnlPassword");
+                    for (int attempt = 1; attempt < 3; attempt++)
+                    {
+                        for (int i = 0; i < 200 && !panel.Visible; i++)
+                        {
+                            Application.DoEvents();
+                            System.Threading.Thread.Sleep(20);
+                        }
+                        RunningProgram.Field<TextBox>(dialog, "tbPassword").Text = "wrong";
+                        RunningProgram.Field<Button>(dialog, "btnLogin").PerformClick();
+                    }
+                }, () => again.Show());
+                Assert.Equal(new[] { "LogOnForm", "Confirm application exit" }, asked);
+                Assert.True(again.IsDisposed);
+                Assert.Equal("3", CWDatabase.GetSingleString("SELECT IncorrectCount FROM [User] WHERE UserID = " + admin.ID));
             }
             finally
             {
