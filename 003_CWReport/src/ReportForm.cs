@@ -1215,7 +1215,7 @@ namespace CWReport
 
 			c-=4;
            
-			StringFormat format1 = new StringFormat();
+			StringFormat format1 = new StringFormat(StringFormatFlags.NoClip);
 			format1.Alignment = StringAlignment.Center;
            
 			PageNumber++;
@@ -1236,7 +1236,7 @@ namespace CWReport
 					{
 						Width=(int)Math.Floor(16*Multiplier);
 					}
-					StringFormat format = new StringFormat();
+					StringFormat format = new StringFormat(StringFormatFlags.NoClip);
 					if (cd.Alignment=="C")
 						format.Alignment = StringAlignment.Center;
 					if (cd.Alignment=="R")
@@ -1287,7 +1287,7 @@ namespace CWReport
 
 						if (line !="")
 						{
-							StringFormat format = new StringFormat();
+							StringFormat format = new StringFormat(StringFormatFlags.NoClip);
 							if (cd.Alignment=="C")
 								format.Alignment = StringAlignment.Center;
 							if (cd.Alignment=="R")
