@@ -1186,6 +1186,8 @@ namespace CWReport
 		private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
 		{
 			int c=0, y=0, count = 0;     //c = rows per page, y = pixel index, count = printed rows
+			// Mono's printer pages (CUPS) are in points: scaled to the hundredths of an inch that the page is laid out in
+			if (Type.GetType("Mono.Runtime") != null && !printDocument1.PrintController.IsPreview) e.Graphics.ScaleTransform(0.72f, 0.72f);
 			int nLeftMargin = e.MarginBounds.Left;
 			int nTopMargin = e.MarginBounds.Top;
 			double Multiplier = 1;
