@@ -1186,6 +1186,8 @@ namespace CWReport
 		private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
 		{
 			int c=0, y=0, count = 0;     //c = rows per page, y = pixel index, count = printed rows
+			// Mono's printer pages (CUPS) are in points: scaled to the hundredths of an inch that the page is laid out in
+			if (Type.GetType("Mono.Runtime") != null && !printDocument1.PrintController.IsPreview) e.Graphics.ScaleTransform(0.72f, 0.72f);
 			int nLeftMargin = e.MarginBounds.Left;
 			int nTopMargin = e.MarginBounds.Top;
 			double Multiplier = 1;
@@ -1215,7 +1217,7 @@ namespace CWReport
 
 			c-=4;
            
-			StringFormat format1 = new StringFormat();
+			StringFormat format1 = new StringFormat(StringFormatFlags.NoClip);
 			format1.Alignment = StringAlignment.Center;
            
 			PageNumber++;
@@ -1236,7 +1238,7 @@ namespace CWReport
 					{
 						Width=(int)Math.Floor(16*Multiplier);
 					}
-					StringFormat format = new StringFormat();
+					StringFormat format = new StringFormat(StringFormatFlags.NoClip);
 					if (cd.Alignment=="C")
 						format.Alignment = StringAlignment.Center;
 					if (cd.Alignment=="R")
@@ -1287,7 +1289,7 @@ namespace CWReport
 
 						if (line !="")
 						{
-							StringFormat format = new StringFormat();
+							StringFormat format = new StringFormat(StringFormatFlags.NoClip);
 							if (cd.Alignment=="C")
 								format.Alignment = StringAlignment.Center;
 							if (cd.Alignment=="R")
