@@ -986,7 +986,7 @@ namespace Premises2009
                 selCharge.StartDate = dtValidFrom.Value.Date.
                     AddSeconds(dtStartTime.Value.TimeOfDay.TotalSeconds);
             else
-                selCharge.StartDate = (CWSystem2.CWDateTime.UnassignedDate).
+                selCharge.StartDate = (CWSystem2.CWDateTime.UnassignedDate.Date).
                     AddSeconds(dtStartTime.Value.TimeOfDay.TotalSeconds);
                 
             if (selCharge.ID > 0)
@@ -1000,7 +1000,7 @@ namespace Premises2009
             if (dtValidTo.Checked)
                 selCharge.EndDate = dtValidTo.Value.Date.AddSeconds(dtEndTime.Value.TimeOfDay.TotalSeconds);
             else
-                selCharge.EndDate = (CWSystem2.CWDateTime.UnassignedDate).AddSeconds(dtEndTime.Value.TimeOfDay.TotalSeconds);
+                selCharge.EndDate = (CWSystem2.CWDateTime.UnassignedDate.Date).AddSeconds(dtEndTime.Value.TimeOfDay.TotalSeconds);
             if (selCharge.ID > 0)
             {
                 selCharge.Save("EndDate");

@@ -200,7 +200,7 @@ namespace Premises2009
 		{
 			HireableItemDataCollection newExtras = new HireableItemDataCollection();
 			
-			DataSet ds = CWDatabase.GetDataSet("SELECT * FROM BookingHireableItem WHERE BookingID = " + BookingID.ToString());
+			DataSet ds = CWDatabase.GetDataSet("SELECT * FROM BookingHiredItem WHERE BookingID = " + BookingID.ToString());
 			if (ds != null)
 				for (int i=0; i<ds.Tables[0].Rows.Count; i++)
 				{

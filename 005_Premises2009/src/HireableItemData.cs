@@ -269,7 +269,7 @@ namespace Premises2009
 
 		public bool IsUsedOnBookings()
 		{
-			return (CWDatabase.GetSingleInt("SELECT COUNT(*) FROM BookingHireableItem WHERE HireableItemID = " + ID.ToString())>0);
+			return (CWDatabase.GetSingleInt("SELECT COUNT(*) FROM BookingHiredItem WHERE HireableItemID = " + ID.ToString())>0);
 		}
 
 		public double GetPrice(BookingData booking)

@@ -63,6 +63,7 @@ namespace Premises2009
 				HiredItemData item = this[i];
 
 				item.SalesTaxRate = item.Extra.GetEffectiveSalesTaxRate();
+				item.SalesTaxPercentage = item.SalesTaxRate.RatePercent;
 
 				item.BaseRate = item.Extra.Charge;
 				item.TotalRate = item.GetPrice(booking, false);

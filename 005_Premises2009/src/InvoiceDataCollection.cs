@@ -16,9 +16,12 @@ namespace Premises2009
         {
             List.Add(value);
         }
+        // an invoice carries its sales-tax rates (VATRateID) in MiscVATRate and in its bookings' charges and hired items
         public static int CountConditional(string Condition)
         {
-            return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Invoice WHERE " + Condition);
+            return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM (SELECT InvoiceID, Status, MiscVATRate AS VATRateID FROM Invoice"
+                + " UNION SELECT i.InvoiceID, i.Status, c.VATRateID FROM (Invoice i INNER JOIN Booking b ON b.InvoiceID = i.InvoiceID) INNER JOIN BookingCharge c ON c.BookingID = b.BookingID"
+                + " UNION SELECT i.InvoiceID, i.Status, h.VATRateID FROM (Invoice i INNER JOIN Booking b ON b.InvoiceID = i.InvoiceID) INNER JOIN BookingHiredItem h ON h.BookingID = b.BookingID) WHERE " + Condition);
         }
         private void LoadFromSQL(string SQL)
         {

@@ -12,8 +12,8 @@ namespace Premises2009
 	public class LocationChargeData:PremisesData
 	{
 		private CWWeekdayFlags fDaysOfWeek = new CWWeekdayFlags( "SMTWTFS" );
-		private DateTime fEndDate = CWDateTime.UnassignedDate.AddDays(1).AddMinutes(-1);
-		private DateTime fStartDate = CWDateTime.UnassignedDate;
+		private DateTime fEndDate = CWDateTime.UnassignedDate.Date.AddDays(1).AddMinutes(-1);
+		private DateTime fStartDate = CWDateTime.UnassignedDate.Date;
 		private double fCharge;
 		private int fCustomerClassID;
 		private int fLocationClassID;

@@ -233,7 +233,7 @@ namespace Premises2009
                 {
                     c.BackColor = System.Drawing.Color.Yellow;
                 }
-                c.SetTemplate( Globals.SharedDataPath + @"\templates\log_short.txt", r );
+                c.SetTemplate( Globals.SharedDataPath + @"\Templates\log_short.txt", r );
                 c.Tag = CWSystem2.CWDatabase.GetInt( Entries.Tables[ 0 ].Rows[ i ], "LogID" );
                 this.cwLog.Add( c );
             }
@@ -321,7 +321,7 @@ namespace Premises2009
             {
                 CWTemplateControl c = new CWTemplateControl();
 
-                c.SetTemplate( Globals.SharedDataPath + @"\templates\booking_short.txt", null, Selection[ i ] );
+                c.SetTemplate( Globals.SharedDataPath + @"\Templates\booking_short.txt", null, Selection[ i ] );
                 c.Tag = Selection[ i ].ID;
 
                 this.cwBookings.Add( c );

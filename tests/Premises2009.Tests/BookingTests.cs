@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CWSystem2;
@@ -30,7 +31,7 @@ namespace Premises2009.Tests
             hall = NewLocation("Hall");
             room = NewLocation("Room");
             // no validity dates: the location view writes the times on the unassigned date
-            NewCharge(hall, LocationChargeType.Hourly, 20, CWDateTime.UnassignedDate.AddHours(7), CWDateTime.UnassignedDate.AddHours(21));
+            NewCharge(hall, LocationChargeType.Hourly, 20, CWDateTime.UnassignedDate.Date.AddHours(7), CWDateTime.UnassignedDate.Date.AddHours(21));
             NewCharge(room, LocationChargeType.Hourly, 30, day.AddDays(-7).AddHours(8), day.AddDays(7).AddHours(22));
             NewCharge(room, LocationChargeType.Period, 100, day.AddDays(-7).AddHours(8), day.AddDays(7).AddHours(22));
             customer = data.CreateCustomerData();
@@ -180,6 +181,8 @@ namespace Premises2009.Tests
                 foreach (HireableItemTimeBarControl bar in RunningProgram.Field<HireableItemTimeBarsControl>(view, "extraBars").Controls)
                     Assert.True(Tick(bar));
                 RunningProgram.Click(view, "btnSave");
+                // the Charges page shows what was saved: the projector's sales tax too
+                Assert.Contains(RunningProgram.Field<ListView>(view, "lvCharges").Items.Cast<ListViewItem>(), row => row.SubItems[1].Text == "VAT" && row.SubItems[4].Text == "£28.50");
 
                 BookingData saved = data.CreateBookingData(view.mainBooking.ID);
                 Assert.True(saved.ID > 0);
@@ -397,6 +400,9 @@ namespace Premises2009.Tests
                 foreach (CWTemplateControl control in RunningProgram.Field<IEnumerable>(bookings, "Templates"))
                     if ((int)control.Tag == booking.ID)
                         under = control;
+                // this side bar and Recent actions draw their items from the short templates (34 pixels high)
+                Assert.Equal(34, under.RequestedHeight);
+                Assert.Equal(34, RunningProgram.Field<IEnumerable>(RunningProgram.Field<CWTabTemplateList>(main, "cwLog"), "Templates").Cast<CWTemplateControl>().First().RequestedHeight);
                 Call(under, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
                 Choose(RunningProgram.Field<BookingContextMenu>(main, "bookingContextMenu1"), "mnuBookingEdit");
 

@@ -79,6 +79,24 @@ namespace Premises2009.Tests
                 Assert.Equal(new[] { "Unable to delete location group" }, RunningProgram.Answering("OK", () => main.ParseCommand("data.locationclass.delete", location.Class)));
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Customer WHERE Archived = 0 AND CustomerID = " + customer.ID));
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Location WHERE Archived = 0 AND LocationID = " + location.ID));
+                Action<Form> no = dialog => dialog.DialogResult = DialogResult.No;
+                Assert.Equal(new[] { "Cannot delete hireable item / service." }, RunningProgram.Answering(no, () => main.ParseCommand("data.extra.delete", booking.HiredExtras[0].Extra)));
+
+                // Sales-tax rates on an invoice: the item's (on the booking) and the invoice's own (MiscVATRate)
+                SalesTaxRateData standard = booking.HiredExtras[0].SalesTaxRate, zero = MainForm.DataSystem.SalesTaxRates.Find(2);
+                InvoiceData invoice = MainForm.DataSystem.CreateInvoiceData();
+                invoice.Customer = customer;
+                invoice.Status = InvoiceStatus.Not_printed;
+                invoice.MiscSalesTaxRate = zero;
+                invoice.Save("Create");
+                booking.Invoice = invoice;
+                booking.Save("InvoiceID");
+                Assert.Equal(new[] { "Cannot delete VAT Rate" }, RunningProgram.Answering(no, () => main.ParseCommand("data.vatrate.delete", standard)));
+                Assert.Equal(new[] { "Cannot archive VAT Rate" }, RunningProgram.Answering(no, () => main.ParseCommand("data.vatrate.archive", zero)));
+                invoice.Status = InvoiceStatus.Unpaid;
+                invoice.Save("Status");
+                Assert.Empty(RunningProgram.Answering(no, () => main.ParseCommand("data.vatrate.archive", zero)));
+                Assert.True(zero.Archived);
             }
             finally
             {
@@ -115,7 +133,7 @@ namespace Premises2009.Tests
             }
         }
 
-        // A provisional booking of a new customer in a new location, from 10:00 to 12:00 today.
+        // A provisional booking of a new customer in a new location, from 10:00 to 12:00 today, with chairs hired.
         private static BookingData Booking()
         {
             CustomerData customer = MainForm.DataSystem.CreateCustomerData();
@@ -128,6 +146,12 @@ namespace Premises2009.Tests
             location.SetParent(MainForm.DataSystem.LocationClasses[0]);
             MainForm.DataSystem.Locations.Add(location);
             location.Save("Create");
+            HireableItemData chairs = MainForm.DataSystem.CreateHireableItemData();
+            chairs.Name = "Chairs";
+            chairs.SetParent(MainForm.DataSystem.ExtraClasses[0]);
+            chairs.SetImage(MainForm.DataSystem.ExtraClasses[0].IconImage);
+            MainForm.DataSystem.Extras.Add(chairs);
+            chairs.Save("Create");
 
             BookingData booking = MainForm.DataSystem.CreateBookingData();
             booking.Customer = customer;
@@ -135,6 +159,7 @@ namespace Premises2009.Tests
             booking.BookingStart = DateTime.Today.AddHours(10);
             booking.BookingEnd = DateTime.Today.AddHours(12);
             booking.BookingStatus = BookedStatus.Provisional;
+            booking.SetExtra(location, chairs, true);
             booking.Save("Create");
             return booking;
         }

@@ -119,7 +119,12 @@ namespace Premises2009.Tests
                 RunningProgram.Find<Button>(view, "btnNewCharge").PerformClick();
                 RunningProgram.Type(view, "tbChargeName", "Evening rate");
                 RunningProgram.Type(view, "tbRateCharge", "25");
+                RunningProgram.Find<DateTimePicker>(view, "dtStartTime").Value = DateTime.Today.AddHours(8);
+                RunningProgram.Find<DateTimePicker>(view, "dtEndTime").Value = DateTime.Today.AddHours(22);
                 RunningProgram.Find<Button>(view, "btnSaveCharge").PerformClick();
+                // without validity dates the times are kept on the unassigned date's day
+                Assert.Equal(CWDateTime.UnassignedDate.Date.AddHours(8), CWDatabase.GetSingleDateTime("SELECT StartDate FROM LocationCharge WHERE TariffName = 'Evening rate'"));
+                Assert.Equal(CWDateTime.UnassignedDate.Date.AddHours(22), CWDatabase.GetSingleDateTime("SELECT EndDate FROM LocationCharge WHERE TariffName = 'Evening rate'"));
                 Assert.Equal(1, CWDatabase.GetSingleInt("SELECT COUNT(*) FROM LocationChargeLocation WHERE LocationID = " + location.ID));
                 Assert.Equal(25, CWDatabase.GetSingleDouble("SELECT Charge FROM LocationCharge WHERE TariffName = 'Evening rate'"));
 
