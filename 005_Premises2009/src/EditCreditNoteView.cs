@@ -1030,7 +1030,7 @@ namespace Premises2009
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            RequestAction(creditNote, "data.invoice.delete");
+            RequestAction(creditNote, "data.creditnote.delete");
         }
 
         private void btnMarkAsSent_Click(object sender, EventArgs e)

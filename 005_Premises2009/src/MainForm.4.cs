@@ -470,6 +470,7 @@ namespace Premises2009
             invoiceData.SubTotalAmount = 0;
             invoiceData.SalesTaxAmount = 0;
             invoiceData.GrandTotalAmount = 0;
+            invoiceData.Balance = 0;
             invoiceData.Status = InvoiceStatus.Fully_paid;
             invoiceData.Name = "VOID: " + invoiceData.Name;
             invoiceData.Save("Voided");
@@ -646,6 +647,7 @@ namespace Premises2009
             if ( creditNote.LinkedInvoice != null )
             {
                 creditNote.LinkedInvoice.LinkedCreditNote = null;
+                creditNote.LinkedInvoice.Save ( "LinkedCreditNote" );
             }
             this.cwTabPanelControl1.KillTab ( "Credit" , creditNote );
             creditNote.Delete();
@@ -677,6 +679,7 @@ namespace Premises2009
             if ( creditNote.LinkedInvoice != null )
             {
                 creditNote.LinkedInvoice.LinkedCreditNote = null;
+                creditNote.LinkedInvoice.Save ( "LinkedCreditNote" );
             }
 
             creditNote.SubTotalAmount = 0;

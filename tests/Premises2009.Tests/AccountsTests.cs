@@ -306,6 +306,44 @@ namespace Premises2009.Tests
             Assert.Equal(new[] { 0.0, (int)InvoiceStatus.Fully_paid, 0, 0 }, new[] { Number("SELECT GrandTotalAmount FROM Invoice" + ofInvoice),
                 Number("SELECT Status FROM Invoice" + ofInvoice), Number("SELECT COUNT(*) FROM Booking" + ofInvoice), Number("SELECT COUNT(*) FROM Transaction" + ofInvoice) });
             Assert.Equal(0, CustomerBalance());
+            // owed no more: gone from the To Do list's outstanding invoices, and not offered to a new payment
+            Assert.Empty(RunningProgram.Find<ListView>(toDo, "lvInvoices").Items);
+            main.ParseCommand("data.payment.new", customer);
+            Assert.Empty(RunningProgram.Find<ListView>(RunningProgram.Tab<EditPaymentView>(main, "Payment"), "lvInvoices").Items);
+        }
+
+        /// <summary>
+        /// A sent invoice whose credit note is cancelled on its tab, deleted or voided (as the statement's menu sends them) is
+        /// credited again: the To Do list's invoice menu, opened anew as at start, raises a credit note that lists the invoice.
+        /// </summary>
+        [Fact]
+        public void InvoiceIsCreditedAgainOnceItsCreditNoteIsCancelledDeletedOrVoided()
+        {
+            InvoiceData invoice = Invoice(Booking(3, 2));
+            invoice.Status = InvoiceStatus.Unpaid; // as sent
+            invoice.Save("Status");
+            CWTabPanelControl tabs = RunningProgram.Field<CWTabPanelControl>(main, "cwTabPanelControl1");
+            foreach (string removal in new[] { "btnCancel", "data.creditnote.delete", "data.creditnote.void", null })
+            {
+                tabs.KillTab("TO DO", null);
+                main.ParseCommand("window.open.todolist", null);
+                TabView toDo = RunningProgram.Tab<TabView>(main, "TO DO");
+                Page(toDo, 1);
+                RunningProgram.Find<ListView>(toDo, "lvInvoices").Items[0].Selected = true;
+                InvoiceContextMenu menu = RunningProgram.Field<InvoiceContextMenu>(toDo, "invoiceContextMenu1");
+                menu.Show(toDo, System.Drawing.Point.Empty);
+                menu.Close();
+                Assert.True(RunningProgram.Field<ToolStripMenuItem>(menu, "mnuRaiseCreditNote").Enabled, "not offered before " + (removal ?? "the end"));
+                RunningProgram.Menu(menu, "mnuRaiseCreditNote");
+                EditCreditNoteView view = RunningProgram.Tab<EditCreditNoteView>(main, "Credit");
+                Assert.Equal(invoice.InvoiceNum.ToString(), ((ListViewItem)Assert.Single(RunningProgram.Find<ListView>(view, "lvInvoices").Items)).Text);
+                if (removal == null) break;
+                Page(view, 1);
+                RunningProgram.Click(view, "btnCreateCreditNote");
+                if (removal == "btnCancel") RunningProgram.Click(view, removal);
+                else main.ParseCommand(removal, MainForm.DataSystem.CreateInvoiceData(view.creditNote.ID));
+                tabs.KillTab("Credit", view.creditNote);
+            }
         }
 
         [Fact]
