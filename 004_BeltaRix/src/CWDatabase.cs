@@ -118,12 +118,16 @@ namespace CWSystem2
 
 		public static DataSet GetDataSet(string SQLString)
 		{
+			return GetDataSet(SQLString, new string[0]);
+		}
+
+		public static DataSet GetDataSet(string SQLString, string[] values)
+		{
 			StartInstance();
 			DataSet ds = new DataSet();
 			try
 			{
-				OdbcCommand myCommand = new OdbcCommand(SQLString, theConn);
-				myCommand.CommandTimeout = 30; 
+				OdbcCommand myCommand = CreateCommand(SQLString, values);
 				OdbcDataAdapter myDataAdaptor = new OdbcDataAdapter();
 				myDataAdaptor.SelectCommand = myCommand;           
 				myDataAdaptor.Fill(ds);
@@ -134,7 +138,7 @@ namespace CWSystem2
 				if (CheckReopen(e.Message)) 
 				{
 					EndInstance();
-					return GetDataSet(SQLString);
+					return GetDataSet(SQLString, values);
 				}
 
 				if (ShowErrors == true)
@@ -253,6 +257,12 @@ namespace CWSystem2
 			return (int) GetSingleDouble(SQLString, ref Success);
 		}
 
+		public static int GetSingleInt(string SQLString, string[] values)
+		{
+			bool Success = true;
+			return (int) GetSingleDouble(SQLString, values, ref Success);
+		}
+
 		public static string GetSingleString(string SQLString)
 		{
 			bool Success = true;
@@ -352,6 +362,11 @@ namespace CWSystem2
 
 		public static double GetSingleDouble(string SQLString, ref bool Success)
 		{
+			return GetSingleDouble(SQLString, new string[0], ref Success);
+		}
+
+		private static double GetSingleDouble(string SQLString, string[] values, ref bool Success)
+		{
 			StartInstance();
 			if (theConn.State == ConnectionState.Closed) 
 			{
@@ -359,8 +374,7 @@ namespace CWSystem2
 			}
 			try 
 			{
-				OdbcCommand myCommand = new OdbcCommand(SQLString, theConn);
-				myCommand.CommandTimeout = 30; 
+				OdbcCommand myCommand = CreateCommand(SQLString, values);
 				object result = myCommand.ExecuteScalar();
 				if (result == null) 
 				{
@@ -379,7 +393,7 @@ namespace CWSystem2
 				if (CheckReopen(e.Message)) 
 				{
 					EndInstance();
-					return GetSingleDouble(SQLString);
+					return GetSingleDouble(SQLString, values, ref Success);
 				}
 
 				if (ShowErrors == true)

@@ -23,11 +23,11 @@ namespace Premises2009
                 + " UNION SELECT i.InvoiceID, i.Status, c.VATRateID FROM (Invoice i INNER JOIN Booking b ON b.InvoiceID = i.InvoiceID) INNER JOIN BookingCharge c ON c.BookingID = b.BookingID"
                 + " UNION SELECT i.InvoiceID, i.Status, h.VATRateID FROM (Invoice i INNER JOIN Booking b ON b.InvoiceID = i.InvoiceID) INNER JOIN BookingHiredItem h ON h.BookingID = b.BookingID) WHERE " + Condition);
         }
-        private void LoadFromSQL(string SQL)
+        private void LoadFromSQL(string SQL, params string[] values)
         {
             Clear();
 
-            System.Data.DataSet ds = CWDatabase.GetDataSet(SQL);
+            System.Data.DataSet ds = CWDatabase.GetDataSet(SQL, values);
             if (ds == null) { return; }
 
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
@@ -42,32 +42,32 @@ namespace Premises2009
         {
             Clear();
             if (customer == null) { return; }
-            string SQL = "SELECT * FROM Invoice WHERE CustomerID = " + customer.ID.ToString() + " AND IsCreditNote = false AND (Balance > 0 OR InvoiceID IN (SELECT InvoiceID FROM PaymentAllocation WHERE PaymentID = " + payment.ID.ToString() + ")) ORDER BY InvoiceNum";
-            LoadFromSQL(SQL);
+            string SQL = "SELECT * FROM Invoice WHERE CustomerID = ? AND IsCreditNote = false AND (Balance > 0 OR InvoiceID IN (SELECT InvoiceID FROM PaymentAllocation WHERE PaymentID = ?)) ORDER BY InvoiceNum";
+            LoadFromSQL(SQL, customer.ID.ToString(), payment.ID.ToString());
         }
         // the customer's invoices that no other credit note credits
         public void LoadCreditableForCustomer(CustomerData customer, InvoiceData creditNote)
         {
             Clear();
             if (customer == null) { return; }
-            string SQL = "SELECT * FROM Invoice WHERE CustomerID = " + customer.ID.ToString() + " AND IsCreditNote = false AND (CreditNoteID = 0 OR CreditNoteID = " + creditNote.ID.ToString() + ") ORDER BY InvoiceNum";
-            LoadFromSQL(SQL);
+            string SQL = "SELECT * FROM Invoice WHERE CustomerID = ? AND IsCreditNote = false AND (CreditNoteID = 0 OR CreditNoteID = ?) ORDER BY InvoiceNum";
+            LoadFromSQL(SQL, customer.ID.ToString(), creditNote.ID.ToString());
         }
         public void LoadToBePrinted()
         {
-            string SQL = "SELECT * FROM Invoice WHERE Status = " + ((int)InvoiceStatus.Not_printed).ToString() + " AND IsCreditNote = false ORDER BY InvoiceNum";
-            LoadFromSQL(SQL);
+            string SQL = "SELECT * FROM Invoice WHERE Status = ? AND IsCreditNote = false ORDER BY InvoiceNum";
+            LoadFromSQL(SQL, ((int)InvoiceStatus.Not_printed).ToString());
         }
         public void LoadToBeSent()
         {
-            string SQL = "SELECT * FROM Invoice WHERE Status = " + ((int)InvoiceStatus.Not_sent).ToString() + " AND IsCreditNote = false ORDER BY InvoiceNum";
-            LoadFromSQL(SQL);
+            string SQL = "SELECT * FROM Invoice WHERE Status = ? AND IsCreditNote = false ORDER BY InvoiceNum";
+            LoadFromSQL(SQL, ((int)InvoiceStatus.Not_sent).ToString());
         }
         // sent invoices with something left to pay
         public void LoadOutstanding()
         {
-            string SQL = "SELECT * FROM Invoice WHERE Status >= " + ((int)InvoiceStatus.Unpaid).ToString() + " AND Balance > 0 AND IsCreditNote = false ORDER BY InvoiceNum";
-            LoadFromSQL(SQL);
+            string SQL = "SELECT * FROM Invoice WHERE Status >= ? AND Balance > 0 AND IsCreditNote = false ORDER BY InvoiceNum";
+            LoadFromSQL(SQL, ((int)InvoiceStatus.Unpaid).ToString());
         }
         public void LoadOverdue()
         {

@@ -36,7 +36,7 @@ namespace Premises2009
         //
         public void Reload()
         {
-            DataSet set = CWDatabase.GetDataSet("SELECT * FROM Location WHERE LocationID = " + ID.ToString());
+            DataSet set = CWDatabase.GetDataSet("SELECT * FROM Location WHERE LocationID = ?", new string[] { ID.ToString() });
             if (set == null)
                 return;
             if (set.Tables[0].Rows.Count == 0)
@@ -171,12 +171,12 @@ namespace Premises2009
 
         public int GetNumBookings()
         {
-            return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM BookingLocation WHERE LocationID = " + ID.ToString());
+            return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM BookingLocation WHERE LocationID = ?", new string[] { ID.ToString() });
         }
 
         public int GetNumUnarchivedBookings()
         {
-            return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM BookingLocation INNER JOIN Booking ON BookingLocation.BookingID = Booking.BookingID WHERE BookingLocation.LocationID = " + ID.ToString() + " AND Booking.BookingStatus <> " + ((int)BookedStatus.Archived).ToString());
+            return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM BookingLocation INNER JOIN Booking ON BookingLocation.BookingID = Booking.BookingID WHERE BookingLocation.LocationID = ? AND Booking.BookingStatus <> ?", new string[] { ID.ToString(), ((int)BookedStatus.Archived).ToString() });
         }
 
         //
