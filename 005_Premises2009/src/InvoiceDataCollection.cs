@@ -20,8 +20,8 @@ namespace Premises2009
         public static int CountConditional(string Condition)
         {
             return CWDatabase.GetSingleInt("SELECT COUNT(*) FROM (SELECT InvoiceID, Status, MiscVATRate AS VATRateID FROM Invoice"
-                + " UNION SELECT i.InvoiceID, i.Status, c.VATRateID FROM (Invoice i INNER JOIN Booking b ON b.InvoiceID = i.InvoiceID) INNER JOIN BookingCharge c ON c.BookingID = b.BookingID"
-                + " UNION SELECT i.InvoiceID, i.Status, h.VATRateID FROM (Invoice i INNER JOIN Booking b ON b.InvoiceID = i.InvoiceID) INNER JOIN BookingHiredItem h ON h.BookingID = b.BookingID) WHERE " + Condition);
+                + " UNION SELECT i.InvoiceID, i.Status, r.VATRateID FROM (Invoice i INNER JOIN Booking b ON b.InvoiceID = i.InvoiceID)"
+                + " INNER JOIN (SELECT BookingID, VATRateID FROM BookingCharge UNION SELECT BookingID, VATRateID FROM BookingHiredItem) r ON r.BookingID = b.BookingID) WHERE " + Condition);
         }
         private void LoadFromSQL(string SQL, params string[] values)
         {

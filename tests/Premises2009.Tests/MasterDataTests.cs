@@ -473,8 +473,13 @@ namespace Premises2009.Tests
             for (int i = 0; (button = RunningProgram.Find<Button>(dialog, "cwxpLoginButton" + i)) != null; i++)
                 if (((UserData)button.Tag).Name == user)
                     button.PerformClick();
-            if (password == null)
-                return;
+            if (password != null)
+                EnterPassword(dialog, password);
+        }
+
+        // Types a password in the log-on form once it asks for one, and logs on.
+        internal static void EnterPassword(Form dialog, string password)
+        {
             Panel panel = RunningProgram.Field<Panel>(dialog, "pnlPassword");
             for (int i = 0; i < 200 && !panel.Visible; i++)
             {

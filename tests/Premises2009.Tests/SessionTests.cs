@@ -45,17 +45,8 @@ namespace Premises2009.Tests
                         return;
                     }
                     MasterDataTests.LogOn(dialog, "Administrator", "wrong");
-                    Panel panel = RunningProgram.Field<Panel>(dialog, "pnlPassword");
-                    for (int attempt = 1; attempt < 3; attempt++)
-                    {
-                        for (int i = 0; i < 200 && !panel.Visible; i++)
-                        {
-                            Application.DoEvents();
-                            System.Threading.Thread.Sleep(20);
-                        }
-                        RunningProgram.Field<TextBox>(dialog, "tbPassword").Text = "wrong";
-                        RunningProgram.Field<Button>(dialog, "btnLogin").PerformClick();
-                    }
+                    MasterDataTests.EnterPassword(dialog, "wrong");
+                    MasterDataTests.EnterPassword(dialog, "wrong");
                 }, () => again.Show());
                 Assert.Equal(new[] { "LogOnForm", "Confirm application exit" }, asked);
                 Assert.True(again.IsDisposed);
