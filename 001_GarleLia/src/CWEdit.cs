@@ -142,6 +142,10 @@ namespace GarleLia {
                             sOldText.Length - position > nDecimalPlaces ) {
                             OK = false;
                         }
+                        // Only one decimal point, unless the typed key replaces the selected one
+                        if ( sChar == "." && this.SelectedText.IndexOf( "." ) == -1 ) {
+                            OK = false;
+                        }
                     }
                     else {
                         // Don't allow decimal, if it won't be put in
