@@ -45,11 +45,11 @@ namespace GarleLia
             Application.DoEvents();
             this.ReportName = _ReportName;
             this.Variables = _Variables;
-            ReportPath = ReportName;
+            ReportPath = "";
             int pos = ReportName.LastIndexOf("\\");
             if (pos > 1) ReportPath = ReportName.Substring(0, pos + 1);
 
-            StreamReader sr;
+            StreamReader sr = null;
             bool ok;
 
             try
@@ -95,13 +95,14 @@ namespace GarleLia
                         arrCellItems.Add(new CWExcelDataItem("TABLE", data[1], data[2], extdata, false));
                     }
                     if (data[0] == "COPY" && data.Length >= 3)
-                        arrCellItems.Add(new CWExcelDataItem("COPY", data[1], data[2], data[3], false));
+                        arrCellItems.Add(new CWExcelDataItem("COPY", data[1], data[2], data.Length > 3 ? data[3] : "", false));
                 }
                 sr.Close();
                 ok = true;
             }
             catch (Exception er)
             {
+                if (sr != null) sr.Close();
                 MessageBox.Show("An error ocurred whilst processing the report:\n\n" + er.Message, "Error processing report");
                 Application.DoEvents();
                 ok = false;
@@ -177,10 +178,12 @@ namespace GarleLia
                 {
                     case CWReportPeriodEnum.ThisFY:
                         StartDate = fSOFY;
+                        if (StartDate > DateTime.Today) StartDate = StartDate.AddYears(-1);
                         EndDate = StartDate.AddYears(1).AddDays(-1);
                         break;
                     case CWReportPeriodEnum.LastFY:
                         StartDate = fSOFY.AddYears(-1);
+                        if (fSOFY > DateTime.Today) StartDate = StartDate.AddYears(-1);
                         EndDate = StartDate.AddYears(1).AddDays(-1);
                         break;
                     case CWReportPeriodEnum.ThisQtr:
@@ -225,8 +228,8 @@ namespace GarleLia
                     if (datecomparison != "") datecomparison += " AND ";
                     datecomparison += DateField + " <= #" + EndDate.ToString("MM/dd/yyyy") + "#";
                 }
-                DateRangeSQL_AND = " AND " + datecomparison;
-                DateRangeSQL_WHERE = " WHERE " + datecomparison;
+                DateRangeSQL_AND = datecomparison == "" ? "" : " AND " + datecomparison;
+                DateRangeSQL_WHERE = datecomparison == "" ? "" : " WHERE " + datecomparison;
             }
 
             if (CWCore.KillProcess("EXCEL", true))
@@ -246,9 +249,12 @@ namespace GarleLia
             catch (Exception)
             {
                 MessageBox.Show("Unable to start Microsoft Excel, or file '" + ExcelFileName + "' not found.", "Error creating report");
+                excelApp.Quit();
                 return;
             }
 
+            try
+            {
             foreach (Excel.Worksheet excelWorksheet in excelWorkbook.Worksheets)
             {
                 int blankrowcount = 0;
@@ -371,6 +377,13 @@ namespace GarleLia
                     }
                 }
             }
+            }
+            catch (Exception)
+            {
+                excelWorkbook.Close(false, null, null);
+                excelApp.Quit();
+                throw;
+            }
 
             String returnpath = SaveAsPath + ReportName.Substring(ReportPath.Length) + "_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".xls";
             excelWorkbook.SaveAs(returnpath, Excel.XlFileFormat.xlWorkbookNormal, null, null, false, false, Excel.XlSaveAsAccessMode.xlShared, false, false, null, null, null);
@@ -438,6 +451,7 @@ namespace GarleLia
         {
             String returnvalue = "";
 
+            if (FieldData == "") return returnvalue;
             if (FieldData.Substring(0, 1) == "[")
             {
                 String realdata = FieldData.Substring(1, FieldData.Length - 2);
