@@ -56,6 +56,7 @@ namespace GarleLia
 					g.DrawLine(GridLine,x,y,x+1,y);
 					}
 				}
+			GridLine.Dispose();
 			if (AfterPaint!=null)
 				{
 				CWGridPaintEventArgs args=new CWGridPaintEventArgs();
