@@ -66,10 +66,10 @@ namespace GarleLia
 			}
 			else
 			{
-				if (it.TextColor!=Color.Transparent) fg=new SolidBrush(it.TextColor);
+				if (it.TextColor!=Color.Transparent) { fg.Dispose(); fg=new SolidBrush(it.TextColor); }
 				// Painting the control's back color over the highlight drawn by DrawBackground
 				// keeps a non-selectable item from looking selected.
-				if (!it.Selectable) e.Graphics.FillRectangle(new SolidBrush(this.BackColor),e.Bounds);
+				if (!it.Selectable) using (var bb=new SolidBrush(this.BackColor)) e.Graphics.FillRectangle(bb,e.Bounds);
 				// The indent shifts both image and text; for example, an indent of 10 puts the
 				// image at Left+12 and the text at Left+30, and the text width shrinks by 30.
 				Rectangle r=new Rectangle(e.Bounds.Left+20+it.ItemIndent,e.Bounds.Top,e.Bounds.Width-(20+it.ItemIndent),e.Bounds.Height);
@@ -81,6 +81,9 @@ namespace GarleLia
 				}
 				else e.Graphics.DrawString(it.ItemText,e.Font,fgns,r,rects);
 			}
+			fg.Dispose();
+			fgns.Dispose();
+			rects.Dispose();
 		}
 
 		public int FindObject(object obj)
