@@ -85,8 +85,9 @@ namespace GarleLia
 				if (BackBrush!=null)
 					{
 					g.FillEllipse(BackBrush,r);
+					BackBrush.Dispose();
 					}
-				g.DrawEllipse(new Pen(fPenColor),r);
+				using (Pen CirclePen=new Pen(fPenColor)){g.DrawEllipse(CirclePen,r);}
 				}
 		}
 		#endregion
