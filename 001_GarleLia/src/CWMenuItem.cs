@@ -15,7 +15,7 @@ namespace GarleLia
         public Bitmap BackBmp
         {
             get { return fBackBmp; }
-            set { fBackBmp = value; if (fBackBmp == null) fBackBrush = new SolidBrush(Color.White); else fBackBrush = new TextureBrush(fBackBmp, System.Drawing.Drawing2D.WrapMode.Tile); this.Invalidate(); }
+            set { fBackBmp = value; if (fBackBrush != null) fBackBrush.Dispose(); if (fBackBmp == null) fBackBrush = new SolidBrush(Color.White); else fBackBrush = new TextureBrush(fBackBmp, System.Drawing.Drawing2D.WrapMode.Tile); this.Invalidate(); }
 
         }
 
@@ -45,6 +45,11 @@ namespace GarleLia
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && fBackBrush != null)
+            {
+                fBackBrush.Dispose();
+                fBackBrush = null;
+            }
             base.Dispose(disposing);
         }
 
@@ -72,10 +77,14 @@ namespace GarleLia
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
             sf.FormatFlags |= StringFormatFlags.DirectionRightToLeft | StringFormatFlags.DirectionVertical;
-            gfx.DrawString(SideName, new Font("Rockwell", 12, FontStyle.Bold), Brushes.White, trect2, sf);
+            Font sideFont = new Font("Rockwell", 12, FontStyle.Bold);
+            gfx.DrawString(SideName, sideFont, Brushes.White, trect2, sf);
+            sideFont.Dispose();
+            sf.Dispose();
 
             Pen tp = new Pen(Color.Black, 2f);
             gfx.DrawRectangle(tp, trect);
+            tp.Dispose();
         }
 
         private void buttonMouseLeave(object sender, EventArgs e)
@@ -118,7 +127,7 @@ namespace GarleLia
             b1.Click += new System.EventHandler(this.buttonClick);
             b1.Enabled = IsEnabled;
 
-            if (this.Enabled)
+            if (this.Enabled && IsEnabled)
             {
                 b1.BackColor = Color.PowderBlue;
                 b1.ForeColor = Color.Black;
