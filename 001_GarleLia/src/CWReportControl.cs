@@ -190,6 +190,10 @@ namespace GarleLia
 					lvReport.Columns[c].Width = 0;
 				cd.TotalDouble = 0;
 				cd.TotalInt = 0;
+				cd.SubTotalDouble = 0;
+				cd.SubTotalInt = 0;
+				cd.SumSubTotalDouble = 0;
+				cd.SumSubTotalInt = 0;
 				cd.PrevEntry = "";
 			}
 			lvReport.Items.Clear();
@@ -201,10 +205,12 @@ namespace GarleLia
 			{
 				case CWReportPeriodEnum.ThisFY:
 					reportSettings.StartDate = SOFY;
+					if (reportSettings.StartDate > DateTime.Today) reportSettings.StartDate = reportSettings.StartDate.AddYears(-1);
 					reportSettings.EndDate = reportSettings.StartDate.AddYears(1).AddDays(-1);
 					break;
 				case CWReportPeriodEnum.LastFY:
 					reportSettings.StartDate = SOFY.AddYears(-1);
+					if (SOFY > DateTime.Today) reportSettings.StartDate = reportSettings.StartDate.AddYears(-1);
 					reportSettings.EndDate = reportSettings.StartDate.AddYears(1).AddDays(-1);
 					break;
 				case CWReportPeriodEnum.ThisQtr:
@@ -237,7 +243,7 @@ namespace GarleLia
 			{
 				DateRangeSQL = reportSettings.DateField + " >= #" + reportSettings.StartDate.ToString("MM/dd/yyyy") + "#";
 				if (reportSettings.EndDate == CWSystem2.CWDateTime.UnassignedDate)
-					DateRange = reportSettings.StartDate.ToString("dd-MMM-yyyy") + "onwards.";
+					DateRange = reportSettings.StartDate.ToString("dd-MMM-yyyy") + " onwards.";
 				else
 					DateRange = reportSettings.StartDate.ToString("dd-MMM-yyyy") + 
 						" to " + reportSettings.EndDate.ToString("dd-MMM-yyyy");
@@ -254,8 +260,8 @@ namespace GarleLia
 			if (reportSettings.DateField == "")
 				DateRangeSQL = "";
 			reportSettings.DateRange = DateRange;
-			reportSettings.DateRangeSQL_AND = " AND " + DateRangeSQL;
-			reportSettings.DateRangeSQL_WHERE = " WHERE " + DateRangeSQL;
+			reportSettings.DateRangeSQL_AND = (DateRangeSQL == "") ? "" : " AND " + DateRangeSQL;
+			reportSettings.DateRangeSQL_WHERE = (DateRangeSQL == "") ? "" : " WHERE " + DateRangeSQL;
 			if (reportSettings.EndDate == CWSystem2.CWDateTime.UnassignedDate)
 				reportSettings.EndDate = DateTime.MaxValue;
 			ChangeSETVariables();
@@ -349,6 +355,8 @@ namespace GarleLia
 				{
 					DataRow row = ds.Tables[0].Rows[iRow];
 					arrData = new ArrayList();
+					int[] rowInt = new int[reportSettings.arrCols.Count];
+					double[] rowDouble = new double[reportSettings.arrCols.Count];
 					for (int colnum = 0; colnum < reportSettings.arrCols.Count; colnum++)
 					{
 						BlankZeroAmounts = false;
@@ -366,6 +374,7 @@ namespace GarleLia
 								totentry = "";
 							cd.TotalInt += ientry;
 							cd.SubTotalInt += ientry;
+							rowInt[colnum] = ientry;
 						}
 						if (cd.Format == "C")
 						{
@@ -375,6 +384,7 @@ namespace GarleLia
 								totentry = "";
 							cd.TotalDouble += fentry;
 							cd.SubTotalDouble += fentry;
+							rowDouble[colnum] = fentry;
 						}
 						if (cd.Format == "A")
 						{
@@ -388,6 +398,7 @@ namespace GarleLia
 								totentry = "";
 							cd.TotalDouble += fentry;
 							cd.SubTotalDouble += fentry;
+							rowDouble[colnum] = fentry;
 						}
 						if (cd.Format == "D")
 						{
@@ -427,6 +438,10 @@ namespace GarleLia
 						{
 							CWReportColumnData cd = (CWReportColumnData)reportSettings.arrCols[iCol];
 							cd.PrevEntry = (string)arrLast[iCol];
+							cd.TotalInt -= rowInt[iCol];
+							cd.SubTotalInt -= rowInt[iCol];
+							cd.TotalDouble -= rowDouble[iCol];
+							cd.SubTotalDouble -= rowDouble[iCol];
 						}
 					}
 					Application.DoEvents();
@@ -518,7 +533,7 @@ namespace GarleLia
 					}
 					if (cd.TotalFlag == "P")
 					{
-						totentry = lvReport.Items[lvReport.Items.Count-1].SubItems[colnum].Text;
+						totentry = lvReport.Items[lvReport.Items.Count - (allproc ? 2 : 1)].SubItems[colnum].Text;
 					}
 					if (cd.TotalFlag == "S")
 					{
@@ -958,10 +973,11 @@ namespace GarleLia
 		private bool DoLoadReport()
 		{
 			reportSettings = new CWReportSettings();
+			StreamReader streamReader = null;
 			try
 			{
 				string fileName = fTemplateFolder + ReportName + ".rep";				
-				StreamReader streamReader = new StreamReader(fileName);
+				streamReader = new StreamReader(fileName);
 				if (streamReader == null)
 				{
 					// FILE NOT FOUND
@@ -1137,7 +1153,7 @@ namespace GarleLia
 
 						Variables = vars;
 
-						if (!dontChangeQuery)
+						if (!dontChangeQuery && rv.VarName != "")
 						{
 							reportSettings.SELECT_query = reportSettings.SELECT_query.Replace(rv.VarName,resultVal);
 							reportSettings.WHERE_query = reportSettings.WHERE_query.Replace(rv.VarName,resultVal);
@@ -1178,6 +1194,11 @@ namespace GarleLia
 			{
 				MessageBox.Show(err.Message);
 				return false;
+			}
+			finally
+			{
+				if (streamReader != null)
+					streamReader.Close();
 			}
 		}
 		#endregion
@@ -1422,8 +1443,8 @@ namespace GarleLia
 		
 		private void btnPrint_Click(object sender, System.EventArgs e)
 		{
-			printDialog1.ShowDialog();
-			printDocument1.Print();
+			if (printDialog1.ShowDialog() == DialogResult.OK)
+				printDocument1.Print();
 		}
 
 		int CurrentPrintLine = 0;
@@ -1532,6 +1553,7 @@ namespace GarleLia
 						if (foundFirstColumn)
 						{
 							y_pos += tHeight;
+							++count;
 							x_pos += (int)((double)16 * scaler);
 							if (!lvReport.Items[CurrentPrintLine].Font.Bold)
 								thisFont = printFont;
@@ -1630,8 +1652,8 @@ namespace GarleLia
 						for (int c=0; c < reportSettings.arrCols.Count; c++)
 						{
 							CWReportColumnData cd = (CWReportColumnData)reportSettings.arrCols[c];
-							varval = varval.Replace("<COL#" + c.ToString() + ">",thisLine.SubItems[c].Text);
-							varval = varval.Replace("<COL:" + cd.Name + ">",thisLine.SubItems[c].Text);
+							varval = varval.Replace("<COL#" + c.ToString() + ">",thisLine.SubItems[c].Text.Replace("'","''"));
+							varval = varval.Replace("<COL:" + cd.Name + ">",thisLine.SubItems[c].Text.Replace("'","''"));
 						}
 						varArray[i] = varname + "=" + varval;
 					}
@@ -1828,7 +1850,7 @@ namespace GarleLia
 						{
 							string celltext = thisListItem.SubItems[colnum].Text.Replace("£","");
 							if (celltext.IndexOf(",")>-1)
-								thisLine = thisLine + "\"" + celltext + "\",";
+								thisLine = thisLine + "\"" + celltext.Replace("\"","\"\"") + "\",";
 							else
 								thisLine = thisLine + celltext + ",";
 						}
