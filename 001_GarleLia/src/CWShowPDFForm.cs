@@ -95,9 +95,11 @@ namespace GarleLia
 		{
 			// The form is never shown; the ActiveX control only needs to exist for loading and
 			// printing.
-			CWShowPDFForm a = new CWShowPDFForm();
-			a.Filename = filename;
-			a.Print();
+			using (CWShowPDFForm a = new CWShowPDFForm())
+			{
+				a.Filename = filename;
+				a.Print();
+			}
 		}
 
 		private void axAcroPDF1_OnError(object sender, System.EventArgs e)
