@@ -106,7 +106,8 @@ namespace GarleLia
 			}
 		}
 
-		private System.Drawing.Font fBarFont = new System.Drawing.Font(Control.DefaultFont, System.Drawing.FontStyle.Bold); 
+		private static readonly System.Drawing.Font fDefaultBarFont = new System.Drawing.Font(Control.DefaultFont, System.Drawing.FontStyle.Bold);
+		private System.Drawing.Font fBarFont = fDefaultBarFont; 
 		public System.Drawing.Font BarFont 
 		{
 			get {
@@ -195,8 +196,8 @@ namespace GarleLia
 
 			System.Drawing.Font drawFont = this.BarFont;
 			// Font has no == overload, so the set's font is used only when BarFont holds the
-			// Control.DefaultFont instance itself.
-			if (drawFont == Control.DefaultFont)
+			// Control.DefaultFont instance itself or the default bar font instance.
+			if (drawFont == Control.DefaultFont || drawFont == fDefaultBarFont)
 				if (Parent!=null)
 					drawFont = Parent.BarFont;
 
@@ -208,25 +209,30 @@ namespace GarleLia
 			// A disabled panel uses its own disabled color and ignores the parent set.
 			if (this.Enabled)
 			{
-				LinearGradientBrush barBrush = new LinearGradientBrush(new Point(0, 0), new Point(0, 18), TopColor, BottomColor);
-				e.Graphics.FillRectangle(barBrush, new Rectangle(0, 0, Width, 18));
+				using (LinearGradientBrush barBrush = new LinearGradientBrush(new Point(0, 0), new Point(0, 18), TopColor, BottomColor))
+					e.Graphics.FillRectangle(barBrush, new Rectangle(0, 0, Width, 18));
 			}
 			else
 			{
-				SolidBrush B = new SolidBrush(this.fBarColorDisabled);
-				e.Graphics.FillRectangle(B, new Rectangle(0, 0, Width, 18));
+				using (SolidBrush B = new SolidBrush(this.fBarColorDisabled))
+					e.Graphics.FillRectangle(B, new Rectangle(0, 0, Width, 18));
 			}
 			// Lines at y 18 and 19 close the bar; the caption box is 20 high, starts at Indent and
 			// loses Indent from its width, e.g. Indent 8 on a 200-wide panel gives 192.
-			e.Graphics.DrawLine(new Pen(Color.Black, 1), 0, 18, Width, 18);
-			e.Graphics.DrawLine(new Pen(Color.Silver, 1), 0, 19, Width, 19);
+			using (Pen blackPen = new Pen(Color.Black, 1))
+				e.Graphics.DrawLine(blackPen, 0, 18, Width, 18);
+			using (Pen silverPen = new Pen(Color.Silver, 1))
+				e.Graphics.DrawLine(silverPen, 0, 19, Width, 19);
 			
-			StringFormat StringF = new StringFormat();
+			using (StringFormat StringF = new StringFormat())
+			using (SolidBrush textBrush = new SolidBrush(drawFontColor))
+			{
 			StringF.LineAlignment = StringAlignment.Center;
 			StringF.Trimming = StringTrimming.EllipsisCharacter;
-			e.Graphics.DrawString(this.BarText, drawFont, new SolidBrush(drawFontColor),
+			e.Graphics.DrawString(this.BarText, drawFont, textBrush,
 				new Rectangle(Indent, 0, Width - Indent, 20),
 				StringF);
+			}
 		}
 
 		private void CWTabBase_Resize(object sender, EventArgs e)
