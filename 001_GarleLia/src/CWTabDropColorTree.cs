@@ -763,7 +763,7 @@ namespace GarleLia {
 			if(fAddRootNode) {
 				tnRoot = new TreeNode(fRootNodeText);
 				// ID -1 marks the root as a group. With UpdateDatabase on, a drop onto it writes
-				// -1 as the parent ID.
+				// 0, the top level, as the parent ID.
 				tnRoot.Tag = new CWTabTag(true, -1, RootNodeObject);
 				tnRoot.ImageIndex = fRootNodeImageIndex;
 				tnRoot.SelectedImageIndex = fRootNodeImageIndex;
@@ -864,9 +864,15 @@ namespace GarleLia {
 			}
 
 			// Otherwise... M-O-V-E
+			// A node cannot be placed inside its own subtree.
+			for(TreeNode tnUp = hit.Node; tnUp != null; tnUp = tnUp.Parent) {
+				if(tnUp == tnMove) return;
+			}
 			if(tnMove.Parent != null) {
 				// The node is detached from its old parent before being added under the target.
 				tnMove.Parent.Nodes.Remove(tnMove);
+			} else {
+				tvView.Nodes.Remove(tnMove);
 			}
 			// Under AllowAll or a handler's approval, the target can be an item, and the moved
 			// node then becomes that item's child.
@@ -875,17 +881,18 @@ namespace GarleLia {
 			// Check if the update database flag is set
 			if(fUpdateDatabase) {
 				string SQLUpdate;
+				int parentID = (tagP.NodeID == -1) ? 0 : tagP.NodeID;
 				// The table is chosen by the moved node's kind. The new parent ID always comes
 				// from the target's tag.
 				if(tagM.ClassNode) {
 					SQLUpdate = "UPDATE " +
 						DBConnection.Classes.TableName + " SET " +
-						DBConnection.Classes.ParentField + " = " + tagP.NodeID +
+						DBConnection.Classes.ParentField + " = " + parentID +
 						" WHERE " + DBConnection.Classes.IDField + " = " + tagM.NodeID;
 				} else {
 					SQLUpdate = "UPDATE " +
 						DBConnection.Items.TableName + " SET " +
-						DBConnection.Items.ParentField + " = " + tagP.NodeID +
+						DBConnection.Items.ParentField + " = " + parentID +
 						" WHERE " + DBConnection.Items.IDField + " = " + tagM.NodeID;
 				}
 
@@ -899,9 +906,9 @@ namespace GarleLia {
 			}
 
 			// Check if the underlying collection needs updating
-			if(fUpdateCollections && DBConnection.ItemCollection != null && DBConnection.ClassCollection != null) {
+			if(fUpdateCollections && DBConnection.ItemCollection != null && DBConnection.ClassCollection != null && tagP.Data != null) {
 				// Uses the Data of both tags, which only collection-loaded nodes and the root node
-				// carry.
+				// carry. Skipped when the target has no Data, as the root has without a RootNodeObject.
 				tagM.Data.SetParent(tagP.Data.ID);
 				tagM.Data.Save("Parent");
 			}
@@ -986,9 +993,9 @@ namespace GarleLia {
 			// the control's right edge so the highlight spans the row.
 			Rectangle boundsWholeLine = new Rectangle(boundsWhole.Left, e.Bounds.Top, this.ClientRectangle.Width - e.Bounds.Left, e.Bounds.Height);
 			if((e.State & TreeNodeStates.Selected) == TreeNodeStates.Selected) {
-				e.Graphics.FillRectangle(new SolidBrush(Color.Silver), boundsWholeLine);
+				e.Graphics.FillRectangle(Brushes.Silver, boundsWholeLine);
 			} else {
-				e.Graphics.FillRectangle(new SolidBrush(Color.White), boundsWholeLine);
+				e.Graphics.FillRectangle(Brushes.White, boundsWholeLine);
 			}
 			// Only the background is drawn when the text area begins left of the client edge.
 			if(e.Bounds.Left < 0) return;
@@ -998,7 +1005,8 @@ namespace GarleLia {
 			Brush bColor = new System.Drawing.Drawing2D.LinearGradientBrush(boundsColor, e.Node.BackColor,
 				CWGraphics.MakeDarkColor(e.Node.BackColor), 90f);
 			e.Graphics.FillRectangle(bColor, boundsColor);
-			e.Graphics.DrawRectangle(new Pen(Color.Black, 1), boundsColor);
+			bColor.Dispose();
+			e.Graphics.DrawRectangle(Pens.Black, boundsColor);
 			StringFormat sf = new StringFormat();
 			sf.LineAlignment = StringAlignment.Center;
 
@@ -1042,10 +1050,13 @@ namespace GarleLia {
 
 				// Text starts 18 pixels right of the bounds, past the 16-pixel swatch and its
 				// border, and runs to 2 pixels short of the control's right edge.
-				e.Graphics.DrawString((string)arrSubLines[i], fDraw, new SolidBrush(cDraw),
-					new Rectangle(e.Bounds.Left + 18, ypos, this.ClientRectangle.Width - e.Bounds.Left - 20, yHeight), sf);
+				using(SolidBrush bText = new SolidBrush(cDraw)) {
+					e.Graphics.DrawString((string)arrSubLines[i], fDraw, bText,
+						new Rectangle(e.Bounds.Left + 18, ypos, this.ClientRectangle.Width - e.Bounds.Left - 20, yHeight), sf);
+				}
 				ypos += yHeight;
 			}
+			sf.Dispose();
 		}
 
 		/// <summary>
