@@ -52,7 +52,9 @@ namespace GarleLia {
             // Cleared before setting SelectedIndex, so that this assignment does trigger the first
             // UpdateData.
             IgnoreSelectionChange = false;
-            cbCombo.SelectedIndex = 0;
+            if ( cbCombo.Items.Count > 0 ) {
+                cbCombo.SelectedIndex = 0;
+            }
             return true;
         }
 
@@ -152,7 +154,9 @@ namespace GarleLia {
             Graphics g = p.Graphics;
 
             if ( data == null || selOption == null ) {
-                g.DrawString( "No data loaded.", this.Font, new SolidBrush( this.ForeColor ), 4.0f, 41.0f + 4.0f );
+                using ( SolidBrush brText = new SolidBrush( this.ForeColor ) ) {
+                    g.DrawString( "No data loaded.", this.Font, brText, 4.0f, 41.0f + 4.0f );
+                }
                 return;
             }
             string[] aHeadings;
@@ -174,7 +178,9 @@ namespace GarleLia {
             sf.LineAlignment = StringAlignment.Center;
 
             // The silver band starts at y 41, the top edge of the ListView, and is 15 pixels high.
-            p.Graphics.FillRectangle( new SolidBrush( Color.Silver ), new Rectangle( 0, 41, this.ClientRectangle.Width, 15 ) );
+            using ( SolidBrush brBand = new SolidBrush( Color.Silver ) ) {
+                p.Graphics.FillRectangle( brBand, new Rectangle( 0, 41, this.ClientRectangle.Width, 15 ) );
+            }
             
             for ( int h = 0; h < aHeadings.Length; h++ ) {
                 p.Graphics.DrawString( aHeadings[h], this.Font, br, new Rectangle( x, 41, cw, 14 ), sf );
@@ -182,6 +188,11 @@ namespace GarleLia {
                 p.Graphics.DrawLine( pn2, x + 2, 41 + 14, x + cw - 2, 41 + 14 );
                 x += cw;
             }
+
+            br.Dispose();
+            pn.Dispose();
+            pn2.Dispose();
+            sf.Dispose();
         }
 
         protected override void Dispose( bool disposing ) {
