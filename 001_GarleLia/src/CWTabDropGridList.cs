@@ -95,6 +95,9 @@ namespace GarleLia
 				}
 				curPos += 14;
 			}
+			head.Dispose();
+			body.Dispose();
+			format.Dispose();
 		}
 	}
 
