@@ -801,6 +801,10 @@ namespace GarleLia
 
 			AwaitingDrag = false;
 
+			for (TreeNode n = tvhti.Node.Parent; n != null; n = n.Parent)
+				if (n == nodeOriginal)
+					return;
+
 			CWTabDropTreeMovedEventArgs args = new CWTabDropTreeMovedEventArgs(nodeOriginal, tvhti.Node);
 
 			CWTabTag tagto = tvhti.Node.Tag as CWTabTag;
@@ -846,25 +850,28 @@ namespace GarleLia
 			// below.
 			if (nodeOriginal.Parent != null)
 				nodeOriginal.Parent.Nodes.Remove(nodeOriginal);
+			else
+				tvView.Nodes.Remove(nodeOriginal);
 
 			tvhti.Node.Nodes.Add(nodeOriginal);
 
 			// The dragged node's kind picks the table that gets its new parent ID; a drop onto the
-			// root writes -1.
+			// root writes 0, the top level.
 			if (UpdateDatabase == true)
 			{
 				String strSQL;
+				int parentID = (tagto.NodeID == -1) ? 0 : tagto.NodeID;
 
 				if (tagfrom.ClassNode)
 				{
 					strSQL = "UPDATE " + DBConnection.Classes.TableName +
-						" SET " + DBConnection.Classes.ParentField + " = " + tagto.NodeID +
+						" SET " + DBConnection.Classes.ParentField + " = " + parentID +
 						" WHERE " + DBConnection.Classes.IDField + " = " + tagfrom.NodeID;
 				}
 				else
 				{
 					strSQL = "UPDATE " + DBConnection.Items.TableName +
-						" SET " + DBConnection.Items.ParentField + " = " + tagto.NodeID +
+						" SET " + DBConnection.Items.ParentField + " = " + parentID +
 						" WHERE " + DBConnection.Items.IDField + " = " + tagfrom.NodeID;
 				}
 
@@ -876,7 +883,7 @@ namespace GarleLia
 
 			// Runs only when both collections exist; the dragged object's parent becomes the
 			// target data's ID, and only its Parent field is saved.
-			if (UpdateCollections == true && DBConnection.ItemCollection != null && DBConnection.ClassCollection != null)
+			if (UpdateCollections == true && DBConnection.ItemCollection != null && DBConnection.ClassCollection != null && tagto.Data != null)
 			{
 				tagfrom.Data.SetParent(tagto.Data.ID);
 				tagfrom.Data.Save("Parent");
