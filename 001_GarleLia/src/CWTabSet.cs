@@ -182,6 +182,12 @@ namespace GarleLia
 			if (Tab!=null)
 				{
 				Tab.RequestSort-=new EventHandler(tab_OnRequestSort);
+				if (Tab==fSelectedTab)
+					{
+					fSelectedTab=null;
+					SortControls();
+					if (arrTabs.Count>0){fSelectedTab=(CWTabBase)arrTabs[0];}
+					}
 				SortControls();
 				}
 			}
