@@ -150,6 +150,7 @@ namespace GarleLia
 			// The bounds check comes before any change, so a bad index leaves both the panel and
 			// the list untouched.
 			if (index<0 || index>=Templates.Count){throw new ArgumentOutOfRangeException("Index value is invalid");}
+			if (Templates[index]==selControl){SelectedControl=null;}
 			pnlDrawArea.Controls_Remove(Templates[index]);
 
 			Templates.RemoveAt(index);
@@ -161,6 +162,7 @@ namespace GarleLia
 
 		public void Remove(CWTemplateControl ctrl)
 			{
+			if (ctrl==selControl){SelectedControl=null;}
 			pnlDrawArea.Controls_Remove(ctrl);
 			Templates.Remove(ctrl);
 			ResetControls();
@@ -176,6 +178,7 @@ namespace GarleLia
 				{
 				pnlDrawArea.Controls_Remove(Templates[c]);
 				}
+			SelectedControl=null;
 			Templates.Clear();
 			this.Invalidate();
 			}
