@@ -110,6 +110,7 @@ namespace GarleLia
 			// The background fill comes first so that the template drawing sits on the selection
 			// colour.
 			e.Graphics.FillRectangle(b, ClientRectangle);
+			b.Dispose();
 			if (fTemplate != null)
 				fTemplate.DrawFromTemplate(e.Graphics, ClientRectangle);
 		}
