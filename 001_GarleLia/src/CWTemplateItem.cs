@@ -269,20 +269,21 @@ namespace GarleLia
             switch (this.type)
             {
                 case CWTemplateItemType.Text:
-                    g.DrawString(finaltext, font, new SolidBrush(color), rr, fmt);
+                    using (SolidBrush b = new SolidBrush(color)) { g.DrawString(finaltext, font, b, rr, fmt); }
                     break;
                 case CWTemplateItemType.Fill:
-                    g.FillRectangle(new SolidBrush(color), rr);
+                    using (SolidBrush b = new SolidBrush(color)) { g.FillRectangle(b, rr); }
                     break;
                 case CWTemplateItemType.Image:
                     // Any failure to load or draw the file, such as a bad path, is swallowed, so
                     // the item simply draws nothing.
                     try
                     {
-                        Bitmap bm = new Bitmap(finaltext);
+                        using (Bitmap bm = new Bitmap(finaltext))
                         if (alpha < 255)
                         {
-                            Bitmap bm2 = new Bitmap(bm.Width, bm.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                            using (Bitmap bm2 = new Bitmap(bm.Width, bm.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+                            {
                             
                             // For .ico files the top-left pixel's colour becomes the key colour;
                             // other files use Color.Transparent. The extension test ignores case.
@@ -312,6 +313,7 @@ namespace GarleLia
                             }
                             // The whole source bitmap is scaled into rr.
                             g.DrawImage(bm2, rr, new Rectangle(0, 0, bm2.Width, bm2.Height), GraphicsUnit.Pixel);
+                            }
                         }
                         else
                         {
@@ -325,10 +327,10 @@ namespace GarleLia
                 case CWTemplateItemType.Line:
                     // Draws from the rectangle's top-left corner to its bottom-right corner, so
                     // the line's direction follows the signs of the parsed width and height.
-                    g.DrawLine(new Pen(this.color, this.lineWidth), rr.Left, rr.Top, rr.Right, rr.Bottom);
+                    using (Pen p = new Pen(this.color, this.lineWidth)) { g.DrawLine(p, rr.Left, rr.Top, rr.Right, rr.Bottom); }
                     break;
                 case CWTemplateItemType.Rectangle:
-                    g.DrawRectangle(new Pen(this.color, this.lineWidth), rr);
+                    using (Pen p = new Pen(this.color, this.lineWidth)) { g.DrawRectangle(p, rr); }
                     break;
             }
         }
