@@ -94,9 +94,9 @@ namespace GarleLia
 			
 			e.DrawBackground();
 			Item.DrawFromTemplate(e.Graphics, e.Bounds);
-			// This is an equality test, so the focus rectangle appears only when Selected is the
-			// sole state flag.
-			if (e.State == DrawItemState.Selected)
+			// This is a flag test, so the focus rectangle is requested whenever Selected is among
+			// the state flags.
+			if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 				e.DrawFocusRectangle();
 		}
 
