@@ -357,14 +357,17 @@ namespace GarleLia
 			Rectangle r = new Rectangle(0,  0, Width, Height);
 			int barh = Height - 18;
 			if (!ShowTime) barh = Height - 6;
-			g.FillRectangle(new SolidBrush(BackColor), r);
-			g.FillRectangle(new SolidBrush(ScaleBackColor), new Rectangle(12, 16, Width - 24, barh - 16));
+			using (SolidBrush fb = new SolidBrush(BackColor))
+				g.FillRectangle(fb, r);
+			using (SolidBrush fb = new SolidBrush(ScaleBackColor))
+				g.FillRectangle(fb, new Rectangle(12, 16, Width - 24, barh - 16));
 			int x1, x2, i;
 			for (i = 0; i < Sections.Count; i++)
 			{
 				x1 = GetXPos(Sections[i].StartTime);
 				x2 = GetXPos(Sections[i].EndTime);
-				g.FillRectangle(new SolidBrush(Sections[i].RangeColor), new Rectangle(x1, 0, x2 - x1, Height));
+				using (SolidBrush fb = new SolidBrush(Sections[i].RangeColor))
+					g.FillRectangle(fb, new Rectangle(x1, 0, x2 - x1, Height));
 			}
 			int x;
 			for (int l = StartHour; l <= EndHour; l++)
@@ -403,8 +406,14 @@ namespace GarleLia
 				string bto = string.Format("{0:00}:{1:00} - {2:00}:{3:00}", Bar.StartTime.Hours, Bar.StartTime.Minutes, Bar.EndTime.Hours, Bar.EndTime.Minutes);
 				// Drawn with the bar's own brush, so the text takes the red, yellow or green state
 				// colour.
-				g.DrawString(bto, new Font(Font, FontStyle.Bold), bb, new Rectangle(0, Height-18, Width, 18), fmt);
+				using (Font bf = new Font(Font, FontStyle.Bold))
+					g.DrawString(bto, bf, bb, new Rectangle(0, Height-18, Width, 18), fmt);
 			}
+			bb.Dispose();
+			fmt.Dispose();
+			b.Dispose();
+			s.Dispose();
+			p.Dispose();
 		}
 
 		/// <summary>
