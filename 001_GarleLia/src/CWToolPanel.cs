@@ -15,7 +15,7 @@ namespace GarleLia {
         protected string fTabText = "";
         protected Font fTextFont = new Font( "System", 8.0f );
         /// <summary>
-        /// Overwritten with the current width on every size change.
+        /// Overwritten with the current width on every size change while expanded.
         /// </summary>
         protected int fFullWidth = 16;
         protected int fMiniWidth = 16;
@@ -90,6 +90,9 @@ namespace GarleLia {
             // After rotation the bitmap is 17 wide and 64 tall, so it fits the collapsed strip.
             fMiniWidth = 4 + (int)sizef.Height;
 
+            if ( bmp != null ) {
+                bmp.Dispose();
+            }
             bmp = new Bitmap( w, fMiniWidth, g );
             Graphics gb = Graphics.FromImage( bmp );
 
@@ -98,8 +101,12 @@ namespace GarleLia {
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
 
-            gb.DrawString( TabText, this.Font, new SolidBrush( Color.Black ), 2.0f, 2.0f );
-            gb.DrawRectangle( new Pen( this.ForeColor, 1.0f ), new Rectangle( 0, 0, w - 1, fMiniWidth - 1 ) );
+            using ( SolidBrush brush = new SolidBrush( Color.Black ) ) {
+                gb.DrawString( TabText, TextFont, brush, 2.0f, 2.0f );
+            }
+            using ( Pen pen = new Pen( this.ForeColor, 1.0f ) ) {
+                gb.DrawRectangle( pen, new Rectangle( 0, 0, w - 1, fMiniWidth - 1 ) );
+            }
             gb.Dispose();
 
             // Rotate270FlipNone turns the image so the text reads from bottom to top.
@@ -119,7 +126,9 @@ namespace GarleLia {
         }
 
         private void CWToolPanel_SizeChanged( object sender, EventArgs e ) {
-            fFullWidth = this.Size.Width;
+            if ( fShowing ) {
+                fFullWidth = this.Size.Width;
+            }
 
             this.Invalidate();
         }
