@@ -250,7 +250,7 @@ namespace CWProfiler {
 				}
 				if (sParamName == "?else") {
 					if (IfStackList.Count == 0) throw new Exception("?else without ?if");
-					IfStackList[0] = !(IfStackList[0]);
+					IfStackList[0] = !(IfStackList[0]) && (IfStackList.Count < 2 || IfStackList[1]);
 					WriteOutput = IfStackList[0];
 
 					return ("");
@@ -399,8 +399,8 @@ namespace CWProfiler {
 		}
 
 		protected override string DoGetParam(string ParamName) {
-			if (ParamName == "PublicKey") return (assemblyName.GetPublicKey().ToString());
-			if (ParamName == "PublicKeyToken") return (assemblyName.GetPublicKeyToken().ToString());
+			if (ParamName == "PublicKey") return (KeyToString(assemblyName.GetPublicKey()));
+			if (ParamName == "PublicKeyToken") return (KeyToString(assemblyName.GetPublicKeyToken()));
 			if (ParamName == "CodeBase") return (assemblyName.CodeBase);
 			if (ParamName == "CultureInfo") {
 				if(assemblyName.CultureInfo.IsNeutralCulture) return ("Neutral");
@@ -411,7 +411,7 @@ namespace CWProfiler {
 			if (ParamName == "KeyPair") {
 				if (assemblyName.KeyPair == null) return ("(none)");
 				if (assemblyName.KeyPair.PublicKey == null) return ("(none)");
-				return (assemblyName.KeyPair.PublicKey.ToString());
+				return (KeyToString(assemblyName.KeyPair.PublicKey));
 			}
 			if (ParamName == "ProcessorArchitecture") return (assemblyName.ProcessorArchitecture.ToString());
 			if (ParamName == "Version") return (assemblyName.Version.ToString());
@@ -419,6 +419,11 @@ namespace CWProfiler {
 			if (ParamName == "Name") return (assemblyName.Name);
 
 			return ("(unknown field)");
+		}
+
+		private static string KeyToString(byte[] key) {
+			if (key == null) return ("(none)");
+			return (BitConverter.ToString(key));
 		}
 
 		public override void LoadChildren() {
