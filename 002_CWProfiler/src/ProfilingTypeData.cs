@@ -590,7 +590,7 @@ namespace CWProfiler
 			{
 				foreach (EventInfo thisEvent in EventInfos)
 				{
-                    if (thisEvent.DeclaringType.ToString() == thisType.FullName)
+                    if (thisEvent.DeclaringType.FullName == thisType.FullName)
                     {
                         ProfilingEventData thisEventData = new ProfilingEventData(
                             thisEvent,
@@ -616,7 +616,7 @@ namespace CWProfiler
 			{
 				foreach (FieldInfo thisField in FieldInfos)
 				{
-					if (thisField.DeclaringType.ToString() == thisType.FullName)
+					if (thisField.DeclaringType.FullName == thisType.FullName)
 					{
 						ProfilingFieldData thisFieldData = new ProfilingFieldData(
 							thisField, 
@@ -660,7 +660,7 @@ namespace CWProfiler
 			{
 				foreach (MemberInfo thisMember in ClassMembers)
 				{
-					if (thisMember.DeclaringType.ToString() == thisType.FullName)
+					if (thisMember.DeclaringType.FullName == thisType.FullName)
 					{
 						ProfilingMemberData thisMemberData = new ProfilingMemberData(
 							thisMember, 
@@ -686,7 +686,7 @@ namespace CWProfiler
 			{
 				foreach (MethodInfo thisMethod in ClassMethods)
 				{
-					if (thisMethod.DeclaringType.ToString() == thisType.FullName)
+					if (thisMethod.DeclaringType.FullName == thisType.FullName)
 					{
 						ProfilingMethodData thisMethodData = new ProfilingMethodData(
 							thisMethod,
@@ -757,7 +757,7 @@ namespace CWProfiler
 			{
 				foreach (PropertyInfo thisProperty in ClassProperties)
 				{
-					if (thisProperty.DeclaringType.ToString() == thisType.FullName)
+					if (thisProperty.DeclaringType.FullName == thisType.FullName)
 					{
 						ProfilingPropertyData thisPropertyData = new ProfilingPropertyData(
 							thisProperty,
@@ -880,7 +880,7 @@ namespace CWProfiler
                 }
             }
 
-            if (Properties.Count > 0)
+            if (thisType.GetProperties(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Length > 0)
             {
                 return true;
             }
