@@ -343,7 +343,7 @@ namespace CWReport
 					double d=CWString.StrToDouble(text);
 					if(negative) d=0-d;
 					if(s_format=="C" || d>=0) return string.Format("{0} {1:#,###,##0.00}", this.CurrencySymbol, d);
-					else return "<FONT COLOR=\"Red\">"+string.Format("{0} {1:#,###,##0.00}", this.CurrencySymbol, d)+"<FONT>";
+					else return "<FONT COLOR=\"Red\">"+string.Format("{0} {1:#,###,##0.00}", this.CurrencySymbol, d)+"</FONT>";
 				}
 
 				// Format currency, negative format is ( 0.00)
@@ -392,7 +392,7 @@ namespace CWReport
 					double d=CWString.StrToDouble(text);
 					if(negative) d=0-d;
                     if(s_format=="C" || d>=0) return d.ToString(s_parameter);
-					else return "<FONT COLOR=\"Red\">"+d.ToString(s_parameter)+"<FONT>";
+					else return "<FONT COLOR=\"Red\">"+d.ToString(s_parameter)+"</FONT>";
 				}
 
 				// Format currency, negative format is ( 0.00)
@@ -485,7 +485,7 @@ namespace CWReport
 			stop=false;
 			while(!stop)
 			{
-				int pos=text.IndexOf("*");
+				int pos=text.IndexOfAny(new char[] {'*','/'});
 				if(pos==-1) stop=true;
 				else
 				{
@@ -494,7 +494,7 @@ namespace CWReport
 					double sleft=this.GetLeftOperand(text, ref oppos1);
 					double sright=this.GetRightOperand(text, ref oppos2);
                     
-					double result=sleft*sright;
+					double result=(text[pos]=='*') ? sleft*sright : ((sright!=0) ? sleft/sright : 0);
 					string sRep="";
 					if(oppos1>-1) sRep=text.Substring(0, oppos1+1);
 					sRep=sRep+result.ToString().Replace("-","m");
@@ -528,7 +528,7 @@ namespace CWReport
 			stop=false;
 			while(!stop)
 			{
-				int pos=text.IndexOf("+");
+				int pos=text.IndexOfAny(new char[] {'+','-'});
 				if(pos==-1) stop=true;
 				else
 				{
@@ -537,7 +537,7 @@ namespace CWReport
 					double sleft=this.GetLeftOperand(text, ref oppos1);
 					double sright=this.GetRightOperand(text, ref oppos2);
 					
-					double result=sleft+sright;
+					double result=(text[pos]=='+') ? sleft+sright : sleft-sright;
 					string sRep="";
 					if(oppos1>-1) sRep=text.Substring(0, oppos1+1);
 					sRep=sRep+result.ToString().Replace("-","m");
@@ -706,11 +706,13 @@ namespace CWReport
 				if(f=="N")
 				{
 					int i=CWString.StrToInt(s);
+					if(negative) i=0-i;
 					return i.ToString(sul);
 				}
 				if(f=="C")
 				{
 					double d=CWString.StrToDouble(s);
+					if(negative) d=0-d;
 					return d.ToString(sul);
 				}
 				if(f=="D")
@@ -800,16 +802,19 @@ namespace CWReport
 				if(f=="N")
 				{
 					int i=CWString.StrToInt(s);
+					if(negative) i=0-i;
 					return i.ToString(sul);
 				}
 				if(f=="C")
 				{
 					double d=CWString.StrToDouble(s);
+					if(negative) d=0-d;
 					return d.ToString(sul);
 				}
 				if(f=="F")
 				{
 					double d=CWString.StrToDouble(s);
+					if(negative) d=0-d;
 					return d.ToString(sul);
 				}
 				if(f=="D")
