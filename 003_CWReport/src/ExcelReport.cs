@@ -42,14 +42,15 @@ namespace CWReport
             ReportName = _ReportName;
             Variables = _Variables;
 
-            ReportPath = ReportName;
+            ReportPath = "";
             int i = ReportName.LastIndexOf("\\");
             if (i > 1)
                 ReportPath = ReportName.Substring(0, i + 1);
 
+            StreamReader r = null;
             try
             {
-                StreamReader r = new StreamReader(ReportName + ".rpx");
+                r = new StreamReader(ReportName + ".rpx");
 
                 r.ReadLine(); // skip heading and instructions
                 r.ReadLine(); // skip heading and instructions
@@ -115,7 +116,7 @@ namespace CWReport
                         arrCellItems.Add(new CWExcelDataItem("TABLE", ArrayItems[1], ArrayItems[2], _EXT, false));
                     }
                     if ((ArrayItems[0] == "COPY") && (ArrayItems.Length >= 3))
-                        arrCellItems.Add(new CWExcelDataItem("COPY", ArrayItems[1], ArrayItems[2], ArrayItems[3], false));
+                        arrCellItems.Add(new CWExcelDataItem("COPY", ArrayItems[1], ArrayItems[2], ArrayItems.Length > 3 ? ArrayItems[3] : "", false));
 
                 }
                 r.Close();
@@ -124,6 +125,8 @@ namespace CWReport
             }
             catch (System.Exception exc)
             {
+                if (r != null)
+                    r.Close();
                 System.Windows.Forms.MessageBox.Show("An error ocurred whilst processing the report:\n\n" + exc.Message, "Error processing report");
                 Application.DoEvents();
                 return false;
@@ -255,8 +258,8 @@ namespace CWReport
                     }
                     SQLDateRangeString = SQLDateRangeString + DateField + " <= #" + EndDate.ToString("MM/dd/yyyy") + "#";
                 }
-                DateRangeSQL_AND = " AND " + SQLDateRangeString;
-                DateRangeSQL_WHERE = " WHERE " + SQLDateRangeString;
+                DateRangeSQL_AND = (SQLDateRangeString != "") ? " AND " + SQLDateRangeString : "";
+                DateRangeSQL_WHERE = (SQLDateRangeString != "") ? " WHERE " + SQLDateRangeString : "";
             }
 
             if (CWCore.KillProcess("EXCEL", true))
@@ -276,10 +279,12 @@ namespace CWReport
             } catch (Exception){
                 // Cannot open excel, or file not found
                 MessageBox.Show("Unable to start Microsoft Excel, or file '" + ExcelFileName + "' not found.", "Error creating report");
+                xlApp.Quit();
                 return;
             }
             Application.DoEvents();
 
+            try {
             foreach (Excel.Worksheet sheet in xlWB.Worksheets)
             {
                 int _BlankRowCount = 0;
@@ -397,6 +402,10 @@ namespace CWReport
 
 
             } // end of for each excel sheet
+            } catch (Exception) {
+                xlApp.Quit();
+                throw;
+            }
 
             Application.DoEvents();
             string _NewFileName = SaveAsPath + ReportName.Substring(ReportPath.Length) + "_" +
@@ -466,6 +475,8 @@ namespace CWReport
 
         private string ParseFieldData(string FieldData, ArrayList arrData, DataRow row) {
             string result = "";
+            if (FieldData == "")
+                return (result);
             if (FieldData.Substring(0, 1) == "[") {
                 string MyQuery = FieldData.Substring(1, FieldData.Length - 2);
                 if (CWString.StringStarts(MyQuery, "TEXT:")) {
