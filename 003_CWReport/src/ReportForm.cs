@@ -95,6 +95,10 @@ namespace CWReport
 				}
 				cd.TotalDouble = 0;
 				cd.TotalInt = 0;
+				cd.SubTotalDouble = 0;
+				cd.SubTotalInt = 0;
+				cd.SumSubTotalDouble = 0;
+				cd.SumSubTotalInt = 0;
 				cd.PrevEntry = "";
 				if (cd.Alignment=="L") lvReport.Columns[i].TextAlign = HorizontalAlignment.Left;
 				if (cd.Alignment=="C") lvReport.Columns[i].TextAlign = HorizontalAlignment.Center;
@@ -145,7 +149,7 @@ namespace CWReport
 				DateRangeSQL = report.DateField + " >= #" + report.StartDate.ToString("MM/dd/yyyy") + "#";
 				if (report.EndDate==CWDateTime.UnassignedDate)
 				{
-					DateRange = report.StartDate.ToString("dd-MMM-yyyy") + "onwards.";
+					DateRange = report.StartDate.ToString("dd-MMM-yyyy") + " onwards.";
 				}
 				else
 				{
@@ -170,8 +174,8 @@ namespace CWReport
 			if (report.DateField=="") DateRangeSQL = "";
 
 			report.DateRange = DateRange;
-			report.DateRangeSQL_AND = " AND " + DateRangeSQL;
-			report.DateRangeSQL_WHERE = " WHERE " + DateRangeSQL;
+			report.DateRangeSQL_AND = (DateRangeSQL == "") ? "" : " AND " + DateRangeSQL;
+			report.DateRangeSQL_WHERE = (DateRangeSQL == "") ? "" : " WHERE " + DateRangeSQL;
 			if (report.EndDate==CWDateTime.UnassignedDate) report.EndDate = DateTime.MaxValue;
             
 			ChangeSETVariables();
@@ -274,6 +278,8 @@ namespace CWReport
 					//arrPrevColValue contains all fields as they are before formatting, in order, for returning to the correct value after a column break
 					System.Data.DataRow row = ds.Tables[0].Rows[i];
 					arrData = new System.Collections.ArrayList();
+					int[] rowInt = new int[report.Columns.Count];
+					double[] rowDouble = new double[report.Columns.Count];
 					for (int j=0;j<report.Columns.Count;j++)
 					{
 						BlankZeroAmounts = false;
@@ -303,6 +309,7 @@ namespace CWReport
 							if (BlankZeroAmounts && val==0) dt = "";
 							cd.TotalInt += val;
 							cd.SubTotalInt += val;
+							rowInt[j] = val;
 						}
 
 						if (Format=="C")
@@ -318,6 +325,7 @@ namespace CWReport
 							if (BlankZeroAmounts && val==0) dt = "";
 							cd.TotalDouble += val;
 							cd.SubTotalDouble += val;
+							rowDouble[j] = val;
 						}
 						if (Format=="A")
 						{
@@ -340,6 +348,7 @@ namespace CWReport
 							if (BlankZeroAmounts && val==0) dt = "";
 							cd.TotalDouble += val;
 							cd.SubTotalDouble += val;
+							rowDouble[j] = val;
 						}
 
 						if (Format=="D")
@@ -385,6 +394,10 @@ namespace CWReport
 						{
 							ColumnData cd = (ColumnData)report.Columns[j];
 							cd.PrevEntry = (string)arrPrevColValue[j];
+							cd.TotalInt -= rowInt[j];
+							cd.SubTotalInt -= rowInt[j];
+							cd.TotalDouble -= rowDouble[j];
+							cd.SubTotalDouble -= rowDouble[j];
 						}
 					}
 					else
@@ -425,19 +438,19 @@ namespace CWReport
                         TotalText = lvReport.Items[lvReport.Items.Count - 1].SubItems[j].Text;
                         if (cd.Format == "C")
                         {
-                            double cdval = CWString.StrToDouble(TotalText.Replace("£", ""));
+                            double cdval = CWString.StrToDouble(TotalText.Replace(report.CurrencySymbol, ""));
                             cd.SumSubTotalDouble += cdval;
                         }
                         if (cd.Format == "A")
                         {
                             if (TotalText.IndexOf("(") > -1)
                             {
-                                double cdval = CWString.StrToDouble(TotalText.Replace("£", "").Replace("(", "").Replace(")", ""));
+                                double cdval = CWString.StrToDouble(TotalText.Replace(report.CurrencySymbol, "").Replace("(", "").Replace(")", ""));
                                 cd.SumSubTotalDouble -= cdval;
                             }
                             else
                             {
-                                double cdval = CWString.StrToDouble(TotalText.Replace("£", ""));
+                                double cdval = CWString.StrToDouble(TotalText.Replace(report.CurrencySymbol, ""));
                                 cd.SumSubTotalDouble += cdval;
                             }
                         }
@@ -490,7 +503,7 @@ namespace CWReport
 						}
 					}
 
-					if (cd.TotalFlag=="P")  TotalText = lvReport.Items[lvReport.Items.Count-1].SubItems[j].Text;
+					if (cd.TotalFlag=="P")  TotalText = lvReport.Items[lvReport.Items.Count - (totalRowFlag ? 2 : 1)].SubItems[j].Text;
 
 					if (cd.TotalFlag=="S")
 					{
@@ -585,7 +598,7 @@ namespace CWReport
 				if (CWString.StringStarts(sub,"CR:"))
 				{
 					string text = ProcessCols(sub.Substring(3),arrData);
-					double val = CWString.StrToDouble(text.Replace("£",""));
+					double val = CWString.StrToDouble(text.Replace(report.CurrencySymbol,""));
 					if (val>=0)
 						Data=val.ToString();
 					else
@@ -596,7 +609,7 @@ namespace CWReport
 				if (CWString.StringStarts(sub,"DR:"))
 				{
 					string text = ProcessCols(sub.Substring(3),arrData);
-					double val = CWString.StrToDouble(text.Replace("£",""));
+					double val = CWString.StrToDouble(text.Replace(report.CurrencySymbol,""));
 					if (val<0)
 					{
 						val = -val;
@@ -1300,6 +1313,7 @@ namespace CWReport
 						if (FIRSTLine==true)
 						{
 							y+=(int)fHeight;
+							count++;
 							Left+=(int)Math.Floor(16*Multiplier);
 							if (!lvReport.Items[CurrentPrintLine].Font.Bold)
 							{
@@ -1566,7 +1580,7 @@ namespace CWReport
 								string data = lvi.SubItems[j].Text.Replace("£", "");
 								if (data.IndexOf(",") > -1)
 								{
-									Row += "\"" + data + "\",";
+									Row += "\"" + data.Replace("\"", "\"\"") + "\",";
 								}
 								else
 								{
