@@ -31,7 +31,7 @@ namespace CWSystem2
             if (extender == "") return "";
             string ClassKey = CWRegistry.GetRegValueEx(Registry.ClassesRoot, extender, null);
             if (ClassKey == "") return "";
-            string DefaultIcon = CWRegistry.GetRegValueEx(Registry.ClassesRoot, ClassKey + "\\Default icon", null);
+            string DefaultIcon = CWRegistry.GetRegValueEx(Registry.ClassesRoot, ClassKey + "\\DefaultIcon", null);
             return DefaultIcon;
         }
         
@@ -160,8 +160,8 @@ namespace CWSystem2
             RegistryKey rk;
             try
             {
-                rk = Registry.ClassesRoot.OpenSubKey("." + Extender);
-                s = rk.GetValue(null).ToString();
+                using (rk = Registry.ClassesRoot.OpenSubKey("." + Extender))
+                    s = rk.GetValue(null).ToString();
             }
             catch (Exception) 
             { 
@@ -169,15 +169,21 @@ namespace CWSystem2
             }
             try
             {
-                rk = Registry.ClassesRoot.OpenSubKey(s + "\\shell\\open\\command");
-                s = rk.GetValue(null).ToString();
+                using (rk = Registry.ClassesRoot.OpenSubKey(s + "\\shell\\open\\command"))
+                    s = rk.GetValue(null).ToString();
             }
             catch (Exception) { return ""; }
             if (s.IndexOf("%") > -1)
             {
                 int i;
                 i = s.IndexOf("\"");
-                s = s.Substring(0, i);
+                if (i == 0)
+                {
+                    int j = s.IndexOf("\"", 1);
+                    s = j > 0 ? s.Substring(1, j - 1) : s.Substring(1);
+                }
+                else if (i > 0) s = s.Substring(0, i);
+                else s = s.Substring(0, s.IndexOf("%"));
             }
             return s;
         }
