@@ -27,6 +27,9 @@ namespace CWSystem2
         [DllImport("shell32.dll")]
         static extern IntPtr ExtractIcon(IntPtr hInst, string lpszExeFileName, uint nIconIndex);
 
+        [DllImport("user32.dll")]
+        static extern bool DestroyIcon(IntPtr hIcon);
+
         static public Bitmap MakeSideBitmap(int width, int height, Color color0, Color color1, Font textFont, 
             Color textColor, string text)
         {
@@ -35,12 +38,14 @@ namespace CWSystem2
             Rectangle rect1 = new Rectangle(0, 0, height, width);
             LinearGradientBrush brush1 = new LinearGradientBrush(rect1, color0, color1, 0f);
             g.FillRectangle(brush1, rect1);
+            brush1.Dispose();
             StringFormat stringFormat = new StringFormat();
             stringFormat.LineAlignment = StringAlignment.Center;
             stringFormat.Trimming = StringTrimming.Character;
             stringFormat.FormatFlags = StringFormatFlags.NoWrap;
             Rectangle rect = new Rectangle(4, 0, height-4, width);
-            g.DrawString(text, textFont, new SolidBrush(textColor), rect, stringFormat);
+            using (SolidBrush textBrush = new SolidBrush(textColor))
+                g.DrawString(text, textFont, textBrush, rect, stringFormat);
             g.Dispose();
             tempbmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
             return tempbmp;
@@ -54,19 +59,22 @@ namespace CWSystem2
             Rectangle rect1 = new Rectangle(0, 0, height, width);
             LinearGradientBrush brush1 = new LinearGradientBrush(rect1, color0, color1, 0f);
             g.FillRectangle(brush1, rect1);
+            brush1.Dispose();
             Rectangle rect = new Rectangle(0, 0, height, 1);
             LinearGradientBrush brush2 = new LinearGradientBrush(rect, MakeLightColor(color0), MakeLightColor(color1), 0f);
             rect.Offset(0,1);
             g.FillRectangle(brush2, rect);
             rect.Offset(0, width-3);
             g.FillRectangle(brush2, rect);
+            brush2.Dispose();
             StringFormat stringFormat = new StringFormat();
             stringFormat.LineAlignment = StringAlignment.Center;
             stringFormat.Alignment = align;
             stringFormat.Trimming = StringTrimming.Character;
             stringFormat.FormatFlags = StringFormatFlags.NoWrap;
             Rectangle rect2 = new Rectangle(4, 0, height - 4, width);
-            g.DrawString(text, textFont, new SolidBrush(textColor), rect2, stringFormat);
+            using (SolidBrush textBrush = new SolidBrush(textColor))
+                g.DrawString(text, textFont, textBrush, rect2, stringFormat);
             g.Dispose();
             tempbmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
             return tempbmp;
@@ -79,19 +87,20 @@ namespace CWSystem2
             Graphics g = Graphics.FromImage(tempbmp);
             if (colors.Length > 0)
             {
-                if (colors[0].position > 0) g.FillRectangle(new SolidBrush(colors[0].theColor),
-                    new Rectangle(0, 0, colors[0].position, width));
+                if (colors[0].position > 0) using (SolidBrush firstBrush = new SolidBrush(colors[0].theColor))
+                    g.FillRectangle(firstBrush, new Rectangle(0, 0, colors[0].position, width));
                 for (int i = 0; i < colors.Length - 1; i++)
                 {
                     Rectangle rect2 = new Rectangle(colors[i].position, 0, colors[i + 1].position - colors[i].position + 2, width);
                     LinearGradientBrush brush1 = new LinearGradientBrush(rect2, colors[i].theColor, colors[i + 1].theColor, 0f);
                     Rectangle rect3 = new Rectangle(colors[i].position, 0, colors[i + 1].position - colors[i].position + 1, width);
                     g.FillRectangle(brush1, rect3);
+                    brush1.Dispose();
                 }
                 if (colors[colors.Length - 1].position < height)
                 {
-                    g.FillRectangle(new SolidBrush(colors[colors.Length - 1].theColor),
-                        new Rectangle(colors[colors.Length - 1].position, 0, height - colors[colors.Length - 1].position, width));
+                    using (SolidBrush lastBrush = new SolidBrush(colors[colors.Length - 1].theColor))
+                        g.FillRectangle(lastBrush, new Rectangle(colors[colors.Length - 1].position, 0, height - colors[colors.Length - 1].position, width));
                 }
             }
             if (text != "")
@@ -101,7 +110,8 @@ namespace CWSystem2
                 stringFormat.Trimming = StringTrimming.Character;
                 stringFormat.Alignment = align;
                 Rectangle rect = new Rectangle(4, 0, height - 4, width);
-                g.DrawString(text, textFont, new SolidBrush(textColor), rect, stringFormat);
+                using (SolidBrush textBrush = new SolidBrush(textColor))
+                    g.DrawString(text, textFont, textBrush, rect, stringFormat);
             }
             g.Dispose();
             tempbmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
@@ -182,9 +192,13 @@ namespace CWSystem2
 
         static public Icon ExtractIcon(string Filename, int index)
         {
-            return Icon.FromHandle(ExtractIcon(
+            IntPtr hIcon = ExtractIcon(
                                                 System.Runtime.InteropServices.Marshal.GetHINSTANCE(
-                                                Assembly.GetExecutingAssembly().GetLoadedModules()[0]), Filename, (uint)index));
+                                                Assembly.GetExecutingAssembly().GetLoadedModules()[0]), Filename, (uint)index);
+            if (hIcon == IntPtr.Zero) return null;
+            Icon icon = (Icon)Icon.FromHandle(hIcon).Clone();
+            DestroyIcon(hIcon);
+            return icon;
         }
 
         static public long CountPixels(string Filename, Color color, bool Negate)
@@ -206,6 +220,7 @@ namespace CWSystem2
                     }
                 }
             }
+            bmp.Dispose();
             return c;
         }
     }
