@@ -273,6 +273,8 @@ namespace CWSystem2
 					//Find the choosen autonumber as the next highest for this instance only.
 					CurrentID = CWDatabase.GetSingleInt("SELECT MAX(" + this.table.PrimaryKey + ") AS MaxID FROM " + this.table.UseTableName);
 				}
+				FieldDefinition keyDef = this.table.GetField(this.table.PrimaryKey);
+				if (keyDef != null && keyDef.Index >= 0 && keyDef.Index < this.arrValues.Count) this.arrValues[keyDef.Index] = CurrentID;
 			}
 			else
 			{
@@ -283,7 +285,7 @@ namespace CWSystem2
 				for (int N = 0; N < this.table.arrFields.Count; N++)
 				{
 					FieldDefinition def = (FieldDefinition)this.table.arrFields[N];
-					if (this.arrValues[N] != arrOriginalValues[N] && def.FieldName != this.table.PrimaryKey)
+					if (!object.Equals(this.arrValues[N], arrOriginalValues[N]) && def.FieldName != this.table.PrimaryKey)
 					{
 						if (first)
 						{
@@ -298,7 +300,7 @@ namespace CWSystem2
 				}
 				SQL = SQL + " WHERE " + this.table.PrimaryKey + " = " + CurrentID;
 
-				CWDatabase.ExecuteQuery(SQL);
+				if (!first) CWDatabase.ExecuteQuery(SQL);
 			}
 
 			//Reset
@@ -318,7 +320,7 @@ namespace CWSystem2
 			for (int n = 0; n < this.table.arrFields.Count; n++)
 			{
 				FieldDefinition def = (FieldDefinition)this.table.arrFields[n];
-				arrFields.Add(def.FieldName + "=" + arrValues[n].ToString());
+				arrFields.Add(def.FieldName + "=" + Convert.ToString(arrValues[n]));
 			}
 
 			return CWDatabase.ParseFieldText(ParameterText, arrFields);
