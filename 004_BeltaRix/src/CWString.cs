@@ -349,7 +349,7 @@ namespace CWSystem2 {
 					d=StrToDouble(text);
 					if(OverrideNeg) d=-d;
 					if(sub=="C" || d>=0.0d) return(String.Format("{0:C}",d));
-					return("<FONT COLOR=\"Red\">" + String.Format("{0:C}",d) + "<FONT>");
+					return("<FONT COLOR=\"Red\">" + String.Format("{0:C}",d) + "</FONT>");
 				}
 
 				if(sub=="A") {
@@ -387,7 +387,7 @@ namespace CWSystem2 {
 					d=StrToDouble(text);
 					if(OverrideNeg) d=-d;
 					if(sub=="C" || d>=0.0d) return(d.ToString(subformat));
-					return("<FONT COLOR=\"Red\">" + d.ToString(subformat) + "<FONT>");
+					return("<FONT COLOR=\"Red\">" + d.ToString(subformat) + "</FONT>");
 				}
 
 				if(sub=="A") {
@@ -608,7 +608,7 @@ namespace CWSystem2 {
 			done=false;
 			while(!done) {
 			
-				int opindex=cleantext.IndexOf("*");
+				int opindex=cleantext.IndexOfAny(new char[] {'*','/'});
 				
 				if(opindex==-1) {
 					done=true;
@@ -617,7 +617,9 @@ namespace CWSystem2 {
 					int ropos=opindex;
 					double cleft=GetLeftOperand(cleantext,ref lopos);
 					double cright=GetRightOperand(cleantext,ref ropos);
-					double sumval2=cleft*cright;
+					double sumval2=0.0d;
+					if(cleantext[opindex]=='*') sumval2=cleft*cright;
+					else if(cright!=0.0d) sumval2=cleft/cright;
 					string s="";
 					if(lopos>-1) s = cleantext.Substring(0,lopos+1);
 					s += sumval2.ToString().Replace("-","m");
@@ -651,7 +653,7 @@ namespace CWSystem2 {
 			done=false;
 			while(!done) {
 			
-				int opindex=cleantext.IndexOf("+");
+				int opindex=cleantext.IndexOfAny(new char[] {'+','-'});
 		
 				if(opindex==-1) {
 					done=true;
@@ -660,7 +662,7 @@ namespace CWSystem2 {
 					int ropos=opindex;
 					double cleft=GetLeftOperand(cleantext,ref lopos);
 					double cright=GetRightOperand(cleantext,ref ropos);
-					double sumval2=cleft+cright;
+					double sumval2=(cleantext[opindex]=='+') ? cleft+cright : cleft-cright;
 					string s="";
 					if(lopos>-1) s = cleantext.Substring(0,lopos+1);
 					s += sumval2.ToString().Replace("-","m");
@@ -914,14 +916,14 @@ namespace CWSystem2 {
 			sp=GetSimpleProximity(ftext,fcompareto);
 			
 			if(revcompareto!="") {
-				rsp=GetSimpleProximity(ReverseString(ftext),fcompareto);
+				rsp=GetSimpleProximity(ReverseString(ftext),revcompareto.ToUpper());
 			} else {
 				rsp=GetSimpleProximity(ReverseString(ftext),ReverseString(fcompareto));
 			}
 			
 			if(rsp>proximity) proximity=rsp;
 
-			if(sp>rsp) proximity=sp;
+			if(sp>proximity) proximity=sp;
 			
 			if(proximity>0.8) proximity=0.8;
 			
@@ -1152,7 +1154,7 @@ namespace CWSystem2 {
 		}
 		
 		public static string ConvertToSQLDate(DateTime dateTime) {
-			string stringdate = dateTime.ToString("d");
+			string stringdate = dateTime.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 			CWString.ConvertToSQLDate(ref stringdate);
 			return(stringdate);
 		}
@@ -1223,7 +1225,7 @@ namespace CWSystem2 {
 		
 			output="";
 			
-			postfix=text + " ";
+			postfix=text;
 			finished=false;
 			
 			postfix=postfix.Replace("=\r\n","");
@@ -1236,7 +1238,7 @@ namespace CWSystem2 {
 				} else {
 					output+=postfix.Substring(0,index);
 					bool skip=false;
-					if(index>=postfix.Length-3) {
+					if(index>postfix.Length-3) {
 						// escape char is at or outside eof, ignore it
 						skip=true;
 						postfix="";
@@ -1366,7 +1368,7 @@ namespace CWSystem2 {
 			linelen=0;
 			totalchars=0;
 			
-			text+="  ";
+			text+="\0\0";
 			
 			i=0;
 			bool finish=false;
@@ -1393,7 +1395,7 @@ namespace CWSystem2 {
 					outchar4=(int)(l&63);
 					
 					s=output;
-					output=s + b64str.Substring(outchar1,1) + b64str.Substring(outchar2,1) + b64str.Substring(outchar3,1) + b64str.Substring(outchar4,1);
+					output=s + b64str.Substring(outchar1,1) + b64str.Substring(outchar2,1) + (i+1<text.Length-2 ? b64str.Substring(outchar3,1) : "=") + (i+2<text.Length-2 ? b64str.Substring(outchar4,1) : "=");
 					
 					linelen+=4;
 					totalchars+=4;
@@ -1406,7 +1408,7 @@ namespace CWSystem2 {
 				i+=3;
 			}
 			
-			r=totalchars%3;
+			r=0;
 			switch(r)
 			{
 				case 1 :
