@@ -166,6 +166,11 @@ namespace CWSystem2
       catch(Exception e)
       {
         LastError = e.Message;
+        if (sendSkt != null)
+        {
+          sendSkt.Close();
+          sendSkt = null;
+        }
 	      return CWTCPReturn.Unable_to_create_socket;
       }
       if (NeedWelcomeMessage) 
@@ -173,11 +178,18 @@ namespace CWSystem2
         try 
         {
           CWTCPReturn result = GetMessage(Timeout, sendSkt);
-          if ((int)result != 0) return result;
+          if ((int)result != 0)
+          {
+            sendSkt.Close();
+            sendSkt = null;
+            return result;
+          }
         }
         catch(Exception e) 
         { 
           LastError = e.Message;
+          sendSkt.Close();
+          sendSkt = null;
           return CWTCPReturn.Unable_to_connect;
         }
       }
@@ -253,14 +265,17 @@ namespace CWSystem2
         get = 0;
         try 
         {
-          theSkt.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 60000);
+          theSkt.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, Math.Max(1, (int)(whenTimeout - DateTime.Now).TotalMilliseconds));
 	        get = theSkt.Receive(buffer, 0, 1, SocketFlags.None);		
         }
         catch (Exception e)
         {
+          SocketException se = e as SocketException;
+          if (se != null && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock)) break;
           LastError = e.Message;
 	        return CWTCPReturn.Read_error;
         }
+        if (get == 0) return CWTCPReturn.Disconnected_by_server;
         if (get > 0) 
         {
           if ((buffer[0] == (byte)'\n') && (last == (byte)'\r')) 
@@ -308,11 +323,14 @@ namespace CWSystem2
         if (canget > buffer.Length) canget = buffer.Length;
         try 
         {
-          theSkt.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 60000);
+          theSkt.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, Math.Max(1, (int)(whenTimeout - DateTime.Now).TotalMilliseconds));
           get = theSkt.Receive(fReceivedBytes, pos, canget, SocketFlags.None);	
+          if (get == 0) return CWTCPReturn.Disconnected_by_server;
         }
         catch (Exception e) 
         {
+          SocketException se = e as SocketException;
+          if (se != null && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock)) break;
           LastError = e.Message;
 	        return CWTCPReturn.Read_error;
         }
@@ -351,11 +369,13 @@ namespace CWSystem2
         int get = 0;
         try 
         {
-          theSkt.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 60000);
+          theSkt.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, Math.Max(1, (int)(whenTimeout - DateTime.Now).TotalMilliseconds));
           get = theSkt.Receive(buffer, 0, buffer.Length, SocketFlags.None);
         }
         catch (Exception e) 
         {
+          SocketException se = e as SocketException;
+          if (se != null && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock)) return CWTCPReturn.Timed_out;
           LastError = e.Message;
 	        return CWTCPReturn.Read_error;
         }
@@ -369,7 +389,7 @@ namespace CWSystem2
           if (curString.Length >= 5) prevstring = curString.Substring(curString.Length-5, 5);
           else if (output.Length >= 5) prevstring = output.Substring(output.Length-5, 5);
         }
-        else if (!theSkt.Connected) return CWTCPReturn.Disconnected_by_server;
+        else return CWTCPReturn.Disconnected_by_server;
         if (DateTime.Now >= whenTimeout) return CWTCPReturn.Timed_out;
       }
       if (output.Length < 4) fReceivedData = ""; else fReceivedData = output.Substring(0, output.Length - 3);
