@@ -157,7 +157,7 @@ namespace CWSystem2
     public CWTCPReturn StartService() 
     {
       if (ServiceStarted) return CWTCPReturn.Server_already_running;
-      HasClosed = true;
+      HasClosed = false;
       IsClosing = false;
 
       ReceiveDataCallback = new AsyncCallback(this.OnReceivedData);
@@ -306,6 +306,12 @@ namespace CWSystem2
       }
       catch (Exception)
       {
+        lock (arrConns.SyncRoot)
+        {
+          if (!arrConns.Contains(rsd)) return;
+          arrConns.Remove(rsd);
+        }
+        rsd.acceptSocket.Close();
         return;
       }
       rsd.lastActivity = DateTime.Now;
@@ -327,7 +333,8 @@ namespace CWSystem2
       }
       else if (rsd.readString.Length > 1) 
       {
-        keep = !ParseCommand(rsd.readString, rsd);
+        ParseCommand(rsd.readString, rsd);
+        keep = false;
       }
       else 
       {
@@ -339,6 +346,12 @@ namespace CWSystem2
 
     public void KillConnection(CWTCPSocketData rsd)
     {
+      lock (arrConns.SyncRoot)
+      {
+        int index = arrConns.IndexOf(rsd);
+        if (index > -1) arrConns.RemoveAt(index);
+        else return;
+      }
       LogText(true, "Closed connection (" + rsd.ConnectionNumber.ToString() +").", rsd);
       if (CloseConnection != null)
       {
@@ -347,8 +360,6 @@ namespace CWSystem2
       }
       rsd.acceptSocket.Shutdown(SocketShutdown.Both);
       rsd.acceptSocket.Close();
-      int index = arrConns.IndexOf(rsd);
-      if (index > -1) arrConns.RemoveAt(index);
     }
 
     /// <summary>
@@ -444,7 +455,7 @@ namespace CWSystem2
         scAccept.Close();
         return;      
       }
-      arrConns.Add(rsd);
+      lock (arrConns.SyncRoot) arrConns.Add(rsd);
       if (WelcomeMessage != "") 
       {
         if (!SendMessage(WelcomeMessage, rsd)) 
@@ -463,25 +474,31 @@ namespace CWSystem2
       while (!IsClosing) 
       {
         // watch for connection timeouts from stale connections
-        for (i=0; i < arrConns.Count; i++) 
+        lock (arrConns.SyncRoot)
         {
-          rsd = (CWTCPSocketData)arrConns[i];
-          if (rsd.lastActivity < DateTime.Now.AddMinutes(-Timeout)) 
+          for (i=0; i < arrConns.Count; i++) 
           {
-      	    LogText(false, "Connection (" + rsd.ConnectionNumber.ToString() + ") timed out.", rsd);
-            KillConnection(rsd);
-            i--;
+            rsd = (CWTCPSocketData)arrConns[i];
+            if (rsd.lastActivity < DateTime.Now.AddMinutes(-Timeout)) 
+            {
+      	      LogText(false, "Connection (" + rsd.ConnectionNumber.ToString() + ") timed out.", rsd);
+              KillConnection(rsd);
+              i--;
+            }
           }
         }
         Thread.Sleep(2000);
       }
       // safe shutdown - close out all connections.	
-      for (i=0; i < arrConns.Count; i++) 
+      lock (arrConns.SyncRoot)
       {
-        rsd = (CWTCPSocketData)arrConns[i];
-        LogText(false, "Connection (" + rsd.ConnectionNumber.ToString() + ") closed on shutdown.", rsd);
-        KillConnection(rsd);
-        i--;
+        for (i=0; i < arrConns.Count; i++) 
+        {
+          rsd = (CWTCPSocketData)arrConns[i];
+          LogText(false, "Connection (" + rsd.ConnectionNumber.ToString() + ") closed on shutdown.", rsd);
+          KillConnection(rsd);
+          i--;
+        }
       }
       HasClosed = true;
     }
