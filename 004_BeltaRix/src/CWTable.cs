@@ -167,7 +167,7 @@ namespace CWSystem2
 
 			if (dataSet.Tables[0].Rows.Count == 0) return null;
 			CWRecord newRecord = LoadFromRow(dataSet.Tables[0].Rows[0]);
-			if (AddToArray) arrRecords.Add(newRecord);
+			if (!AddToArray) arrRecords.Remove(newRecord);
 			return newRecord;
 		}
 
@@ -242,7 +242,7 @@ namespace CWSystem2
 					object value1 = rec1.GetProperty(FieldName);
 					int comp = CompareValues(value0, value1, GetDataType(FieldName));
 
-					if ((comp == 1 && !Descending) || (comp == -1 && Descending == true))
+					if ((comp == -1 && !Descending) || (comp == 1 && Descending == true))
 					{
 						arrRecords[N] = rec1;
 						arrRecords[N + 1] = rec0;
@@ -263,7 +263,7 @@ namespace CWSystem2
 				{
 					string strvalue0 = (string)value0;
 					string strvalue1 = (string)value1;
-					return String.Compare(strvalue0, strvalue1);
+					return -Math.Sign(String.Compare(strvalue0, strvalue1));
 				}
 				catch (Exception ex)
 				{
@@ -441,7 +441,7 @@ namespace CWSystem2
 			int Count = 0;
 			for (int I = 0; I < arrFields.Count; I++)
 			{
-				if (record.arrValues[I] != record.arrOriginalValues[I]) Count++;
+				if (!object.Equals(record.arrValues[I], record.arrOriginalValues[I])) Count++;
 			}
 
 			if (Count == 0)
@@ -455,7 +455,7 @@ namespace CWSystem2
 				for (int I = 0; I < arrFields.Count; I++)
 				{
 					FieldDefinition def = (FieldDefinition)arrFields[I];
-					if (record.arrValues[I] != record.arrOriginalValues[I])
+					if (!object.Equals(record.arrValues[I], record.arrOriginalValues[I]))
 					{
 						report.changeList[N] = new CWTableChange();
 						report.changeList[N].FieldName = def.FieldName;
