@@ -40,6 +40,11 @@ namespace CWSystem2
 		{
 			if (disposing)
 			{
+				if (server != null)
+				{
+					server.StopService();
+					server = null;
+				}
 				if (components != null)
 				{
 					components.Dispose();
