@@ -44,7 +44,7 @@ namespace Premises2009
             BookingData item;
             bool keep;
 
-            SQL = "SELECT * FROM Booking WHERE BookingStart <= #" + EndDate.ToString("MM/dd/yyyy") + " 23:59:59# AND BookingEnd >= #" + StartDate.ToString("MM/dd/yyyy") + " 00:00:00# ORDER BY BookingStart";
+            SQL = "SELECT * FROM Booking WHERE BookingStart <= #" + EndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 23:59:59# AND BookingEnd >= #" + StartDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 00:00:00# ORDER BY BookingStart";
             ds = CWDatabase.GetDataSet(SQL);
             if (ds == null) { return; }
 
