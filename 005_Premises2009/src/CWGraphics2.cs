@@ -25,6 +25,8 @@ namespace Premises2009
 			bitmapGraphics.MultiplyTransform(new Matrix((float)a,(float)b,(float)-b,(float)a,(float)transX,(float)transY));
 			bitmapGraphics.DrawString(s,font,brush,new Rectangle(0,0,rect.Width,rect.Height),format);
 			g.DrawImage(bitmap,rect.Left,rect.Top);
+			bitmapGraphics.Dispose();
+			bitmap.Dispose();
 		}
 
 		public static void DrawStringDiagonally(Graphics g, string s, Font font, Brush brush, Rectangle rect, StringFormat format)
