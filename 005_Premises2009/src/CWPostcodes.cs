@@ -221,7 +221,7 @@ namespace Premises2009
         {
             // http://en.wikipedia.org/wiki/Canada_Post#Postal_code
 
-            Regex usa = new Regex(@"^\d{5}-\d{4}|\d{5}|[a-zA-Z]\d[a-zA-Z] \d[a-zA-Z]\d$");
+            Regex usa = new Regex(@"^[a-zA-Z]\d[a-zA-Z] \d[a-zA-Z]\d$");
             if (usa.Match(PostCode).Success)
                 return true;
 
@@ -273,7 +273,7 @@ namespace Premises2009
         /// <returns>true if correct</returns>
         public static bool IsValidBRPostcode(String PostCode)
         {
-            Regex netherlands = new Regex(@"^([0]?[1-9]|[1|2][0-9]|[3][0|1])[./-]([0]?[1-9]|[1][0-2])[./-]([0-9]{4}|[0-9]{2})$");
+            Regex netherlands = new Regex(@"^[0-9]{5}-?[0-9]{3}$");
             if (netherlands.Match(PostCode).Success)
                 return true;
 
@@ -309,7 +309,7 @@ namespace Premises2009
         /// <returns>true if correct</returns>
         public static bool IsValidPORPostcode(String PostCode)
         {
-            Regex netherlands = new Regex(@"^[1-9]{1}[0-9]{3}$");
+            Regex netherlands = new Regex(@"^[1-9]{1}[0-9]{3}(-[0-9]{3})?$");
             if (netherlands.Match(PostCode).Success)
                 return true;
 
@@ -358,7 +358,7 @@ namespace Premises2009
         /// <returns>true if correct</returns>
         public static bool IsValidDEPostcode(String PostCode)
         {
-            Regex Belgium = new Regex(@"^[A-Z]{1}( |-)?[1-9]{1}[0-9]{3}$");
+            Regex Belgium = new Regex(@"^[0-9]{5}$");
             if (Belgium.Match(PostCode).Success)
                 return true;
 
@@ -383,7 +383,7 @@ namespace Premises2009
         /// <returns>true if correct</returns>
         public static bool IsValidITPostcode(String PostCode)
         {
-            Regex Italy = new Regex(@"^(V-|I-)?[0-9]{4}$");
+            Regex Italy = new Regex(@"^(V-|I-)?[0-9]{5}$");
             if (Italy.Match(PostCode).Success)
                 return true;
 
@@ -437,7 +437,7 @@ namespace Premises2009
         {
             //http://en.wikipedia.org/wiki/Andorra#Postal_codes
 
-            Regex Italy = new Regex(@"^([A-Z]{2}[0-9]{3})|([A-Z]{2}[\ ][0-9]{3})$");
+            Regex Italy = new Regex(@"^(([A-Z]{2}[0-9]{3})|([A-Z]{2}[\ ][0-9]{3}))$");
             if (Italy.Match(PostCode).Success)
                 return true;
 
