@@ -202,7 +202,7 @@ namespace Premises2009
                 return Images.Find(ID);
             } else if (ObjectClass == "InvoiceData")
             {
-              InvoiceData invData = MainForm.DataSystem.CreateInvoiceData(ID);
+              InvoiceData invData = new InvoiceData(ID);
               invData.Action += new CWTabDropTreeDataActionHandler(DataSystemData_InternalAction);
               if (invData.ID > 0)
               {
@@ -760,7 +760,7 @@ namespace Premises2009
             if (Class == null)
             {
                 Class = MainForm.DataSystem.CreateCustomerClassData();
-                ParentID = Class.ID;
+                this.ParentID = Class.ID;
             }
         }
 
