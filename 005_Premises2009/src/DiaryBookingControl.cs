@@ -162,6 +162,7 @@ namespace Premises2009
 			
 			Bitmap flag = CWGraphics.MakeSideBitmap2(18,BarHeight - 1,Color.Black,booking.GetBarColor(),SideBarFont,Color.White,barText,StringAlignment.Center);
 			e.Graphics.DrawImage(flag,new Point(0,0));
+			flag.Dispose();
 			e.Graphics.DrawRectangle(p,rectangle1);
 				
 			// draw the status icons
@@ -173,11 +174,11 @@ namespace Premises2009
 			
 			if(this.fControlSelected)
 			{
-				e.Graphics.FillRectangle(new SolidBrush(Color.PowderBlue), r0);
+				e.Graphics.FillRectangle(Brushes.PowderBlue, r0);
 			}
 			else
 			{
-				e.Graphics.FillRectangle(new SolidBrush(Color.White), r0);
+				e.Graphics.FillRectangle(Brushes.White, r0);
 			}
 			template.DrawFromTemplate(e.Graphics, r0);
 		
@@ -236,9 +237,11 @@ namespace Premises2009
 					}
 					if(fPaymentOverdue && flash)
 					{
+						if(iconBrush != null) iconBrush.Dispose();
 						iconBrush = new SolidBrush(Color.Red);
 					}
 					e.Graphics.DrawString("£",PaidStatusFont,iconBrush,r2Icon,sf);
+					iconBrush.Dispose();
 				
 				}
 			}
@@ -254,7 +257,10 @@ namespace Premises2009
 				e.Graphics.DrawLine(p1,1,this.Height-1,1,1);
 				e.Graphics.DrawLine(p1,1,1,19,1);
 				e.Graphics.DrawLine(p1,19,1,19,yL0+1);
+				p1.Dispose();
 			}
+			p.Dispose();
+			sf.Dispose();
 		}
 		#endregion
 		
