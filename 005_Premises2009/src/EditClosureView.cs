@@ -292,7 +292,8 @@ namespace Premises2009
 
         private void rbMultipleDays_CheckedChanged(object sender, EventArgs e)
         {
-            closure.OneDay = rbOneDay.Checked;
+            if (LoadingData)
+                closure.OneDay = rbOneDay.Checked;
 
             if (dtStartDate.Value.Date == dtEndDate.Value.Date)
                 dtEndDate.Value = dtStartDate.Value.AddDays(1);
@@ -316,7 +317,8 @@ namespace Premises2009
 
         private void rbBetweenTimes_CheckedChanged(object sender, EventArgs e)
         {
-            closure.AllDay = rbAllDay.Checked;
+            if (LoadingData)
+                closure.AllDay = rbAllDay.Checked;
             dtStartTime.Enabled = rbBetweenTimes.Checked;
             dtEndTime.Enabled = rbBetweenTimes.Checked;
 
@@ -601,7 +603,12 @@ namespace Premises2009
                 LoadingData = true;
 
                 LoadLocations();
-                cbLocation.SelectedIndex = cbLocation.FindObject ( closure.Location );
+                if (closure.Location != null)
+                    cbLocation.SelectedIndex = cbLocation.FindObject ( closure.Location );
+                else if (closure.LocationGroup != null)
+                    cbLocation.SelectedIndex = cbLocation.FindObject ( closure.LocationGroup );
+                else
+                    cbLocation.SelectedIndex = 0;
 
                 LoadingData = false;
 
