@@ -773,16 +773,19 @@ namespace Premises2009
                 MarkForEditing(true);
                 if (cbCustomers.SelectedIndex == -1)
                 {
+                    MarkForEditing(false);
                     return;
                 }
                 CWImageComboBoxItem cwCbi = cbCustomers.Items[cbCustomers.SelectedIndex] as CWImageComboBoxItem;
                 if (cwCbi == null)
                 {
+                    MarkForEditing(false);
                     return;
                 }
                 CustomerData cd = cwCbi.Tag as CustomerData;
                 if (cd == null)
                 {
+                    MarkForEditing(false);
                     return;
                 }
                 if (cd != creditNote.Customer)
@@ -986,7 +989,7 @@ namespace Premises2009
 
             EmailReceipientsDialog er = new EmailReceipientsDialog();
 
-            er.SetCustomerEmail(this.creditNote.Customer.Email);
+            er.SetCustomerEmail(this.creditNote.Customer != null ? this.creditNote.Customer.Email : "");
             er.SetSubject("Credit Note " + this.creditNote.InvoiceNum.ToString() + " from " + MainForm.Globals.CompanyName);
             er.AttachmentFile = MainForm.Globals.SharedDataPath + "Invoices\\creditNote_" + this.creditNote.ID.ToString() + ".html";
 
@@ -1010,7 +1013,16 @@ namespace Premises2009
 
             smtpOut.Credentials = cr;
             smtpOut.Timeout = 15000;
-            smtpOut.Send(mm);
+            try
+            {
+                smtpOut.Send(mm);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("The credit note could not be sent: " + ex.Message, "E-mail", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MarkForEditing(false);
+                return;
+            }
             creditNote.Status = InvoiceStatus.Unpaid;
             SaveDataObject("Status");
             SortButtons();
@@ -1224,6 +1236,7 @@ namespace Premises2009
                 MarkForEditing(true);
                 if (cbSalesTaxRate.SelectedIndex == -1)
                 {
+                    MarkForEditing(false);
                     return;
                 }
                 CWImageComboBoxItem cwCbi = cbSalesTaxRate.Items[cbSalesTaxRate.SelectedIndex] as CWImageComboBoxItem;
