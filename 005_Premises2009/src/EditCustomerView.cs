@@ -559,7 +559,9 @@ namespace Premises2009
                 SelBookingID = 0;
                 return;
             }
-            bookingContextMenu1.Booking = t.LinkedItem as BookingData;
+            BookingData b = t.LinkedItem as BookingData;
+            bookingContextMenu1.Booking = b;
+            SelBookingID = b != null ? b.ID : 0;
         }
 
         private void cbDates_SelectedIndexChanged(object sender, EventArgs e)
