@@ -244,6 +244,7 @@ namespace Premises2009
                     {
                         this.Extra.Charge = 10.0;
                     }
+                    this.tbRateCharge.Text = this.Extra.Charge.ToString("#,##0.00");
                 }
                 this.tbRateCharge.Enabled = !this.cbNoCharge.Checked;
                 this.cbBasis.Enabled = !this.cbNoCharge.Checked;
