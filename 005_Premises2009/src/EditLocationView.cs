@@ -140,6 +140,9 @@ namespace Premises2009
             this.cbRateType.Enabled = false;
             this.tbRateCharge.Enabled = false;
             this.cbPriority.Enabled = false;
+            this.dtStartTime.Enabled = false;
+            this.dtEndTime.Enabled = false;
+            this.cbLocationAND.Enabled = false;
 		}
 
 		/// <summary>
@@ -184,6 +187,9 @@ namespace Premises2009
             this.cbRateType.Enabled = true;
             this.tbRateCharge.Enabled = true;
             this.cbPriority.Enabled = true;
+            this.dtStartTime.Enabled = true;
+            this.dtEndTime.Enabled = true;
+            this.cbLocationAND.Enabled = true;
 		}
 
 		#endregion
@@ -813,6 +819,7 @@ namespace Premises2009
         private void btnNewCharge_Click(object sender, EventArgs e)
         {
             selCharge = MainForm.DataSystem.CreateLocationChargeData();
+            selChargeItem = null;
             selCharge.Locations.Add(location);
             selCharge.Name = "New Charge";
             pnlChargeDetails.Enabled = true;
