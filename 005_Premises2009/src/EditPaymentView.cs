@@ -228,12 +228,16 @@ namespace Premises2009
 				return;
 			
 			MarkForEditing(true);
-			if(cbCustomer.SelectedIndex == -1)
+			if(cbCustomer.SelectedIndex == -1) {
+				MarkForEditing(false);
 				return;
+			}
 			
 			GarleLia.CWImageComboBoxItem Item = (cbCustomer.Items[cbCustomer.SelectedIndex] as GarleLia.CWImageComboBoxItem);
-			if(Item == null) 
+			if(Item == null) {
+				MarkForEditing(false);
 				return;
+			}
 			
 			payment.Customer = (Item.Tag as CustomerData);
 			SaveDataObject("CustomerID");
@@ -253,12 +257,16 @@ namespace Premises2009
 				return;
 			
 			MarkForEditing(true);
-			if(cbMethod.SelectedIndex == -1)
+			if(cbMethod.SelectedIndex == -1) {
+				MarkForEditing(false);
 				return;
+			}
 
 			GarleLia.CWImageComboBoxItem Item = (cbMethod.Items[cbMethod.SelectedIndex] as GarleLia.CWImageComboBoxItem);
-			if(Item == null) 
+			if(Item == null) {
+				MarkForEditing(false);
 				return;
+			}
 			
 			payment.Method = (Item.Tag as PaymentMethodData);
 			SaveDataObject("Method");
@@ -336,8 +344,10 @@ namespace Premises2009
 			
 			MarkForEditing(true);
 			
-			if (cbStatus.SelectedIndex == -1)
+			if (cbStatus.SelectedIndex == -1) {
+				MarkForEditing(false);
 				return;
+			}
 			
 			payment.Status = (Premises2009.ReceiptStatus)cbStatus.SelectedIndex;
 			SaveDataObject("Status");
@@ -394,7 +404,7 @@ namespace Premises2009
 			MarkForEditing(true);
 			if(tbReference.Text != payment.Reference) {
 				payment.Reference = tbReference.Text;
-				SaveDataObject("PaymentDate");
+				SaveDataObject("Reference");
 			}
 			MarkForEditing(false);
 		}
@@ -430,9 +440,10 @@ namespace Premises2009
 				} else {
 					item.Checked = true;
 					InvoiceData Invoice = item.Tag as InvoiceData;
-					if(UnallocatedAmount >= Invoice.Balance) {
-						item.SubItems[4].Text = Invoice.Balance.ToString("0.00");
-						UnallocatedAmount -= Invoice.Balance;
+					double Balance = CWString.StrToDouble(item.SubItems[3].Text);
+					if(UnallocatedAmount >= Balance) {
+						item.SubItems[4].Text = Balance.ToString("0.00");
+						UnallocatedAmount -= Balance;
 					} else {
 						item.SubItems[4].Text = UnallocatedAmount.ToString("0.00");
 						UnallocatedAmount = 0;
@@ -460,12 +471,13 @@ namespace Premises2009
 			InvoiceData Invoice = e.Item.Tag as InvoiceData;
 			if(Invoice != null) {
 				if(e.Item.Checked) {
-					if(Invoice.Balance > UnallocatedAmount) {
+					double Balance = CWString.StrToDouble(e.Item.SubItems[3].Text);
+					if(Balance > UnallocatedAmount) {
 						e.Item.SubItems[4].Text = UnallocatedAmount.ToString("0.00");
 						UnallocatedAmount = 0;
 					} else {
-						e.Item.SubItems[4].Text = Invoice.Balance.ToString("0.00");
-						UnallocatedAmount -= Invoice.Balance;
+						e.Item.SubItems[4].Text = Balance.ToString("0.00");
+						UnallocatedAmount -= Balance;
 					}
 				} else {
 					UnallocatedAmount += CWString.StrToDouble(e.Item.SubItems[4].Text);
@@ -499,6 +511,7 @@ namespace Premises2009
 					tbAllocation.Size = new Size(lvInvoices.Columns[4].Width, rect.Height);
 					tbAllocation.Text = ItemBeingEdited.SubItems[4].Text;
 					tbAllocation.Visible = true;
+					ResumeEvents();
 					return;
 				}
 			}
@@ -527,6 +540,7 @@ namespace Premises2009
 						if(Result == DialogResult.Cancel) {
 							ItemBeingEdited = null;
 							tbAllocation.Visible = false;
+							ResumeEvents();
 							return;
 						}
 						payment.Amount = payment.Amount + NewAmount - (UnallocatedAmount + OldAmount);
