@@ -281,11 +281,11 @@ namespace Premises2009
             if (!EventsSuspended)
             {
                 MarkForEditing(true);
-                if (cbCustomers.SelectedIndex == -1) { return; }
+                if (cbCustomers.SelectedIndex == -1) { MarkForEditing(false); return; }
                 CWImageComboBoxItem item = cbCustomers.Items[cbCustomers.SelectedIndex] as CWImageComboBoxItem;
-                if (item == null) { return; }
+                if (item == null) { MarkForEditing(false); return; }
                 CustomerData newData = item.Tag as CustomerData;
-                if (newData == null) { return; }
+                if (newData == null) { MarkForEditing(false); return; }
 
                 if (newData != creditNote.Customer)
                 {
@@ -467,7 +467,7 @@ namespace Premises2009
             ercd.SetCustomerEmail(creditNote.Customer.Email);
             ercd.SetSubject("Credit Note " + creditNote.InvoiceNum.ToString() + " from " + MainForm.Globals.CompanyName);
             ercd.AttachmentFile = MainForm.Globals.SharedDataPath + "Invoices\\creditNote_" + creditNote.ID.ToString() + ".html";
-            if (ercd.ShowDialog() != DialogResult.OK) { return; }
+            if (ercd.ShowDialog() != DialogResult.OK) { MarkForEditing(false); return; }
 
             MailMessage myMessage = ercd.GetMessage();
             SmtpClient smtpClient = new SmtpClient();
@@ -478,7 +478,16 @@ namespace Premises2009
             creds.Password = MainForm.Globals.SMTPPassword;
             smtpClient.Credentials = creds;
             smtpClient.Timeout = 15000;
-            smtpClient.Send(myMessage);
+            try
+            {
+                smtpClient.Send(myMessage);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                MarkForEditing(false);
+                return;
+            }
 
             creditNote.Status = InvoiceStatus.Unpaid;
             SaveDataObject("Status");
