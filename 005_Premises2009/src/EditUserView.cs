@@ -526,8 +526,10 @@ namespace Premises2009
 
 		private void btnResetPassword_Click(object sender, EventArgs e)
 		{
-			ChangePasswordDialog cpd=new ChangePasswordDialog(user);
-			cpd.ShowDialog();
+			using(ChangePasswordDialog cpd=new ChangePasswordDialog(user))
+			{
+				cpd.ShowDialog();
+			}
 		}
 	}
 }
