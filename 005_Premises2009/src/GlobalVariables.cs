@@ -34,7 +34,7 @@ namespace Premises2009
             set
             {
                 this.fSharedDataPath = value;
-                if (this.fSharedDataPath.Substring(this.fSharedDataPath.Length - 1, 1) != @"\")
+                if (!this.fSharedDataPath.EndsWith(@"\"))
                 {
                     this.fSharedDataPath += @"\";
                 }
@@ -87,7 +87,7 @@ namespace Premises2009
         public void LoadVariablesFromRegistry()
         {
             this.fSharedDataPath = CWRegistry.GetRegValue("SharedDataPath", MainForm.UserDataFilePath);
-            if (this.fSharedDataPath.Substring(this.fSharedDataPath.Length - 1, 1) != @"\")
+            if (!this.fSharedDataPath.EndsWith(@"\"))
             {
                 this.fSharedDataPath += @"\";
             }
@@ -205,21 +205,29 @@ namespace Premises2009
         {
             while (true)
             {
-                if (this.GetSystemString("LOCK") == "")
+                string holder = this.GetSystemString("LOCK");
+                if (holder == "" && this.TryTakeLock(holder))
                 {
-                    this.SetSystemString("LOCK", MainForm.DataSystem.User.Name);
-                    this.SetSystemString("LOCKTM", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"));
                     return;
                 }
                 DateTime lockTime = CWString.StrToDate2(this.GetSystemString("LOCKTM"));
-                if (lockTime.AddMinutes(15.0) < DateTime.Now)
+                if (lockTime.AddMinutes(15.0) < DateTime.Now && this.TryTakeLock(holder))
                 {
-                    this.SetSystemString("LOCK", MainForm.DataSystem.User.Name);
-                    this.SetSystemString("LOCKTM", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"));
                     return;
                 }
                 System.Threading.Thread.Sleep(100);
             }
+        }
+
+        private bool TryTakeLock(string holder)
+        {
+            if (CWDatabase.GetSingleInt("SELECT COUNT(*) AS Total FROM System WHERE SystemID = 'LOCK'") == 0)
+            {
+                this.SetSystemString("LOCK", "");
+            }
+            this.SetSystemString("LOCKTM", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"));
+            CWDatabase.ExecuteQuery("UPDATE System SET SystemName = ? WHERE SystemID = 'LOCK' AND SystemName = ?", new string[] { MainForm.DataSystem.User.Name, holder });
+            return this.GetSystemString("LOCK") == MainForm.DataSystem.User.Name;
         }
 
         public void UnlockGlobals()
