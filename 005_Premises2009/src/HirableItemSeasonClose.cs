@@ -339,6 +339,10 @@ namespace Premises2009
 			g.DrawLine(LinePen, 672, 15, 714, 15);
             g.DrawString("Qty", fHeaderFont, textBrush, new RectangleF(716, 0, 44, 14), formatCenter);
 			g.DrawLine(LinePen, 718, 15, 758, 15);
+			LinePen.Dispose();
+			textBrush.Dispose();
+			formatCenter.Dispose();
+			formatFar.Dispose();
 		}
 	}
 }
