@@ -299,7 +299,7 @@ namespace Premises2009
 			switch (Basis)  
 			{
 				case ChargeBasis.Hourly:
-					Price = CWNumeric.RoundOff(Charge * (booking.BookingEnd.TimeOfDay.TotalHours - booking.BookingStart.TimeOfDay.TotalHours));
+					Price = CWNumeric.RoundOff(Charge * (booking.BookingEnd - booking.BookingStart).TotalHours);
 					break;
 				case ChargeBasis.PerHead:
 					Price = CWNumeric.RoundOff(Charge * booking.Occupants);
