@@ -292,7 +292,7 @@ namespace Premises2009
                         }
                         DateTime d12 = HI.StartTime.AddMinutes(-HI.Extra.SetUpMins);
                         int StartUsed = LocationChargeData.GetQuarterFromTime(d12.TimeOfDay);
-                        DateTime d13 = HI.EndTime.AddMinutes(-(HI.Extra.StrikeMins + 1));
+                        DateTime d13 = HI.EndTime.AddMinutes(HI.Extra.StrikeMins - 1);
                         int EndUsed = LocationChargeData.GetQuarterFromTime(d13.TimeOfDay);
                         for (int i = StartUsed; i <= EndUsed; i++)
                         {
@@ -450,11 +450,11 @@ namespace Premises2009
             Brush BlueBrush = new SolidBrush(Color.Blue);
             // write strings onto control
             g.DrawString(ExtraName, fExtraNameFont, ForeBrush, new RectangleF(4, 0, 150, 30), VC);
-            if (fHiredItem.Extra.Moveable == MoveableType.fixed_listed || fHiredItem.Extra.Moveable == MoveableType.never_listed)
+            if (fHiredItem != null && fHiredItem.Extra != null && (fHiredItem.Extra.Moveable == MoveableType.fixed_listed || fHiredItem.Extra.Moveable == MoveableType.never_listed))
             {
                 g.DrawString("Fixed", fExtraNameFont, BlueBrush, new RectangleF(4, 30, 150, 15), VC);
             }
-            else
+            else if (fHiredItem != null && fHiredItem.Extra != null)
             {
                 g.DrawString("Moveable", fExtraNameFont, BlueBrush, new RectangleF(4, 30, 150, 15), VC);
             }
@@ -462,6 +462,10 @@ namespace Premises2009
             g.DrawString(MainForm.Globals.CurrencySymbol + " " + PricePer.ToString("0.00"), fExtraDataFont, BlueBrush, new RectangleF(584, 15, 86, 15), VC);
             g.DrawString(PricePerType, fExtraDataFont, BlueBrush, new RectangleF(584, 30, 86, 15), VC);
             g.DrawString(NumAvailable, fExtraDataFont, ForeBrush, new RectangleF(670, 0, 46, 45), CC);
+            ForeBrush.Dispose();
+            BlueBrush.Dispose();
+            VC.Dispose();
+            CC.Dispose();
         }
 
         // 
@@ -481,7 +485,7 @@ namespace Premises2009
             {
                 SelectChangedEvent(this, new HireableItemTimeBarEventArgs(cbSelected.Checked, fHiredItem.Extra, fHiredItem.Location, cwTimes.BarStart, cwTimes.BarEnd, Quantity));
             }
-            cbSelected.Enabled = !cwTimes.Invalid;
+            cbSelected.Enabled = !cwTimes.Invalid || Selected;
             SelectBackColor();
             this.Invalidate();
         }
@@ -501,7 +505,7 @@ namespace Premises2009
             {
                 QuantityChangedEvent(this, new HireableItemTimeBarEventArgs(cbSelected.Checked, fHiredItem.Extra, fHiredItem.Location, cwTimes.BarStart, cwTimes.BarEnd, Quantity));
             }
-            cbSelected.Enabled = !cwTimes.Invalid;
+            cbSelected.Enabled = !cwTimes.Invalid || Selected;
             SelectBackColor();
             this.Invalidate();
         }
@@ -522,7 +526,7 @@ namespace Premises2009
             {
                 TimesChangedEvent(this, new HireableItemTimeBarEventArgs(cbSelected.Checked, fHiredItem.Extra, fHiredItem.Location, cwTimes.BarStart, cwTimes.BarEnd, Quantity));
             }
-            cbSelected.Enabled = !cwTimes.Invalid;
+            cbSelected.Enabled = !cwTimes.Invalid || Selected;
             SelectBackColor();
             this.Invalidate();
         }
