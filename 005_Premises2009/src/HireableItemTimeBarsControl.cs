@@ -243,7 +243,9 @@ namespace Premises2009
             {
                 if (Controls[i] is HireableItemTimeBarControl)
                 {
+                    Control removed = Controls[i];
                     Controls.RemoveAt(i);
+                    removed.Dispose();
                 }
             }
         }
