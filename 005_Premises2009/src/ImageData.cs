@@ -82,7 +82,6 @@ namespace Premises2009
             }
             catch (Exception)
             {
-                FileName = "";
                 InternalImage = MainForm.SystemImages.Images[0];
             }
         }
@@ -90,10 +89,12 @@ namespace Premises2009
         {
             if (InternalImage == null)
             {
-                Pen p = new Pen(Color.Red,1);
-                g.DrawRectangle(p, rect);
-                g.DrawLine(p, rect.Left, rect.Top, rect.Right, rect.Bottom);
-                g.DrawLine(p, rect.Right, rect.Top, rect.Left, rect.Bottom);
+                using (Pen p = new Pen(Color.Red,1))
+                {
+                    g.DrawRectangle(p, rect);
+                    g.DrawLine(p, rect.Left, rect.Top, rect.Right, rect.Bottom);
+                    g.DrawLine(p, rect.Right, rect.Top, rect.Left, rect.Bottom);
+                }
             }
             else
             {
@@ -104,6 +105,7 @@ namespace Premises2009
         {
             if (!Persistable) { return; }
 
+            string oldFileName = FileName;
             try
             {
                 FileName = NewFileName;
@@ -123,8 +125,7 @@ namespace Premises2009
             }
             catch (Exception)
             {
-                FileName = "";
-                InternalImage = MainForm.SystemImages.Images[0];
+                FileName = oldFileName;
             }
             Save("FileName");
         }
