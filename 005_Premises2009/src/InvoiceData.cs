@@ -345,7 +345,7 @@ namespace Premises2009 {
 				if (this.Balance != 0 && (this.GrandTotalAmount - this.Balance) >= this.DepositAmount) {
 					this.Status = Premises2009.InvoiceStatus.Deposit_paid;
 				}
-				if (this.Balance != 0 && this.Balance < this.GrandTotalAmount) {
+				if (this.Balance != 0 && this.Balance < this.GrandTotalAmount && (this.GrandTotalAmount - this.Balance) < this.DepositAmount) {
 					this.Status = Premises2009.InvoiceStatus.Part_paid;
 				}
 			}
