@@ -345,7 +345,7 @@ namespace Premises2009
 			{
 				for( i=0; i<booking.Locations.Count; i++ )
 				{
-					if( !(this.Locations.Contains( booking.Locations[i] ) ) ) return false;
+					if( !(this.Locations.Contains( booking.Locations[i] ) ) && this.Locations.Count > 0 ) return false;
 				}
 			}
 			else
@@ -355,7 +355,7 @@ namespace Premises2009
 				{
 					if( this.Locations.Contains( booking.Locations[i] ) ) pass = true;
 				}
-				if( !pass ) return false;
+				if( !pass && this.Locations.Count > 0 ) return false;
 			}
 			
 			
@@ -365,7 +365,7 @@ namespace Premises2009
 
 			DateTime tempDate;
 			tempDate = this.StartDate;
-			if( tempDate.Date > booking.BookingStart.Date ) return false;
+			if( tempDate.Date != CWDateTime.UnassignedDate.Date && tempDate.Date > booking.BookingStart.Date ) return false;
 			tempDate = this.EndDate;
 			if( tempDate.Date < booking.BookingEnd.Date ) return false;
 			
