@@ -99,6 +99,7 @@ namespace Premises2009
 			Class = MainForm.DataSystem.LocationClosureClasses.Find(ParentID);
 			if (Class == null)
 				Class = MainForm.DataSystem.CreateLocationClosureClassData();
+			this.ParentID = Class.ID;
 			ImageID = Class.ImageID;
 			SetColours();
 		}
@@ -197,7 +198,7 @@ namespace Premises2009
 			if (StartDate > endTime) return false;
 			if (EndDate < startTime) return false;
 
-			for (DateTime day = startTime.Date; day <= endTime.Date; day = day.AddDays(1))
+			for (DateTime day = (startTime > StartDate ? startTime : StartDate).Date; day <= (endTime < EndDate ? endTime : EndDate).Date; day = day.AddDays(1))
 			{
 				if (DaysOfWeek.IsDaySet((int)day.DayOfWeek))
 					return true;
