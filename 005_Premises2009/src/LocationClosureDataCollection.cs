@@ -86,7 +86,7 @@ namespace Premises2009
             for (int n = 0; n < data.Tables[0].Rows.Count; n++)
             {
                 LocationClosureData closure = MainForm.DataSystem.LocationClosures.Find(CWDatabase.GetInt(data.Tables[0].Rows[n], "ClosureID"));
-                if (closure.LocationGroup != null && !Location.Class.IsSubClassOf(closure.LocationGroup))
+                if (closure != null && closure.LocationGroup != null && !Location.Class.IsSubClassOf(closure.LocationGroup))
                     closure = null;
 
 
@@ -129,8 +129,7 @@ namespace Premises2009
         {
             for (int n = 0; n < image.Images.Count; n++)
             {
-                LocationClosureClassData closureClass = image.Images[n].Tag as LocationClosureClassData;
-                if (closureClass != null && closureClass.ClosureColor == findColor) return n;
+                if (image.Images.Keys[n] == findColor.ToArgb().ToString()) return n;
             }
 
             return -1;
@@ -149,7 +148,7 @@ namespace Premises2009
                 if (this[n].ImageIndex == -1)
                 {
                     this[n].Class.ColorIconImage.Tag = this[n].Class;
-                    images.Images.Add(this[n].Class.ColorIconImage);
+                    images.Images.Add(this[n].Class.ClosureColor.ToArgb().ToString(), this[n].Class.ColorIconImage);
                     this[n].ImageIndex = images.Images.Count - 1;
                 }
             }
