@@ -98,7 +98,10 @@ namespace Premises2009
 
 			// Index -1 gives a plain white brush, and the bitmap goes unused.
 			if (colindex == -1)
+			{
+				myBitmap.Dispose();
 				return new SolidBrush(Color.White);
+			}
 
 			double bred = (double)LocationControl.Reds[colindex];
 			double bgreen = (double)LocationControl.Greens[colindex];
@@ -138,7 +141,9 @@ namespace Premises2009
 			if (BlackLineAtBottom)
 				myBitmap.SetPixel(0,height-1, Color.Black);
 
-			return new TextureBrush(myBitmap);
+			Brush textureBrush = new TextureBrush(myBitmap);
+			myBitmap.Dispose();
+			return textureBrush;
 		}
 		
 		#region Events
