@@ -91,6 +91,7 @@ namespace Premises2009
 			save.AddField( "LocationFeatureClassType", (int) ClassType );
 			save.AddField( "LocationFeatureClassIconID", IconImage );
 			save.AddField( "LocationFeatureClassIndex", Index );
+			save.AddField( "Archived", Archived );
 			ID = save.Execute();
 			if( ActionData != null ) DoAction( action, ActionData );
 		}
