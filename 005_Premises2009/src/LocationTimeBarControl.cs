@@ -291,6 +291,10 @@ namespace Premises2009
 			g.DrawString(LocationName, fLocationNameFont, textBrush, new RectangleF(4,0,80,45), formatFar);
 			g.DrawString(Price, fLocationDataFont, textBrush, new RectangleF(554,0,100,45), formatFar);
 			g.DrawString(MaxOccupants, fLocationDataFont, textBrush, new RectangleF(654,0,50,45), formatCenter);
+			
+			textBrush.Dispose();
+			formatFar.Dispose();
+			formatCenter.Dispose();
 		}
 		
 		private void cbSelected_CheckedChanged(object sender, EventArgs e)
@@ -303,7 +307,7 @@ namespace Premises2009
 				if (args.Cancel) cbSelected.Checked = !cbSelected.Checked;
 			}
 			
-			cbSelected.Enabled = !cwTimes.Invalid;
+			cbSelected.Enabled = (!cwTimes.Invalid || this.Selected);
 			
 			SelectBackColor();
 			this.Invalidate();
