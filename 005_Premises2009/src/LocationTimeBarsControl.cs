@@ -135,8 +135,21 @@ namespace Premises2009
 			}
 		}
 
-		public System.Drawing.Font LocationNameFont { get => fLocationNameFont; set { fLocationNameFont = value; Invalidate(); } }
-		public System.Drawing.Font LocationDataFont { get => fLocationDataFont; set { fLocationDataFont = value; Invalidate(); } }
+		public System.Drawing.Font LocationNameFont { get => fLocationNameFont; set { fLocationNameFont = value; SetFonts(); Invalidate(); } }
+		public System.Drawing.Font LocationDataFont { get => fLocationDataFont; set { fLocationDataFont = value; SetFonts(); Invalidate(); } }
+
+		private void SetFonts()
+		{
+			for (int i = 0; i < Controls.Count; i++)
+			{
+				LocationTimeBarControl ltbc = Controls[i] as LocationTimeBarControl;
+				if (ltbc != null)
+				{
+					ltbc.LocationDataFont = fLocationDataFont;
+					ltbc.LocationNameFont = fLocationNameFont;
+				}
+			}
+		}
 		public System.Drawing.Font HeaderFont { get => fHeaderFont; set { fHeaderFont = value; Invalidate(); } }
 
 		private bool fReadOnly;
@@ -186,7 +199,11 @@ namespace Premises2009
 			for (int i = Controls.Count - 1; i >= 0; i--)
 			{
 				if (Controls[i] is LocationTimeBarControl)
+				{
+					Control c = Controls[i];
 					Controls.RemoveAt(i);
+					c.Dispose();
+				}
 			}
 		}
 	}
