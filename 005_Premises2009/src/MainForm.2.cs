@@ -104,6 +104,7 @@ namespace Premises2009
 			{
 				view.ViewOnlyRights = !DataSystem.User.CustomerRights.CanEdit;
 				view.customer = customerData;
+				view.SubTitle = customerData.Name;
 				cwTabPanelControl1.SelectTab(view);
 			}
 			view.Reload();
@@ -221,6 +222,7 @@ namespace Premises2009
 			else
 			{
 				view.customerClass = customerClassData;
+				view.SubTitle = customerClassData.Name;
 				view.ViewOnlyRights = !DataSystem.User.CustomerClassRights.CanEdit;
 				view.Reload();
 				cwTabPanelControl1.SelectTab(view);
