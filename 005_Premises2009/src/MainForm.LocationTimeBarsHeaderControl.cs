@@ -59,6 +59,11 @@ namespace Premises2009
 			gfx.DrawLine(underlinePen, 90, 15, 510, 15);
 			gfx.DrawString("Holds", fHeaderFont, foreBrush, new RectangleF(654, 0, 50, 14), sfCenter);
 			gfx.DrawLine(underlinePen, 656, 15, 700, 15);
+
+			underlinePen.Dispose();
+			foreBrush.Dispose();
+			sfCenter.Dispose();
+			sfCenterLeft.Dispose();
 		}
 
 
