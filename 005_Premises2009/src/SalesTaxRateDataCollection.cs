@@ -68,7 +68,7 @@ namespace Premises2009
 		{
 			for(int i=0; i<Count; i++)
 			{
-				if (String.Compare(this[i].Name, SalesTaxRateName, CaseSensitive) == 0)
+				if (String.Compare(this[i].Name, SalesTaxRateName, !CaseSensitive) == 0)
 					return this[i];
 			}
 			return null; // not found
