@@ -18,7 +18,7 @@ namespace Premises2009
         public double RelevantAmount
         {
             get { return fRelevantAmount; }
-            set { fRelevantAmount = value; CalculateSalesTax(); }
+            set { fRelevantAmount = value; if (fSalesTaxRate != null) CalculateSalesTax(); }
         }
 
         /// <summary>
