@@ -212,6 +212,7 @@ namespace Premises2009 {
                 SetControlsToReadWrite();
             }
             this.ReadOnly = ReadOnly;
+            this.fIsReadOnly = ReadOnly;
         }
 
         /// <summary>
