@@ -58,6 +58,8 @@ namespace Premises2009
 			set
 			{
 				fBackBmp = value; 
+				if (fBackBrush != null)
+					fBackBrush.Dispose();
 				if(fBackBmp == null)
 				{
 					fBackBrush = new SolidBrush(Color.White);
@@ -99,6 +101,8 @@ namespace Premises2009
 
 		protected override void Dispose( bool disposing )
 		{
+			if (disposing && fBackBrush != null)
+				fBackBrush.Dispose();
 			base.Dispose( disposing );
 		}
 		#region Component Designer generated code
@@ -176,11 +180,13 @@ namespace Premises2009
 				Brush leftBrush = new SolidBrush(LeftBarColour);
 				Point[] myPointsB = {p1,p2,p1b, p2b, p7, p8};
 				g.FillPolygon(leftBrush, myPointsB, System.Drawing.Drawing2D.FillMode.Alternate);
+				leftBrush.Dispose();
 				g.DrawLine(outlinePen, 12,0, 12, MaxHeight);
 			}
 			
 			 
 			g.DrawPolygon(outlinePen, myPoints);
+			outlinePen.Dispose();
 
 		}
 
@@ -378,6 +384,7 @@ namespace Premises2009
 				// Only horizontal movement counts when resizing.
 				rawSize = new Size(rawSize.Width+(newMousePos.X-mousePos.X), rawSize.Height);
 				int newWidth = rawSize.Width;
+				ValidPosition = true;
 
 				// A raw width below one column step is rejected for this event.
 				if (rawSize.Width < widthStep)		// too small
