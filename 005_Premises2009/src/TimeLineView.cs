@@ -140,7 +140,7 @@ namespace Premises2009
 
         void SetUp(int position, bool Synchronised)
         {
-            InitializeComponent(); this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
+            this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
             fposition = position;
             fSynchronised = Synchronised;
             DoNotSavePersonals = true;
@@ -170,6 +170,7 @@ namespace Premises2009
                 {
                     lc = (LocationControl)arrLocationControls[a];
                     panel1.Controls.Remove(lc);
+                    lc.Dispose();
                 }
 
                 CalculateLinesArray();
@@ -582,7 +583,8 @@ namespace Premises2009
             Point[] points2 = new Point[] { p10, p9, p4, p5, p6, p7 };
             Point[] pointsborder = new Point[] { p1, p2, p3, p4, p5, p6, p7, p8 };
 
-            g.FillPolygon(new SolidBrush(Color.DarkGreen), points1, FillMode.Alternate);
+            using (Brush topgreen = new SolidBrush(Color.DarkGreen))
+                g.FillPolygon(topgreen, points1, FillMode.Alternate);
             g.FillPolygon(fTopBrush, points2, FillMode.Alternate);
 
 			Font fonttext = new Font("Arial", 14, FontStyle.Bold);
@@ -631,7 +633,7 @@ namespace Premises2009
                 case TimeLineSpan.hours6:
                 case TimeLineSpan.hours12:
                 case TimeLineSpan.hours24:
-                    if (useStartDateTime.Hour + numslots - 1 > 24)
+                    if (useStartDateTime.Hour + numslots - 1 > 23)
                     {
                         dright2 = dright1 + ((24 - useStartDateTime.Hour) * slotwidth);
                         dleft2 = dright2;
@@ -649,7 +651,7 @@ namespace Premises2009
                     days = DateTime.DaysInMonth(useStartDateTime.Year, useStartDateTime.Month);
                     if (useStartDateTime.Day + numslots - 1 > days)
                     {
-                        dright2 = dright1 + ((days - useStartDateTime.Day) * slotwidth);
+                        dright2 = dright1 + ((days - useStartDateTime.Day + 1) * slotwidth);
                         dleft2 = dright2;
                         topstring = useStartDateTime.ToString("MMMM yyyy");
                         topstring2 = useStartDateTime.AddMonths(1).ToString("MMMM yyyy");
@@ -663,7 +665,7 @@ namespace Premises2009
                 case TimeLineSpan.year1:
                     if (useStartDateTime.Month + numslots - 1 > 12)
                     {
-                        dright2 = dright1 + ((12 - useStartDateTime.Month) * slotwidth);
+                        dright2 = dright1 + ((12 - useStartDateTime.Month + 1) * slotwidth);
                         dleft2 = dright2;
                         topstring = useStartDateTime.ToString("yyyy");
                         topstring2 = useStartDateTime.AddYears(1).ToString("yyyy");
@@ -685,9 +687,19 @@ namespace Premises2009
             Point p16 = new Point(0, this.Size.Height - 4);
             Point[] pointsbottom = new Point[] { p11, p12, p13, p14, p15, p16 };
 
-            g.FillPolygon(new SolidBrush(Color.DarkGreen), pointsbottom, FillMode.Alternate);
+            using (Brush bottomgreen = new SolidBrush(Color.DarkGreen))
+                g.FillPolygon(bottomgreen, pointsbottom, FillMode.Alternate);
 
             g.DrawPolygon(borderpen, pointsborder);
+
+            fonttext.Dispose();
+            fonttextsmall.Dispose();
+            fonttextsmalltiny.Dispose();
+            brushtext.Dispose();
+            format.Dispose();
+            borderpen.Dispose();
+            spacingpen.Dispose();
+            borderpen2.Dispose();
 			#endregion
 		}
 
@@ -818,10 +830,9 @@ namespace Premises2009
         public DateTime GetPointTime(int xpos)
         {
             int usexpos = xpos - 196;
-            float slotstep = (float)slotwidth / (float)PartWidthSteps;
             DateTime ret = useStartDateTime;
 
-            float dfnum = (float)usexpos / slotstep;
+            float dfnum = (float)usexpos / (float)slotwidth;
 
             if (theTimeSpan >= TimeLineSpan.months2)
             {
@@ -990,6 +1001,8 @@ namespace Premises2009
             if (bdd == null)
                 return;
             this.Controls.Remove(bdd);
+            bdd.Dispose();
+            if (bdd.BackBmp != null) bdd.BackBmp.Dispose();
             bdd = null;
         }
 
@@ -1156,8 +1169,8 @@ namespace Premises2009
 
         private void btnCalendar_Click(object sender, System.EventArgs e)
         {
-            monthCalendar.SelectionRange.Start = StartDateTime;
-            monthCalendar.SelectionRange.End = StartDateTime;
+            monthCalendar.SelectionStart = StartDateTime;
+            monthCalendar.SelectionEnd = StartDateTime;
             monthCalendar.Visible = true;
         }
 
