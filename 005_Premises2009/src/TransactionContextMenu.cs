@@ -284,6 +284,7 @@ namespace Premises2009
 			if (Transaction.PaymentID > 0) {
 
 				payment = MainForm.DataSystem.CreatePaymentData(Transaction.PaymentID);
+				actionCaption = MainForm.DataSystem.User.PaymentRights.CanEdit ? "&Edit " : "&View ";
 				if(payment.IsRefund) {
 					itemName="Refund";
 					isRefund = true;
