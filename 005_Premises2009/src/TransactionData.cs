@@ -184,7 +184,10 @@ namespace Premises2009
             {
                 DoAction(Action,ActionData);
             }
-            Customer.UpdateBalance(true);
+            if(Customer!=null)
+            {
+                Customer.UpdateBalance(true);
+            }
         }
 
         protected override void DoPassAction(CWTabDropTreeData Item, CWTabDropTreeDataActionType Action, object Data)
@@ -204,7 +207,10 @@ namespace Premises2009
             {
                 CWDatabase.ExecuteQuery("DELETE FROM Transaction WHERE TransactionID = "+ID.ToString());
             }
-            Customer.UpdateBalance(true);
+            if(Customer!=null)
+            {
+                Customer.UpdateBalance(true);
+            }
         }
     }
 }
