@@ -142,11 +142,11 @@ namespace Premises2009
                 
                 BookingData booking = MainForm.DataSystem.CreateBookingData(invoice.RetainerCreditInfo.BookingID);
                 double RetainerSalesTaxPercentage = booking.GetRetainerSalesTaxPercentage();
-                double RetainerSalesTaxAmount = CWNumeric.RoundOff(invoice.RetainerCreditInfo.AmountWithheld / (1.0 + RetainerSalesTaxPercentage / 100.0));
+                double RetainerSalesTaxAmount = invoice.RetainerCreditInfo.AmountWithheld - CWNumeric.RoundOff(invoice.RetainerCreditInfo.AmountWithheld / (1.0 + RetainerSalesTaxPercentage / 100.0));
 
                 requiredTransactions.AddRequiredTransaction(invoice, theARAccount, invoice.GrandTotalAmount, VATBox.Standard1); // Credited to A/R
                 requiredTransactions.AddRequiredTransaction(invoice, theRetainerLiabilityAccount, -invoice.GrandTotalAmount + invoice.RetainerCreditInfo.AmountWithheld, VATBox.Standard1);
-                requiredTransactions.AddRequiredTransaction(invoice, theRetainerWithheldAccount, invoice.RetainerCreditInfo.AmountWithheld - RetainerSalesTaxAmount, VATBox.NonStandard);
+                requiredTransactions.AddRequiredTransaction(invoice, theRetainerWithheldAccount, -(invoice.RetainerCreditInfo.AmountWithheld - RetainerSalesTaxAmount), VATBox.NonStandard);
                 requiredTransactions.AddRequiredTransaction(invoice, theSalesTaxAccount, -RetainerSalesTaxAmount, VATBox.OutputTax);
             }
             else
