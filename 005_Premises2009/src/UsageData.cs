@@ -123,7 +123,7 @@ namespace Premises2009
 
         public bool UsedOnFutureBookings()
         {
-            return (BookingDataCollection.CountConditional("UsageID = " + ID.ToString() + " AND BookingEnd > #" + DateTime.Now.ToString("MM/dd/yyyy") + "#") > 0);
+            return (BookingDataCollection.CountConditional("UsageID = " + ID.ToString() + " AND BookingEnd > #" + DateTime.Now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#") > 0);
         }
     }
 }
