@@ -213,7 +213,7 @@ namespace GarleLia
                 DateRange = "All dates";
                 if (StartDate != CWDateTime.UnassignedDate)
                 {
-                    datecomparison = DateField + " >= #" + StartDate.ToString("MM/dd/yyyy") + "#";
+                    datecomparison = DateField + " >= #" + StartDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
                     if (EndDate == CWDateTime.UnassignedDate)
                         DateRange = StartDate.ToString("dd-MMM-yyyy") + " onwards.";
                     else
@@ -226,7 +226,7 @@ namespace GarleLia
                 if (EndDate != CWDateTime.UnassignedDate)
                 {
                     if (datecomparison != "") datecomparison += " AND ";
-                    datecomparison += DateField + " <= #" + EndDate.ToString("MM/dd/yyyy") + "#";
+                    datecomparison += DateField + " <= #" + EndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
                 }
                 DateRangeSQL_AND = datecomparison == "" ? "" : " AND " + datecomparison;
                 DateRangeSQL_WHERE = datecomparison == "" ? "" : " WHERE " + datecomparison;

@@ -118,8 +118,8 @@ namespace GarleLia
 			ProcessText = ProcessText.Replace("<DATERANGE>",reportSettings.DateRange);
 			ProcessText = ProcessText.Replace("<SQL_DATE_WHERE>",reportSettings.DateRangeSQL_WHERE);
 			ProcessText = ProcessText.Replace("<SQL_DATE_AND>",reportSettings.DateRangeSQL_AND);
-			ProcessText = ProcessText.Replace("<SQL_START_DATE>","#" + reportSettings.StartDate.ToString("MM/dd/yyyy") + "#");
-			ProcessText = ProcessText.Replace("<SQL_END_DATE>","#" + reportSettings.EndDate.ToString("MM/dd/yyyy") + "#");
+			ProcessText = ProcessText.Replace("<SQL_START_DATE>","#" + reportSettings.StartDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#");
+			ProcessText = ProcessText.Replace("<SQL_END_DATE>","#" + reportSettings.EndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#");
 			ProcessText = ProcessText.Replace("<SHOW_START_DATE>",reportSettings.StartDate.ToString("dd-MMM-yyyy"));
 			ProcessText = ProcessText.Replace("<SHOW_END_DATE>",reportSettings.EndDate.ToString("dd-MMM-yyyy"));
 			ProcessText += "$";
@@ -153,7 +153,7 @@ namespace GarleLia
 							td = DateTime.Today.AddYears(fval);
 
 						ProcessText=ProcessText.Substring(0,start) + 
-							td.ToString("MM/dd/yyyy") + ProcessText.Substring(end+1);
+							td.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + ProcessText.Substring(end+1);
 					}
 				}
 			}
@@ -241,7 +241,7 @@ namespace GarleLia
 			string DateRangeSQL = "";
 			if (reportSettings.StartDate != CWSystem2.CWDateTime.UnassignedDate)
 			{
-				DateRangeSQL = reportSettings.DateField + " >= #" + reportSettings.StartDate.ToString("MM/dd/yyyy") + "#";
+				DateRangeSQL = reportSettings.DateField + " >= #" + reportSettings.StartDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
 				if (reportSettings.EndDate == CWSystem2.CWDateTime.UnassignedDate)
 					DateRange = reportSettings.StartDate.ToString("dd-MMM-yyyy") + " onwards.";
 				else
@@ -255,7 +255,7 @@ namespace GarleLia
 				if (DateRangeSQL != "")
 					DateRangeSQL += " AND ";
 				DateRangeSQL = DateRangeSQL + reportSettings.DateField + " <= #" + 
-					reportSettings.EndDate.ToString("MM/dd/yyyy") + "#";
+					reportSettings.EndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
 			}
 			if (reportSettings.DateField == "")
 				DateRangeSQL = "";

@@ -52,7 +52,7 @@ namespace CWReport
 
 			// Replace header text codes
             s0=s0.Replace("<TODAY>", DateTime.Today.ToString("dd-MMM-yyyy"));
-			s0=s0.Replace("<TODAYSQL>", "#"+DateTime.Today.ToString("MM/dd/yyyy")+"#");
+			s0=s0.Replace("<TODAYSQL>", "#"+DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture)+"#");
 
 			// Replace relative date codes
 			bool stop=false;
@@ -69,11 +69,11 @@ namespace CWReport
 						string period=s0.Substring(poscl-1,1).ToUpper();
 						int num=CWString.StrToInt(s0.Substring(pos+9, poscl-pos-10));
 
-						string s4=DateTime.Today.ToString("MM/dd/yyyy");
-						if(period=="D") s4=DateTime.Today.AddDays(num).ToString("MM/dd/yyyy");
-						if(period=="W") s4=DateTime.Today.AddDays(7*num).ToString("MM/dd/yyyy");
-						if(period=="M") s4=DateTime.Today.AddMonths(num).ToString("MM/dd/yyyy");
-						if(period=="Y") s4=DateTime.Today.AddYears(num).ToString("MM/dd/yyyy");
+						string s4=DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+						if(period=="D") s4=DateTime.Today.AddDays(num).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+						if(period=="W") s4=DateTime.Today.AddDays(7*num).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+						if(period=="M") s4=DateTime.Today.AddMonths(num).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+						if(period=="Y") s4=DateTime.Today.AddYears(num).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
 						string s3="";
 						if(pos>0) s3=s0.Substring(0, pos);

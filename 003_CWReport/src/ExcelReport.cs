@@ -239,7 +239,7 @@ namespace CWReport
                 }
                 DateRange = "All dates";
                 if (StartDate != CWDateTime.UnassignedDate) {
-                    SQLDateRangeString = DateField + " >= #" + StartDate.ToString("MM/dd/yyyy") + "#";
+                    SQLDateRangeString = DateField + " >= #" + StartDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
                     if (EndDate == CWDateTime.UnassignedDate) {
                         DateRange = StartDate.ToString("dd-MMM-yyyy") + " onwards.";
                     }
@@ -256,7 +256,7 @@ namespace CWReport
                     if (SQLDateRangeString != "") {
                         SQLDateRangeString += " AND ";
                     }
-                    SQLDateRangeString = SQLDateRangeString + DateField + " <= #" + EndDate.ToString("MM/dd/yyyy") + "#";
+                    SQLDateRangeString = SQLDateRangeString + DateField + " <= #" + EndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
                 }
                 DateRangeSQL_AND = (SQLDateRangeString != "") ? " AND " + SQLDateRangeString : "";
                 DateRangeSQL_WHERE = (SQLDateRangeString != "") ? " WHERE " + SQLDateRangeString : "";

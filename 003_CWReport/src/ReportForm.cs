@@ -146,7 +146,7 @@ namespace CWReport
 
 			if (report.StartDate!=CWDateTime.UnassignedDate)
 			{
-				DateRangeSQL = report.DateField + " >= #" + report.StartDate.ToString("MM/dd/yyyy") + "#";
+				DateRangeSQL = report.DateField + " >= #" + report.StartDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
 				if (report.EndDate==CWDateTime.UnassignedDate)
 				{
 					DateRange = report.StartDate.ToString("dd-MMM-yyyy") + " onwards.";
@@ -169,7 +169,7 @@ namespace CWReport
 			{
 				if (DateRangeSQL!="") DateRangeSQL += " AND ";
 				DateRangeSQL += report.DateField + " <= #" + 
-					report.EndDate.ToString("MM/dd/yyyy") + " 23:59:59#";
+					report.EndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + " 23:59:59#";
 			}
 			if (report.DateField=="") DateRangeSQL = "";
 

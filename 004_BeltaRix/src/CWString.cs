@@ -140,7 +140,7 @@ namespace CWSystem2 {
 			string output=text;
 
 			output=output.Replace("<TODAY>", DateTime.Today.ToString("dd-MMM-yyyy"));
-			output=output.Replace("<TODAYSQL>", "#" + DateTime.Today.ToString("MM/dd/yyyy") + "#");
+			output=output.Replace("<TODAYSQL>", "#" + DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#");
 			
 			// Resolve relative date tags <RELDATE:1D> <RELDATE:2W> <RELDATE:-1M> <RELDATE:3Y>
 
@@ -165,19 +165,19 @@ namespace CWSystem2 {
 						rd=output.Substring(pos1-1,1).ToUpper();
 						rel=StrToInt(output.Substring(pos0+9,pos1-pos0-10));
 					
-						date=DateTime.Today.ToString("MM/dd/yyyy");
+						date=DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 						
 						if(rd=="D") {
-							date=DateTime.Today.AddDays(rel).ToString("MM/dd/yyyy");
+							date=DateTime.Today.AddDays(rel).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 						}
 						if(rd=="W") {
-							date=DateTime.Today.AddDays(7*rel).ToString("MM/dd/yyyy");
+							date=DateTime.Today.AddDays(7*rel).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 						}
 						if(rd=="M") {
-							date=DateTime.Today.AddMonths(rel).ToString("MM/dd/yyyy");
+							date=DateTime.Today.AddMonths(rel).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 						}
 						if(rd=="Y") {
-							date=DateTime.Today.AddYears(rel).ToString("MM/dd/yyyy");
+							date=DateTime.Today.AddYears(rel).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 						}
 					
 						bef="";

@@ -182,7 +182,7 @@ namespace CWSystem2
 			else if (DataType == Type.GetType("System.DateTime"))
 			{
 				DateTime datval = (DateTime)RawValue;
-				return "#" + datval.ToString("MM/dd/yyyy HH:mm:ss") + "#";
+				return "#" + datval.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "#";
 			}
 			else
 			{

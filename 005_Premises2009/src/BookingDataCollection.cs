@@ -92,7 +92,7 @@ namespace Premises2009
         public void Load(DateTime StartDate, DateTime EndDate, LocationDataCollection Locations)
         {
             string SQL;
-            SQL = "SELECT * FROM Booking WHERE BookingStart <= #" + EndDate.ToString("MM/dd/yyyy HH:mm") + "# AND BookingEnd >= #" + StartDate.ToString("MM/dd/yyyy HH:mm") + "# ORDER BY BookingStart";
+            SQL = "SELECT * FROM Booking WHERE BookingStart <= #" + EndDate.ToString("MM/dd/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture) + "# AND BookingEnd >= #" + StartDate.ToString("MM/dd/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture) + "# ORDER BY BookingStart";
             System.Data.DataSet ds = CWDatabase.GetDataSet(SQL);
             if (ds == null) { return; }
 
@@ -171,10 +171,10 @@ namespace Premises2009
                     SQL = SQL + " ORDER BY BookingStart";
                     break;
                 case BookingDataPeriod.Future:
-                    SQL = SQL + " AND BookingStart >= #" + DateTime.Today.ToString("MM/dd/yyyy") + "# ORDER BY BookingStart";
+                    SQL = SQL + " AND BookingStart >= #" + DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "# ORDER BY BookingStart";
                     break;
                 case BookingDataPeriod.Past:
-                    SQL = SQL + " AND BookingStart < #" + DateTime.Today.ToString("MM/dd/yyyy") + "# ORDER BY BookingStart DESC";
+                    SQL = SQL + " AND BookingStart < #" + DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "# ORDER BY BookingStart DESC";
                     break;
             }
 
@@ -193,11 +193,11 @@ namespace Premises2009
             string SQL;
             if (Backwards)
             {
-                SQL = "SELECT TOP 1 BookingStart FROM Booking WHERE BookingStart < #" + searchFrom.ToString("MM/dd/yyyy") + "# ORDER BY BookingStart DESC";
+                SQL = "SELECT TOP 1 BookingStart FROM Booking WHERE BookingStart < #" + searchFrom.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "# ORDER BY BookingStart DESC";
             }
             else
             {
-                SQL = "SELECT TOP 1 BookingStart FROM Booking WHERE BookingStart >= #" + searchFrom.AddDays(1).ToString("MM/dd/yyyy") + "# ORDER BY BookingStart";
+                SQL = "SELECT TOP 1 BookingStart FROM Booking WHERE BookingStart >= #" + searchFrom.AddDays(1).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "# ORDER BY BookingStart";
             }
             return CWDatabase.GetSingleDateTime(SQL);
         }
@@ -284,9 +284,9 @@ namespace Premises2009
             int BookingStatus_Confirmed = 2;
             string SQL;
 
-            SQL = "UPDATE Booking SET BookingStatus = " + BookingStatus_Completed + " WHERE (BookingStatus = " + BookingStatus_Confirmed + " OR BookingStatus = " + BookingStatus_AwaitingPayment + ") AND InvoiceID > 0 AND BookingEnd < #" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "# AND Balance = 0 AND RetainerAmount = 0";
+            SQL = "UPDATE Booking SET BookingStatus = " + BookingStatus_Completed + " WHERE (BookingStatus = " + BookingStatus_Confirmed + " OR BookingStatus = " + BookingStatus_AwaitingPayment + ") AND InvoiceID > 0 AND BookingEnd < #" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "# AND Balance = 0 AND RetainerAmount = 0";
             CWDatabase.ExecuteQuery(SQL);
-            SQL = "UPDATE Booking SET BookingStatus = " + BookingStatus_AwaitingPayment + " WHERE BookingStatus = " + BookingStatus_Confirmed + " AND InvoiceID > 0 AND BookingEnd < #" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "# AND Balance = 0 AND RetainerAmount > 0";
+            SQL = "UPDATE Booking SET BookingStatus = " + BookingStatus_AwaitingPayment + " WHERE BookingStatus = " + BookingStatus_Confirmed + " AND InvoiceID > 0 AND BookingEnd < #" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "# AND Balance = 0 AND RetainerAmount > 0";
             CWDatabase.ExecuteQuery(SQL);
         }
         public void LoadRetainersRefundedByRefund(PaymentData refund)

@@ -841,7 +841,7 @@ namespace Premises2009
         {
             int c;
             c = CWDatabase.GetSingleInt("SELECT COUNT(*) FROM Booking WHERE CustomerID = " + this.ID.ToString() + " AND BookingEnd >= #" +
-                              DateTime.Now.ToString("MM/dd/yyyy") + "#");
+                              DateTime.Now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#");
             return c;
         }
 

@@ -75,7 +75,7 @@ namespace Premises2009
         public void GetSubSet(LocationData Location, DateTime StartDate, DateTime EndDate, TimeSpan minClosure)
         {
             string SQLStatement = "SELECT Closure.*, ClosureClass.* FROM Closure INNER JOIN ClosureClass ON Closure.ClosureClassID = ClosureClass.ClosureClassID " +
-                "WHERE Closure.ClosureStart <= #" + EndDate.ToString("MM/dd/yy HH:mm") + "# AND Closure.ClosureEnd >= #" +  StartDate.ToString("MM/dd/yy HH:mm") +
+                "WHERE Closure.ClosureStart <= #" + EndDate.ToString("MM/dd/yy HH:mm", System.Globalization.CultureInfo.InvariantCulture) + "# AND Closure.ClosureEnd >= #" +  StartDate.ToString("MM/dd/yy HH:mm", System.Globalization.CultureInfo.InvariantCulture) +
                 "# AND (Closure.LocationID = 0 OR Closure.LocationID = " + Location.ID.ToString() + ") ORDER By Closure.ClosurePriority";
 
             DataSet data = CWDatabase.GetDataSet(SQLStatement);

@@ -156,12 +156,12 @@ namespace Premises2009
             string SQL;
             if( Action == CWTabDropTreeDataActionType.Delete )
             {
-                SQL = "INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogLatest) VALUES (#" + DateTime.Now.ToString( "MM/dd/yyyy HH:mm:ss" ) + "#, " + DataSystem.User.ID.ToString() + ", '" + Item.GetType().ToString().Replace( "Premises2009.", "" ) + "', " + Item.ID.ToString() + ", 'OBJECT DELETED', false)";
+                SQL = "INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogLatest) VALUES (#" + DateTime.Now.ToString( "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture ) + "#, " + DataSystem.User.ID.ToString() + ", '" + Item.GetType().ToString().Replace( "Premises2009.", "" ) + "', " + Item.ID.ToString() + ", 'OBJECT DELETED', false)";
                 CWSystem2.CWDatabase.ExecuteQuery( SQL );
             }
             if( Action == CWTabDropTreeDataActionType.New )
             {
-                SQL = "INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogLatest) VALUES (#" + DateTime.Now.ToString( "MM/dd/yyyy HH:mm:ss" ) + "#, " + DataSystem.User.ID.ToString() + ", '" + Item.GetType().ToString().Replace( "Premises2009.", "" ) + "', " + Item.ID.ToString() + ", 'OBJECT CREATED', false)";
+                SQL = "INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogLatest) VALUES (#" + DateTime.Now.ToString( "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture ) + "#, " + DataSystem.User.ID.ToString() + ", '" + Item.GetType().ToString().Replace( "Premises2009.", "" ) + "', " + Item.ID.ToString() + ", 'OBJECT CREATED', false)";
                 CWSystem2.CWDatabase.ExecuteQuery( SQL );
                 string[] Members = Item.GetParamList();
                 if( Members != null )
@@ -175,7 +175,7 @@ namespace Premises2009
             string OptionName = Data.Replace( "'", "''" );
             string SQL = "UPDATE Log SET LogLatest = false WHERE LogDataType = '" + TableName + "' AND LogDataID = " + Item.ID.ToString() + " AND LogField = '" + OptionName + "'";
             CWSystem2.CWDatabase.ExecuteQuery( SQL );
-            SQL = "INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogNewValue, LogLatest) VALUES (#" + DateTime.Now.ToString( "MM/dd/yyyy HH:mm:ss" ) + "#, " + DataSystem.User.ID.ToString() + ", '" + TableName + "', " + Item.ID.ToString() + ", '" + Data.Replace( "'", "''" ) + "', '" + Item.GetParam( Data ).Replace( "'", "''" ) + "', true)";
+            SQL = "INSERT INTO Log (LogDate, LogUserID, LogDataType, LogDataID, LogField, LogNewValue, LogLatest) VALUES (#" + DateTime.Now.ToString( "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture ) + "#, " + DataSystem.User.ID.ToString() + ", '" + TableName + "', " + Item.ID.ToString() + ", '" + Data.Replace( "'", "''" ) + "', '" + Item.GetParam( Data ).Replace( "'", "''" ) + "', true)";
             CWSystem2.CWDatabase.ExecuteQuery( SQL );
         }
 

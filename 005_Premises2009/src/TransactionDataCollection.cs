@@ -37,7 +37,7 @@ namespace Premises2009
             int AccountID = MainForm.DataSystem.Accounts.GetSpecialAccount(SpecialAccountType.AccountsReceivable).ID;
 
             string SQL = "SELECT SUM(Amount) FROM Transaction WHERE CustomerID = " + customer.ID.ToString()
-                + " AND AccountID = " + AccountID.ToString() + " AND TransDate <= #" + BalanceAtEndDate.ToString("MM/dd/yyyy")
+                + " AND AccountID = " + AccountID.ToString() + " AND TransDate <= #" + BalanceAtEndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture)
                 + "#";
 
             double AccountBalance = CWDatabase.GetSingleDouble(SQL);
@@ -54,9 +54,9 @@ namespace Premises2009
             string SQL = "SELECT * FROM Transaction WHERE CustomerID = " + customer.ID.ToString()
                 + " AND AccountID = " + AccountID.ToString();
             if (StartDate != CWDateTime.UnassignedDate)
-                SQL += " AND TransDate >= #" + StartDate.ToString("MM/dd/yyyy") + "#";
+                SQL += " AND TransDate >= #" + StartDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
             if (EndDate != CWDateTime.UnassignedDate)
-                SQL += " AND TransDate <= #" + EndDate.ToString("MM/dd/yyyy") + "#";
+                SQL += " AND TransDate <= #" + EndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
 
             SQL += " ORDER BY TransDate, Amount DESC"; // Keep debits before credits, required for Trans Balance
 
