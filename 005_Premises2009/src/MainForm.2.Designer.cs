@@ -97,8 +97,10 @@ namespace Premises2009
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void mnuChangePassword_Click(object sender, EventArgs e)
         {
-            ChangePasswordDialog dlg = new ChangePasswordDialog(DataSystem.User);
-            dlg.ShowDialog();
+            using (ChangePasswordDialog dlg = new ChangePasswordDialog(DataSystem.User))
+            {
+                dlg.ShowDialog();
+            }
         }
 
         /// <summary>
