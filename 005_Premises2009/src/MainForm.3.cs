@@ -274,6 +274,7 @@ namespace Premises2009
 			else
 			{
 				editView.user = userData;
+				editView.SubTitle = userData.Name;
 				this.cwTabPanelControl1.SelectTab(editView);
 			}
 			editView.Reload();
@@ -373,6 +374,7 @@ namespace Premises2009
 			else
 			{
 				editView.Usage = Usage;
+				editView.SubTitle = Usage.Name;
 				editView.ViewOnlyRights = !(DataSystem.User.UsageRights.CanEdit);
 				this.cwTabPanelControl1.SelectTab(editView);
 			}
@@ -479,6 +481,7 @@ namespace Premises2009
 			else
 			{
 				editView.SalesTaxRate = SalesTaxRate;
+				editView.SubTitle = SalesTaxRate.Name;
 				editView.ViewOnlyRights = !(DataSystem.User.SalesTaxRateRights.CanEdit);
 				this.cwTabPanelControl1.SelectTab(editView);
 			}

@@ -384,6 +384,7 @@ namespace Premises2009 {
    else {
     EditControl.ViewOnlyRights = !DataSystem.User.ClosureRights.CanEdit;
     EditControl.closure = locationClosureData;
+    EditControl.SubTitle=locationClosureData.Name;
     cwTabPanelControl1.SelectTab(EditControl);
    }//else
    EditControl.Reload();
@@ -468,6 +469,7 @@ namespace Premises2009 {
    else {
     EditControl.ViewOnlyRights = !DataSystem.User.ClosureClassRights.CanEdit;
     EditControl.closureClass=locationClosureClassData;
+    EditControl.SubTitle=locationClosureClassData.Name;
     cwTabPanelControl1.SelectTab(EditControl);
    }//else
    EditControl.Reload();
