@@ -150,6 +150,8 @@ namespace Premises2009.Tests
         {
             BookingData first = Booking(3, 2), second = Booking(4, 3);
             InvoiceData invoice = Invoice(first, second);
+            invoice.Status = InvoiceStatus.Unpaid; // as sent
+            invoice.Save("Status");
             main.ParseCommand("data.booking.receivepayment", MainForm.DataSystem.CreateBookingData(first.ID));
             EditPaymentView view = RunningProgram.Tab<EditPaymentView>(main, "Payment");
             Assert.Equal("230.00", RunningProgram.Find<CWEdit>(view, "tbAmount").Text);
@@ -158,11 +160,21 @@ namespace Premises2009.Tests
 
             Assert.Equal(100, Number("SELECT Amount FROM PaymentAllocation WHERE InvoiceID = " + invoice.ID + " AND PaymentID = " + view.payment.ID));
             Assert.Equal(130, Number("SELECT Balance FROM Invoice WHERE InvoiceID = " + invoice.ID));
+            Assert.Equal((int)InvoiceStatus.Deposit_paid, (int)Number("SELECT Status FROM Invoice WHERE InvoiceID = " + invoice.ID));
             first.Reload();
             second.Reload();
             Assert.Equal(new object[] { 0.0, PaidStatus.Fully_paid, 130.0, PaidStatus.Part_paid_over_deposit },
                 new object[] { first.Balance, first.PaymentStatus, second.Balance, second.PaymentStatus });
             Assert.Equal(130, CustomerBalance());
+
+            // the payment's new amount goes to the invoice it paid
+            PaymentData payment = view.payment;
+            main.ParseCommand("window.close", payment);
+            main.ParseCommand("data.payment.edit", MainForm.DataSystem.CreatePaymentData(payment.ID));
+            view = RunningProgram.Tab<EditPaymentView>(main, "Payment");
+            RunningProgram.Type(view, "tbAmount", "150");
+            Assert.Equal(150, Number("SELECT Amount FROM PaymentAllocation WHERE InvoiceID = " + invoice.ID + " AND PaymentID = " + payment.ID));
+            Assert.Equal("", RunningProgram.Find<Label>(view, "lblOverPayment").Text);
         }
 
         [Fact]
@@ -417,6 +429,26 @@ namespace Premises2009.Tests
             Assert.Equal(BookedStatus.Completed, saved.BookingStatus);
             Assert.Equal(credit.ID, saved.RetainerCreditNoteID);
             Assert.Contains("Retainer for booking", InvoiceFile(credit, "creditNote"));
+        }
+
+        [Fact]
+        public void RetainerPartWithheldIsPostedToRetainersWithheld()
+        {
+            BookingData booking = Booking(3, 2);
+            booking.RetainerAmount = 50;
+            booking.BookingStatus = BookedStatus.NeedRefund;
+            booking.Save("BookingStatus");
+            main.ParseCommand("data.creditnote.newretainercredit", booking);
+            EditRetainerCreditView view = RunningProgram.Tab<EditRetainerCreditView>(main, "Retainer Credit");
+            Page(view, 0);
+            RunningProgram.Find<ListView>(view, "lvBookings").Items[0].Selected = true;
+            Page(view, 1);
+            RunningProgram.Find<RadioButton>(view, "rbWithholdPart").Checked = true;
+            RunningProgram.Type(view, "tbAmountWithheld", "20");
+            RunningProgram.Click(view, "btnCreateCreditNote");
+            int credit = (int)Number("SELECT MAX(InvoiceID) FROM Invoice WHERE IsCreditNote = 1");
+            Assert.Equal(-30, Number("SELECT GrandTotalAmount FROM Invoice WHERE InvoiceID = " + credit));
+            Assert.Equal(-20, Number("SELECT SUM(Amount) FROM Transaction WHERE InvoiceID = " + credit + " AND AccountID = " + Account(SpecialAccountType.RetainersWithheld)));
         }
     }
 }

@@ -226,6 +226,11 @@ namespace Premises2009.Tests
                 booking.SetDate(day.AddDays(8));
                 Assert.Equal(0, room.GetPrice(booking, false));
                 Assert.Equal(100, hall.GetPrice(booking, false));
+                // an hourly item is charged for the hours booked, over midnight too
+                projector.Basis = ChargeBasis.Hourly;
+                booking.BookingStart = day.AddHours(23);
+                booking.BookingEnd = day.AddDays(1).AddHours(1);
+                Assert.Equal(20, projector.GetPrice(booking, false));
             }
             finally
             {
@@ -303,6 +308,15 @@ namespace Premises2009.Tests
                 DiaryBookingControl first = (DiaryBookingControl)DiaryBookings(diary)[0];
                 Call(first, typeof(Control), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 Assert.Equal(both.ID, ((EditBookingView)Tabs.FindTab("Booking")).mainBooking.ID);
+
+                // a timeline view shows its name and a row for each location
+                ViewData timeLineView = data.CreateViewData();
+                timeLineView.Name = "Timeline";
+                timeLineView.ViewType = ViewFormatType.TimeLine;
+                diary.SetViewSpec(timeLineView);
+                TimeLineView timeLine = RunningProgram.Field<TimeLineView>(diary, "timeLine");
+                Assert.Equal("Timeline", RunningProgram.Find<Label>(timeLine, "lbViewName").Text);
+                Assert.Equal(2, RunningProgram.Find<Panel>(timeLine, "panel1").Controls.Count);
             }
             finally
             {

@@ -110,6 +110,12 @@ namespace Premises2009.Tests
                 edit.Text = "12.34";
                 edit.SelectionStart = 5;
                 Assert.True(edit.Refuses('5'));
+                edit.Text = "12.3";
+                edit.SelectionStart = 4;
+                Assert.True(edit.Refuses('.'));
+                edit.SelectionStart = 2;
+                edit.SelectionLength = 1;
+                Assert.False(edit.Refuses('.'));
                 edit.SetText("1234.5");
                 Assert.Equal("1,234.50", edit.Text);
 

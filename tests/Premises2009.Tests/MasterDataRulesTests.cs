@@ -121,6 +121,9 @@ namespace Premises2009.Tests
                 Assert.Equal("", CWDatabase.GetSingleString("SELECT CustomerPostCode " + row));
                 RunningProgram.Type(view, "tbPostCode", "SW1A 1AA");
                 Assert.Equal("SW1A 1AA", CWDatabase.GetSingleString("SELECT CustomerPostCode " + row));
+                MainForm.Globals.DefaultPostCodeCountry = CWPostcodeCheckType.Germany;
+                Assert.Empty(RunningProgram.Answering("OK", () => RunningProgram.Type(view, "tbPostCode", "10115")));
+                Assert.Equal("10115", CWDatabase.GetSingleString("SELECT CustomerPostCode " + row));
 
                 Assert.Equal(new[] { "E-mail address invalid" }, RunningProgram.Answering("OK", () => RunningProgram.Type(view, "tbEmail", "not an address")));
                 Assert.Equal("", CWDatabase.GetSingleString("SELECT CustomerEmail " + row));

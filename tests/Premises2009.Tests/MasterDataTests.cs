@@ -80,6 +80,12 @@ namespace Premises2009.Tests
                 CustomerClassData sub = view.customerClass;
                 RunningProgram.Find<Button>(view, "btnCreate").PerformClick();
                 Assert.Equal(group.ID.ToString(), Read("CustomerClass", "CustomerClassParentID", sub.ID));
+                // A group dropped onto its own subgroup stays where it is.
+                string parent = Read("CustomerClass", "CustomerClassParentID", group.ID);
+                Part<TreeView>(main, "cwCustomers", "tree").ExpandAll();
+                Drag(main, "cwCustomers", group, sub);
+                Assert.Same(Node(main, "cwCustomers", group), Node(main, "cwCustomers", sub).Parent);
+                Assert.Equal(parent, Read("CustomerClass", "CustomerClassParentID", group.ID));
 
                 SideBar(main, "cwCustomers", sub, "mnuMarkArchived");
                 Assert.Equal("True", Read("CustomerClass", "Archived", sub.ID));
@@ -202,6 +208,10 @@ namespace Premises2009.Tests
                 LocationClosureData closure = view.closure;
                 Assert.Equal("Christmas", Read("Closure", "ClosureText", closure.ID));
                 Assert.Equal(group.ID.ToString(), Read("Closure", "ClosureClassID", closure.ID));
+                // A group dropped onto its own closure stays where it is.
+                Part<TreeView>(main, "cwClosures", "tree").ExpandAll();
+                Drag(main, "cwClosures", group, closure);
+                Assert.Same(Node(main, "cwClosures", group), Node(main, "cwClosures", closure).Parent);
 
                 // A closure's archived flag follows its dates: one that has not ended is active.
                 main.ParseCommand("data.closure.archive", closure);
@@ -240,8 +250,13 @@ namespace Premises2009.Tests
                 SideBar(main, "cwExtras", group, "mnuAddDataItem");
                 EditHireableItemView view = RunningProgram.Tab<EditHireableItemView>(main, "Hireable Item");
                 RunningProgram.Type(view, "tbName", "Urn");
+                // Charged again after no charge, at 10 where the box held nothing.
+                RunningProgram.Find<CheckBox>(view, "cbNoCharge").Checked = true;
+                RunningProgram.Find<CheckBox>(view, "cbNoCharge").Checked = false;
+                RunningProgram.Leave(RunningProgram.Find<Control>(view, "tbRateCharge"));
                 RunningProgram.Find<Button>(view, "btnCreate").PerformClick();
                 HireableItemData item = view.Extra;
+                Assert.Equal(10, CWDatabase.GetSingleDouble("SELECT Charge FROM HireableItem WHERE HireableItemID = " + item.ID));
                 RunningProgram.Type(view, "tbRateCharge", "12.50");
                 Assert.Equal(12.5, CWDatabase.GetSingleDouble("SELECT Charge FROM HireableItem WHERE HireableItemID = " + item.ID));
                 Assert.Equal(group.ID.ToString(), Read("HireableItem", "HireableItemParentID", item.ID));

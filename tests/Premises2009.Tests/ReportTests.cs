@@ -59,18 +59,18 @@ namespace Premises2009.Tests
         }
 
         /// <summary>
-        /// Three customers; the customer report lists name and balance, totals the balances and
-        /// ignores a customer whose balance is zero. A booking report beside it is not a customer report.
+        /// Four customers; the customer report lists name and balance, totals the balances and
+        /// ignores a customer whose balance is zero and one by name, leaving both out of the total. A booking report beside it is not a customer report.
         /// </summary>
         private static ReportForm RunCustomerReport()
         {
             TestDatabase.CreateNew();
-            CWDatabase.ExecuteQuery("INSERT INTO Customer (CustomerName, CustomerBalance) VALUES ('Gamma', 30), ('Alpha', 12.25), ('Beta', 0)");
+            CWDatabase.ExecuteQuery("INSERT INTO Customer (CustomerName, CustomerBalance) VALUES ('Gamma', 30), ('Alpha', 12.25), ('Beta', 0), ('Delta', 5)");
             string folder = NewFolder();
             File.WriteAllLines(Path.Combine(folder, "Balances.rep"), new[] { "Balances", "", "",
                 "CustomerName, CustomerBalance FROM Customer", "", "", "CustomerName", "", "", "",
                 "Customer balances", "<DATERANGE>", "", "All", "KEYWORDS|customer",
-                "COL|Customer|150|CustomerName|T|L|Y|L", "COL|Balance|90|CustomerBalance|C|R|Y|T", "IGNORE|<COL#1>=0" });
+                "COL|Customer|150|CustomerName|T|L|Y|L", "COL|Balance|90|CustomerBalance|C|R|Y|T", "IGNORE|<COL#1>=0", "IGNORE|<COL#0>==Delta" });
             File.WriteAllLines(Path.Combine(folder, "Bookings.rep"), new[] { "Bookings", "", "",
                 "BookingStart FROM Booking", "", "", "", "", "", "", "Bookings", "", "", "All", "KEYWORDS|booking" });
 
