@@ -52,7 +52,7 @@ namespace CWReport
 
 			// Replace header text codes
             s0=s0.Replace("<TODAY>", DateTime.Today.ToString("dd-MMM-yyyy"));
-			s0=s0.Replace("<TODAYSQL>", "#"+DateTime.Today.ToString("MM/dd/yyyy")+"#");
+			s0=s0.Replace("<TODAYSQL>", "#"+DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture)+"#");
 
 			// Replace relative date codes
 			bool stop=false;
@@ -69,11 +69,11 @@ namespace CWReport
 						string period=s0.Substring(poscl-1,1).ToUpper();
 						int num=CWString.StrToInt(s0.Substring(pos+9, poscl-pos-10));
 
-						string s4=DateTime.Today.ToString("MM/dd/yyyy");
-						if(period=="D") s4=DateTime.Today.AddDays(num).ToString("MM/dd/yyyy");
-						if(period=="W") s4=DateTime.Today.AddDays(7*num).ToString("MM/dd/yyyy");
-						if(period=="M") s4=DateTime.Today.AddMonths(num).ToString("MM/dd/yyyy");
-						if(period=="Y") s4=DateTime.Today.AddYears(num).ToString("MM/dd/yyyy");
+						string s4=DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+						if(period=="D") s4=DateTime.Today.AddDays(num).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+						if(period=="W") s4=DateTime.Today.AddDays(7*num).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+						if(period=="M") s4=DateTime.Today.AddMonths(num).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+						if(period=="Y") s4=DateTime.Today.AddYears(num).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
 						string s3="";
 						if(pos>0) s3=s0.Substring(0, pos);
@@ -343,7 +343,7 @@ namespace CWReport
 					double d=CWString.StrToDouble(text);
 					if(negative) d=0-d;
 					if(s_format=="C" || d>=0) return string.Format("{0} {1:#,###,##0.00}", this.CurrencySymbol, d);
-					else return "<FONT COLOR=\"Red\">"+string.Format("{0} {1:#,###,##0.00}", this.CurrencySymbol, d)+"<FONT>";
+					else return "<FONT COLOR=\"Red\">"+string.Format("{0} {1:#,###,##0.00}", this.CurrencySymbol, d)+"</FONT>";
 				}
 
 				// Format currency, negative format is ( 0.00)
@@ -392,7 +392,7 @@ namespace CWReport
 					double d=CWString.StrToDouble(text);
 					if(negative) d=0-d;
                     if(s_format=="C" || d>=0) return d.ToString(s_parameter);
-					else return "<FONT COLOR=\"Red\">"+d.ToString(s_parameter)+"<FONT>";
+					else return "<FONT COLOR=\"Red\">"+d.ToString(s_parameter)+"</FONT>";
 				}
 
 				// Format currency, negative format is ( 0.00)
@@ -485,7 +485,7 @@ namespace CWReport
 			stop=false;
 			while(!stop)
 			{
-				int pos=text.IndexOf("*");
+				int pos=text.IndexOfAny(new char[] {'*','/'});
 				if(pos==-1) stop=true;
 				else
 				{
@@ -494,7 +494,7 @@ namespace CWReport
 					double sleft=this.GetLeftOperand(text, ref oppos1);
 					double sright=this.GetRightOperand(text, ref oppos2);
                     
-					double result=sleft*sright;
+					double result=(text[pos]=='*') ? sleft*sright : ((sright!=0) ? sleft/sright : 0);
 					string sRep="";
 					if(oppos1>-1) sRep=text.Substring(0, oppos1+1);
 					sRep=sRep+result.ToString().Replace("-","m");
@@ -528,7 +528,7 @@ namespace CWReport
 			stop=false;
 			while(!stop)
 			{
-				int pos=text.IndexOf("+");
+				int pos=text.IndexOfAny(new char[] {'+','-'});
 				if(pos==-1) stop=true;
 				else
 				{
@@ -537,7 +537,7 @@ namespace CWReport
 					double sleft=this.GetLeftOperand(text, ref oppos1);
 					double sright=this.GetRightOperand(text, ref oppos2);
 					
-					double result=sleft+sright;
+					double result=(text[pos]=='+') ? sleft+sright : sleft-sright;
 					string sRep="";
 					if(oppos1>-1) sRep=text.Substring(0, oppos1+1);
 					sRep=sRep+result.ToString().Replace("-","m");
@@ -706,11 +706,13 @@ namespace CWReport
 				if(f=="N")
 				{
 					int i=CWString.StrToInt(s);
+					if(negative) i=0-i;
 					return i.ToString(sul);
 				}
 				if(f=="C")
 				{
 					double d=CWString.StrToDouble(s);
+					if(negative) d=0-d;
 					return d.ToString(sul);
 				}
 				if(f=="D")
@@ -800,16 +802,19 @@ namespace CWReport
 				if(f=="N")
 				{
 					int i=CWString.StrToInt(s);
+					if(negative) i=0-i;
 					return i.ToString(sul);
 				}
 				if(f=="C")
 				{
 					double d=CWString.StrToDouble(s);
+					if(negative) d=0-d;
 					return d.ToString(sul);
 				}
 				if(f=="F")
 				{
 					double d=CWString.StrToDouble(s);
+					if(negative) d=0-d;
 					return d.ToString(sul);
 				}
 				if(f=="D")

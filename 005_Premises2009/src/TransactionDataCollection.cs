@@ -37,7 +37,7 @@ namespace Premises2009
             int AccountID = MainForm.DataSystem.Accounts.GetSpecialAccount(SpecialAccountType.AccountsReceivable).ID;
 
             string SQL = "SELECT SUM(Amount) FROM Transaction WHERE CustomerID = " + customer.ID.ToString()
-                + " AND AccountID = " + AccountID.ToString() + " AND TransDate <= #" + BalanceAtEndDate.ToString("MM/dd/yyyy")
+                + " AND AccountID = " + AccountID.ToString() + " AND TransDate <= #" + BalanceAtEndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture)
                 + "#";
 
             double AccountBalance = CWDatabase.GetSingleDouble(SQL);
@@ -54,9 +54,9 @@ namespace Premises2009
             string SQL = "SELECT * FROM Transaction WHERE CustomerID = " + customer.ID.ToString()
                 + " AND AccountID = " + AccountID.ToString();
             if (StartDate != CWDateTime.UnassignedDate)
-                SQL += " AND TransDate >= #" + StartDate.ToString("MM/dd/yyyy") + "#";
+                SQL += " AND TransDate >= #" + StartDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
             if (EndDate != CWDateTime.UnassignedDate)
-                SQL += " AND TransDate <= #" + EndDate.ToString("MM/dd/yyyy") + "#";
+                SQL += " AND TransDate <= #" + EndDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "#";
 
             SQL += " ORDER BY TransDate, Amount DESC"; // Keep debits before credits, required for Trans Balance
 
@@ -142,11 +142,11 @@ namespace Premises2009
                 
                 BookingData booking = MainForm.DataSystem.CreateBookingData(invoice.RetainerCreditInfo.BookingID);
                 double RetainerSalesTaxPercentage = booking.GetRetainerSalesTaxPercentage();
-                double RetainerSalesTaxAmount = CWNumeric.RoundOff(invoice.RetainerCreditInfo.AmountWithheld / (1.0 + RetainerSalesTaxPercentage / 100.0));
+                double RetainerSalesTaxAmount = invoice.RetainerCreditInfo.AmountWithheld - CWNumeric.RoundOff(invoice.RetainerCreditInfo.AmountWithheld / (1.0 + RetainerSalesTaxPercentage / 100.0));
 
                 requiredTransactions.AddRequiredTransaction(invoice, theARAccount, invoice.GrandTotalAmount, VATBox.Standard1); // Credited to A/R
                 requiredTransactions.AddRequiredTransaction(invoice, theRetainerLiabilityAccount, -invoice.GrandTotalAmount + invoice.RetainerCreditInfo.AmountWithheld, VATBox.Standard1);
-                requiredTransactions.AddRequiredTransaction(invoice, theRetainerWithheldAccount, invoice.RetainerCreditInfo.AmountWithheld - RetainerSalesTaxAmount, VATBox.NonStandard);
+                requiredTransactions.AddRequiredTransaction(invoice, theRetainerWithheldAccount, -(invoice.RetainerCreditInfo.AmountWithheld - RetainerSalesTaxAmount), VATBox.NonStandard);
                 requiredTransactions.AddRequiredTransaction(invoice, theSalesTaxAccount, -RetainerSalesTaxAmount, VATBox.OutputTax);
             }
             else
