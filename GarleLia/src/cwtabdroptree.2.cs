@@ -1,5 +1,0 @@
-namespace GarleLia
-{
-	using System.Windows.Forms;
-	using GarleLia;
-}
