@@ -44,13 +44,13 @@ namespace GarleLia
 			Pen GridLine=new Pen(fGridColor,1);
 			Graphics g=e.Graphics;
 			Rectangle clip=e.ClipRectangle;
-			// miny holds the first x column and minx the first y row: each clip edge is rounded up
+			// minx holds the first x column and miny the first y row: each clip edge is rounded up
 			// to the next grid multiple, so a Left of 20 with width 16 gives (20+15)/16*16=32.
-			int miny=(clip.Left+fGridSize.Width-1) /fGridSize.Width*fGridSize.Width;
-			int minx=(clip.Top+fGridSize.Height-1) /fGridSize.Height*fGridSize.Height;
-			for (int x=miny;x<clip.Right;x+=fGridSize.Width)
+			int minx=(clip.Left+fGridSize.Width-1) /fGridSize.Width*fGridSize.Width;
+			int miny=(clip.Top+fGridSize.Height-1) /fGridSize.Height*fGridSize.Height;
+			for (int x=minx;x<clip.Right;x+=fGridSize.Width)
 				{
-				for (int y=minx;y<clip.Bottom;y+=fGridSize.Height)
+				for (int y=miny;y<clip.Bottom;y+=fGridSize.Height)
 					{
 					// A line one pixel long draws a single dot.
 					g.DrawLine(GridLine,x,y,x+1,y);
