@@ -295,7 +295,7 @@ namespace GarleLia
 
 		/// <summary>
 		/// Orders the direct children by Text using string.CompareTo, swapping neighbours until a
-		/// pass makes no swap; the flag named done stays true while swaps still occur. For example
+		/// pass makes no swap. For example
 		/// B, A, C becomes A, B, C after one swapping pass and one clean pass.
 		/// </summary>
 		public void SortTreeNode(TreeNode node)
@@ -316,11 +316,11 @@ namespace GarleLia
 			}
 
 
-			bool done = true;
+			bool swapped = true;
 
-			while (done)
+			while (swapped)
 			{
-				done = false;
+				swapped = false;
 				for (int j = 0; j < arr.Length - 1; j++)
 				{
 					if (arr[j].Text.CompareTo(arr[j + 1].Text) > 0)
@@ -328,7 +328,7 @@ namespace GarleLia
 						TreeNode temp = arr[j];
 						arr[j] = arr[j + 1];
 						arr[j + 1] = temp;
-						done = true;
+						swapped = true;
 					}
 				}
 			}
