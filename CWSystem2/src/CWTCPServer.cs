@@ -416,7 +416,7 @@ namespace CWSystem2
       if (IsClosing) return;
       Socket scRec = (Socket)ar.AsyncState;
       Socket scAccept = scRec.EndAccept(ar);
-      bool BeenDenied = true;
+      bool Allowed = true;
       CWTCPSocketData rsd = new CWTCPSocketData();
       rsd.acceptSocket = scAccept;
       ConnectionNumber ++;
@@ -426,20 +426,20 @@ namespace CWSystem2
       {
         CWTCPConnectionEventArgs confirmArgs = new CWTCPConnectionEventArgs(ConnectionNumber, rsd.IPAddress, rsd);
         NewConnection(this, confirmArgs);
-        BeenDenied = confirmArgs.Allow;
+        Allowed = confirmArgs.Allow;
       }
-      if (BeenDenied) 
+      if (Allowed) 
       {
   	    LogText(true, "New connection (" + rsd.ConnectionNumber.ToString() + ") requested from " + rsd.IPAddress, rsd);
       }
       scRec.BeginAccept(AcceptConnectionCallback, scRec);
       bool MessageSent = true;
-      if (BeenDenied && arrConns.Count >= MaxConns) 
+      if (Allowed && arrConns.Count >= MaxConns) 
       {
-        BeenDenied = false;
+        Allowed = false;
         MessageSent = false;
       }
-      if (!BeenDenied) 
+      if (!Allowed) 
       {
         if (MessageSent) 
         {
