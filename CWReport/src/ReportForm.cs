@@ -108,7 +108,7 @@ namespace CWReport
 			string DateRangeSQL = "";
 
 			int m = DateTime.Today.Month;
-			int FYMonth = (((m + 2) / 3) * 3) - 2;
+			int StartOfQtr = (((m + 2) / 3) * 3) - 2;
 			switch(report.Period)
 			{
 				case (PeriodEnum.ThisFY):
@@ -120,11 +120,11 @@ namespace CWReport
 					report.EndDate = report.StartDate.AddYears(1).AddDays(-1);
 					break;
 				case (PeriodEnum.ThisQtr):
-					report.StartDate = new DateTime(DateTime.Today.Year, FYMonth, 1,0,0,0,0);
+					report.StartDate = new DateTime(DateTime.Today.Year, StartOfQtr, 1,0,0,0,0);
 					report.EndDate = report.StartDate.AddMonths(3).AddDays(-1);
 					break;
 				case (PeriodEnum.LastQtr):
-					report.StartDate = new DateTime(DateTime.Today.Year, FYMonth, 1,0,0,0,0);
+					report.StartDate = new DateTime(DateTime.Today.Year, StartOfQtr, 1,0,0,0,0);
 					report.StartDate = report.StartDate.AddMonths(-3);
 					report.EndDate = report.StartDate.AddMonths(3).AddDays(-1);
 					break;
@@ -587,11 +587,11 @@ namespace CWReport
 				if (CWString.StringStarts(sub,"TEXTOPT:"))
 				{
 					Data = sub.Substring(8);
-					string[] jo = Data.Split('@');
-					for (int k=0;k<jo.Length;k++)
+					string[] options = Data.Split('@');
+					for (int k=0;k<options.Length;k++)
 					{
-						Data = ProcessText(jo[k],arrData);
-						if (Data!="") k=jo.Length;
+						Data = ProcessText(options[k],arrData);
+						if (Data!="") k=options.Length;
 					}
 					return Data;
 				}
@@ -834,10 +834,10 @@ namespace CWReport
 				if (CWString.StringStarts(sub,"LIST:"))
 				{
 					string text = sub.Substring(5);
-					int sum = text.IndexOf(":");
-					if (sum<1) return("#ERROR#");
-					string listname = text.Substring(0,sum);
-					string listitemname = text.Substring(sum+1);
+					int colonIndex = text.IndexOf(":");
+					if (colonIndex<1) return("#ERROR#");
+					string listname = text.Substring(0,colonIndex);
+					string listitemname = text.Substring(colonIndex+1);
 					string listitemvar = ParseFieldData(listitemname,cd,arrData,row);
 					return FindListValue(listname,listitemvar);
 				}
