@@ -214,12 +214,10 @@ namespace Premises2009
 			this.cbDisabled.CheckedChanged += new EventHandler(this.cbDisabled_CheckedChanged);
 			this.cbRightsList.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.cbRightsList.FormattingEnabled = true;
-			ComboBox.ObjectCollection items = this.cbRightsList.Items;
-			object[] objectArray1 = new object[] {
+			this.cbRightsList.Items.AddRange(new object[] {
 				"Booking Rights", "Closure Type Rights", "Closure Rights", "Customer Group Rights", "Customer Rights", "Hireable Item Group Rights", "Hireable Item Rights", "Image Rights", "Invoice Rights", "Location Group Rights", 
 				"Location Rights", "Payment Rights", "Report Rights", "Usage Rights", "Sales Tax Rate Rights"
-			 };
-			items.AddRange(objectArray1);
+			 });
 			this.cbRightsList.Location = new Point(118, 110);
 			this.cbRightsList.Name = "cbRightsList";
 			this.cbRightsList.Size = new Size(259, 21);
