@@ -1225,7 +1225,7 @@ namespace CWReport
 			int fHeight = (int)printFont.GetHeight(e.Graphics);
 			int hHeight=(int)header1Font.GetHeight(e.Graphics);
 			int hHeight2=(int)header2Font.GetHeight(e.Graphics);
-			int printAreaHeight = e.MarginBounds.Height-(int)(hHeight+hHeight2);
+			int printAreaHeight = e.MarginBounds.Height-(hHeight+hHeight2);
 			c = printAreaHeight/fHeight;
 
 			c-=4;
@@ -1236,11 +1236,11 @@ namespace CWReport
 			PageNumber++;
 			if (NumPages==0) NumPages=((NumLines + (c-1))/c);
 
-			e.Graphics.DrawString(report.Header_text_use1, header1Font, Brushes.Black, new Rectangle(nLeftMargin,nTopMargin,e.MarginBounds.Width,(int)hHeight), format1);
-			e.Graphics.DrawString(report.Header_text_use2, header2Font, Brushes.Black, new Rectangle(nLeftMargin,nTopMargin+(int)hHeight,e.MarginBounds.Width,(int)hHeight2), format1);
+			e.Graphics.DrawString(report.Header_text_use1, header1Font, Brushes.Black, new Rectangle(nLeftMargin,nTopMargin,e.MarginBounds.Width,hHeight), format1);
+			e.Graphics.DrawString(report.Header_text_use2, header2Font, Brushes.Black, new Rectangle(nLeftMargin,nTopMargin+hHeight,e.MarginBounds.Width,hHeight2), format1);
 
 			int Left=nLeftMargin;
-			y=nTopMargin+(int)hHeight+(int)hHeight2+(int)fHeight;
+			y=nTopMargin+hHeight+hHeight2+fHeight;
 			for (int i=0;i<report.Columns.Count;i++)
 			{
 				ColumnData cd = (ColumnData)report.Columns[i];
@@ -1257,7 +1257,7 @@ namespace CWReport
 					if (cd.Alignment=="R")
 						format.Alignment = StringAlignment.Far;
 
-					e.Graphics.DrawString(cd.Name, titleFont, Brushes.Black, new Rectangle(Left,y,Width,(int)fHeight), format);
+					e.Graphics.DrawString(cd.Name, titleFont, Brushes.Black, new Rectangle(Left,y,Width,fHeight), format);
 					Left += Width;
 				}
 			}
@@ -1308,11 +1308,11 @@ namespace CWReport
 							if (cd.Alignment=="R")
 								format.Alignment = StringAlignment.Far;
 
-							e.Graphics.DrawString(line, useFont, Brushes.Black, new Rectangle(Left,y,Width,(int)fHeight), format);
+							e.Graphics.DrawString(line, useFont, Brushes.Black, new Rectangle(Left,y,Width,fHeight), format);
 						}
 						if (FIRSTLine==true)
 						{
-							y+=(int)fHeight;
+							y+=fHeight;
 							count++;
 							Left+=(int)Math.Floor(16*Multiplier);
 							if (!lvReport.Items[CurrentPrintLine].Font.Bold)
@@ -1327,13 +1327,13 @@ namespace CWReport
 					}
 				}
 				count++;
-				y+=(int)fHeight;
+				y+=fHeight;
 				CurrentPrintLine++;
 			}
            
-			y=(int)(nTopMargin+(int)hHeight+(int)hHeight2+fHeight*(c+3));
+			y=nTopMargin+hHeight+hHeight2+fHeight*(c+3);
 			string Page="Page " + PageNumber.ToString() + " of " + NumPages.ToString();
-			e.Graphics.DrawString(Page, titleFont, Brushes.Black, new Rectangle(nLeftMargin,y,e.MarginBounds.Width,(int)fHeight), format1);
+			e.Graphics.DrawString(Page, titleFont, Brushes.Black, new Rectangle(nLeftMargin,y,e.MarginBounds.Width,fHeight), format1);
             
 			if(CurrentPrintLine < lvReport.Items.Count)
 			{
@@ -1360,7 +1360,7 @@ namespace CWReport
 					//add extra lines for every FIRST insert
 					for (int j=0;j<lvReport.Items.Count;j++)
 					{
-						ListViewItem lvitem = (ListViewItem)lvReport.Items[j];
+						ListViewItem lvitem = lvReport.Items[j];
 						if (lvitem.SubItems[i].Text!="")
 						{
 							NumLines+=1;

@@ -178,7 +178,7 @@ namespace CWSystem2
         try 
         {
           CWTCPReturn result = GetMessage(Timeout, sendSkt);
-          if ((int)result != 0)
+          if (result != CWTCPReturn.OK)
           {
             sendSkt.Close();
             sendSkt = null;

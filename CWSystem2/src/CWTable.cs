@@ -633,7 +633,7 @@ namespace CWSystem2
 				listView.Clear();
 				for (int I = 0; I < ParameterFormats.Length; I++)
 				{
-					string txt = (string)ParameterFormats[I];
+					string txt = ParameterFormats[I];
 					txt = txt.Replace("{", "");
 					txt = txt.Replace("}", "");
 					listView.Columns.Add(txt, 100, System.Windows.Forms.HorizontalAlignment.Left);
@@ -682,7 +682,7 @@ namespace CWSystem2
 				listView.Clear();
 				for (int I = 0; I < ParameterFormats.Length; I++)
 				{
-					string txt = (string)ParameterFormats[I];
+					string txt = ParameterFormats[I];
 					txt = txt.Replace("{", "");
 					txt = txt.Replace("}", "");
 					listView.Columns.Add(txt, 100, System.Windows.Forms.HorizontalAlignment.Left);

@@ -265,7 +265,7 @@ namespace GarleLia
                     for (int col = 1; col < excelWorksheet.Columns.Count; col++)
                     {
                         Excel.Range rCell = (Excel.Range)excelWorksheet.Cells[row, col];
-                        Object item = (Object)rCell.Value2;
+                        Object item = rCell.Value2;
                         if (item == null)
                         {
                             blankcount++;

@@ -379,7 +379,7 @@ namespace GarleLia
 						if (cd.Format == "C")
 						{
 							double fentry = CWString.StrToDouble(entry.Replace("£",""));
-							totentry = String.Format("{0:C}", (double)fentry);
+							totentry = String.Format("{0:C}", fentry);
 							if (BlankZeroAmounts && fentry==0)
 								totentry = "";
 							cd.TotalDouble += fentry;
@@ -393,7 +393,7 @@ namespace GarleLia
 							if (fentry < 0)
 								totentry = "(" + String.Format("{0:C}", -fentry) + ")";
 							else
-								totentry = String.Format("{0:C}", (double)fentry) + " ";
+								totentry = String.Format("{0:C}", fentry) + " ";
 							if (BlankZeroAmounts && fentry==0)
 								totentry = "";
 							cd.TotalDouble += fentry;
@@ -465,14 +465,14 @@ namespace GarleLia
 						if (cd.Format == "N")
 							totentry = cd.SubTotalInt.ToString();
 						if (cd.Format == "C")
-							totentry = String.Format("{0:C}", (double)cd.SubTotalDouble);
+							totentry = String.Format("{0:C}", cd.SubTotalDouble);
 						if (cd.Format == "A")
 						{
 							// Accounting numbers have negatives in brackets
 							if (cd.SubTotalDouble < 0)
 								totentry = "(" + String.Format("{0:C}", -cd.SubTotalDouble) + ")";
 							else
-								totentry = String.Format("{0:C}", (double)cd.SubTotalDouble) + " ";
+								totentry = String.Format("{0:C}", cd.SubTotalDouble) + " ";
 						}
 					}
 					if (cd.TotalFlag == "P" || cd.TotalFlag == "S")
@@ -521,14 +521,14 @@ namespace GarleLia
 						if (cd.Format == "N")
 							totentry = cd.TotalInt.ToString();
 						if (cd.Format == "C")
-							totentry = String.Format("{0:C}", (double)cd.TotalDouble);
+							totentry = String.Format("{0:C}", cd.TotalDouble);
 						if (cd.Format == "A")
 						{
 							// Accounting numbers have negatives in brackets
 							if (cd.TotalDouble < 0)
 								totentry = "(" + String.Format("{0:C}", -cd.TotalDouble) + ")";
 							else
-								totentry = String.Format("{0:C}", (double)cd.TotalDouble) + " ";
+								totentry = String.Format("{0:C}", cd.TotalDouble) + " ";
 						}
 					}
 					if (cd.TotalFlag == "P")
@@ -541,14 +541,14 @@ namespace GarleLia
 						if (cd.Format == "N")
 							totentry = cd.SumSubTotalInt.ToString();
 						if (cd.Format == "C")
-							totentry = String.Format("{0:C}", (double)cd.SumSubTotalDouble);
+							totentry = String.Format("{0:C}", cd.SumSubTotalDouble);
 						if (cd.Format == "A")
 						{
 							// Accounting numbers have negatives in brackets
 							if (cd.SumSubTotalDouble < 0)
 								totentry = "(" + String.Format("{0:C}", -cd.SumSubTotalDouble) + ")";
 							else
-								totentry = String.Format("{0:C}", (double)cd.SumSubTotalDouble) + " ";
+								totentry = String.Format("{0:C}", cd.SumSubTotalDouble) + " ";
 						}
 					}
 					if (colnum == 0)
@@ -695,7 +695,7 @@ namespace GarleLia
 							if (coldata.TotalDouble < 0)
 								entry = "(" + String.Format("{0:C}", -coldata.TotalDouble) + ")";
 							else
-								entry = String.Format("{0:C}", (double)coldata.TotalDouble) + " ";
+								entry = String.Format("{0:C}", coldata.TotalDouble) + " ";
 						}
 						if (coldata.Format == "N")
 							entry = coldata.TotalInt.ToString();
@@ -720,7 +720,7 @@ namespace GarleLia
 							if (dbl_val < 0)
 								entry = "(" + String.Format("{0:C}", -dbl_val) + ")";
 							else
-								entry = String.Format("{0:C}", (double)dbl_val) + " ";
+								entry = String.Format("{0:C}", dbl_val) + " ";
 						}
 						if (coldata.Format == "N")
 							entry = int_val.ToString();
@@ -743,7 +743,7 @@ namespace GarleLia
 							if (coldata.SubTotalDouble < 0)
 								entry = "(" + String.Format("{0:C}", -coldata.SubTotalDouble) + ")";
 							else
-								entry = String.Format("{0:C}", (double)coldata.SubTotalDouble) + " ";
+								entry = String.Format("{0:C}", coldata.SubTotalDouble) + " ";
 						}
 						if (coldata.Format == "N")
 							entry = coldata.SubTotalInt.ToString();
@@ -768,7 +768,7 @@ namespace GarleLia
 							if (dbl_val < 0)
 								entry = "(" + String.Format("{0:C}", -dbl_val) + ")";
 							else
-								entry = String.Format("{0:C}", (double)dbl_val) + " ";
+								entry = String.Format("{0:C}", dbl_val) + " ";
 						}
 						if (coldata.Format == "N")
 							entry = int_val.ToString();
@@ -800,14 +800,14 @@ namespace GarleLia
 									if (php_cd.Format == "N")
 										totentry = php_cd.SubTotalInt.ToString();
 									if (php_cd.Format == "C")
-										totentry = String.Format("{0:C}", (double)php_cd.SubTotalDouble);
+										totentry = String.Format("{0:C}", php_cd.SubTotalDouble);
 									if (php_cd.Format == "A")
 									{
 										// Accounting numbers have negatives in brackets
 										if (php_cd.SubTotalDouble < 0)
 											totentry = "(" + String.Format("{0:C}", -php_cd.SubTotalDouble) + ")";
 										else
-											totentry = String.Format("{0:C}", (double)php_cd.SubTotalDouble) + " ";
+											totentry = String.Format("{0:C}", php_cd.SubTotalDouble) + " ";
 									}
 								}
 								if (php_cd.TotalFlag == "P" || php_cd.TotalFlag == "S")
@@ -1632,11 +1632,11 @@ namespace GarleLia
 				string varString = "";
 				for (int i = 0; i < through_vars.Length; i++)
 				{
-					varString += (string)through_vars[i] + "|";
+					varString += through_vars[i] + "|";
 				}
 				for (int i=0; i < this.Variables.Length; i++)
 				{
-					varString += (string)this.Variables[i] + "|";
+					varString += this.Variables[i] + "|";
 				}
 				string[] varArray = varString.Split('|');
 				for (int i=0; i < varArray.Length; i++)

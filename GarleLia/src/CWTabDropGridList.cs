@@ -76,7 +76,7 @@ namespace GarleLia
 			for (int i = 0; i < data.Tables[0].Rows.Count; i++)
 			{
 				DataRow row = data.Tables[0].Rows[i];
-				string groupNew = CWString.ParseText(groupBy, (ArrayList)null, (ArrayList)null, (ArrayList)null, (ArrayList)null, row);
+				string groupNew = CWString.ParseText(groupBy, null, null, null, null, row);
 				// A new header appears whenever consecutive rows differ, so rows must be sorted by
 				// the group text or the same group repeats.
 				if (groupNew != curGroup)
@@ -89,7 +89,7 @@ namespace GarleLia
 				int curLeft = 2;
 				for (int fieldNum = 0; fieldNum < fields.Length; fieldNum++)
 				{
-					string val = CWString.ParseText(fields[fieldNum], (ArrayList)null, (ArrayList)null, (ArrayList)null, (ArrayList)null, row);
+					string val = CWString.ParseText(fields[fieldNum], null, null, null, null, row);
 					g.DrawString(val, this.Font, body, new Rectangle(curLeft, curPos, colWidth, 14), format);
 					curLeft += colWidth;
 				}

@@ -596,7 +596,7 @@ namespace GarleLia
 		{
 			for (int i = 0; i < groupsCopy.Count; i++)
 			{
-				CWTabDropTreeData data = ((CWTabDropTreeData)groupsCopy[i]);
+				CWTabDropTreeData data = groupsCopy[i];
 
 				if (data.ParentID == subClass)
 				{
@@ -651,7 +651,7 @@ namespace GarleLia
 
 			for (int i = 0; i < sortCol.Count; i++)
 			{
-				CWTabDropTreeData data = (CWTabDropTreeData)sortCol[i];
+				CWTabDropTreeData data = sortCol[i];
 				if (data.ParentID == parentID)
 				{
 					if (((!this.selOption.ActiveOnly) || (data.Archived == false)))

@@ -79,7 +79,7 @@ namespace GarleLia
         /// </summary>
         public void Add(CWTabTree value)
         {
-            List.Add(value as CWTabTree);
+            List.Add(value);
             // The event fires only after the panel is stored, and carries that panel to the
             // handlers.
             RaiseEvent(CWCollectionEventType.add, value);
@@ -89,7 +89,7 @@ namespace GarleLia
         /// </summary>
         public bool Contains(CWTabTree value)
         {
-            return List.Contains(value as CWTabTree);
+            return List.Contains(value);
         }
         /// <summary>
         /// The index of the CWTabTree item.
@@ -97,14 +97,14 @@ namespace GarleLia
         /// <returns>Index.</returns>
         public int IndexOf(CWTabTree value)
         {
-            return List.IndexOf(value as CWTabTree);
+            return List.IndexOf(value);
         }
         /// <summary>
         /// Insert a CWTabTree at a specific index.
         /// </summary>
         public void Insert(int index, CWTabTree value)
         {
-            List.Insert(index, value as CWTabTree);
+            List.Insert(index, value);
             RaiseEvent(CWCollectionEventType.insert, value);
         }
         /// <summary>
@@ -112,7 +112,7 @@ namespace GarleLia
         /// </summary>
         public void Remove(CWTabTree value)
         {
-            List.Remove(value as CWTabTree);
+            List.Remove(value);
             // Removal passes null rather than the removed panel; if value was not in the list
             // nothing changes, yet the event still fires.
             RaiseEvent(CWCollectionEventType.remove, null);

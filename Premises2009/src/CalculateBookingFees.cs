@@ -66,7 +66,7 @@ namespace Premises2009
 
 			if ((booking.Customer != null) && (booking.Customer.NoCharge))
 			{
-				BC.SetAll((double)(0), true);
+				BC.SetAll(0, true);
 				return BC;
 			}
 

@@ -277,35 +277,35 @@ namespace Premises2009
 			
 		public void Add(ChargeSummaryData value)
 		{	
-			List.Add((object) value);
+			List.Add(value);
 		}
 			
 		// Contains method
 
 		public bool Contains(ChargeSummaryData value)
 		{
-			return List.Contains((object) value);
+			return List.Contains(value);
 		}
 
 		// IndexOf method
 
 		public int IndexOf(ChargeSummaryData value)
 		{	
-			return List.IndexOf((object) value);
+			return List.IndexOf(value);
 		}
 			
 		// Insert method
 		
 		public void Insert(int index, ChargeSummaryData value)
 		{	
-			List.Insert(index, (object) value);
+			List.Insert(index, value);
 		}
 			
 		// Remove method
 	
 		public void Remove(ChargeSummaryData value)
 		{	
-			List.Remove((object) value);
+			List.Remove(value);
 		}
 
 		#endregion

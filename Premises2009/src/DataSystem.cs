@@ -29,7 +29,7 @@ namespace Premises2009
             // walk the collection to see if the image is already known 
             for (int n = 0; n < this.ImageCollection.Count; n++)
             {
-                newitem = this.ImageCollection[n] as ImageData;
+                newitem = this.ImageCollection[n];
                 if (newitem.ID <= 0)
                     return newitem;
             }

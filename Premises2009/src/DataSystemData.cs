@@ -774,8 +774,8 @@ namespace Premises2009
             }
             CWTabDropTreeDataSaveInfo info = new CWTabDropTreeDataSaveInfo("Customer", "CustomerID", ID);
             info.AddField("CustomerName", this.Name);
-            info.AddField("CustomerClassID", (CWTabDropTreeData)Class);
-            info.AddField("CustomerIconID", (CWTabDropTreeData)IconImage);
+            info.AddField("CustomerClassID", Class);
+            info.AddField("CustomerIconID", IconImage);
             info.AddField("CustomerBalance", Balance);
             info.AddField("CustomerFutureBookings", FutureBookings);
             info.AddField("CustomerContact", this.Contact);
@@ -794,7 +794,7 @@ namespace Premises2009
             ID = info.Execute();
             if (ActionData != null)
             {
-                DoAction(AT, (object)ActionData);
+                DoAction(AT, ActionData);
             }
         }
 
@@ -821,7 +821,7 @@ namespace Premises2009
                 CWDatabase.ExecuteQuery("DELETE FROM Customer WHERE CustomerID = " + this.ID.ToString());
             }
             owner.Remove(this);
-            DoAction(CWTabDropTreeDataActionType.Delete, (object)"Deleted");
+            DoAction(CWTabDropTreeDataActionType.Delete, "Deleted");
         }
 
 		///<summary>Countes all Bookings for this Customer.</summary>

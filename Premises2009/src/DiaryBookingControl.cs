@@ -97,7 +97,7 @@ namespace Premises2009
             InitializeComponent();
 			
 			// populate fields from booking
-			this.booking = (BookingData)bd;
+			this.booking = bd;
 			this.BookingLocation = bd.Locations[LocationIndex];
 			template = new CWTemplate(MainForm.Globals.SharedDataPath + "Templates\\booking.txt",bd);
 			fPaymentOverdue = booking.IsPaymentOverdue();

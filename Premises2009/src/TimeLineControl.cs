@@ -363,7 +363,7 @@ namespace Premises2009
 				}
 
 				int yMod = floatmod(newY-64, heightStep);
-				int halfHeightStep = (int)(heightStep/2);
+				int halfHeightStep = heightStep/2;
 				if (yMod > -(halfHeightStep) && yMod < halfHeightStep)
 				{
 					newY = newY - yMod;

@@ -168,14 +168,14 @@ namespace Premises2009
                 Action=CWTabDropTreeDataActionType.Change;
             }
             CWTabDropTreeDataSaveInfo SI=new CWTabDropTreeDataSaveInfo("Transaction","TransactionID",ID);
-            SI.AddField("CustomerID",(CWTabDropTreeData)Customer);
+            SI.AddField("CustomerID",Customer);
             SI.AddField("InvoiceID",InvoiceID);
             SI.AddField("Amount",Amount);
             SI.AddField("Memo",Name);
             SI.AddField("TransDate",TransDate);
             SI.AddField("Reference",Reference);
             SI.AddField("PaymentID",PaymentID);
-            SI.AddField("AccountID",(CWTabDropTreeData)Account);
+            SI.AddField("AccountID",Account);
             SI.AddField("TransactionRef",TransactionRef);
             SI.AddField("TransactionType",(int)TransType);
             SI.AddField("VATBox",(int)SalesTaxType);
