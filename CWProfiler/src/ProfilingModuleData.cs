@@ -97,8 +97,7 @@ namespace CWProfiler
 
 			if (ParamName == "MDStreamVersion")
 			{
-				int ReturnValue = thisModule.MDStreamVersion;
-				return ReturnValue.ToString();
+				return thisModule.MDStreamVersion.ToString();
 			}
 			if (ParamName == "MetadataToken")
 			{

@@ -81,8 +81,7 @@ namespace CWProfiler
 			}
 			if (ParamName == "MetadataToken")
 			{
-				int ReturnValue = thisParameter.MetadataToken;
-				return ReturnValue.ToString();
+				return thisParameter.MetadataToken.ToString();
 			}
 			if (ParamName == "Name")
 			{

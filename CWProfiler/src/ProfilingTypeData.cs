@@ -196,8 +196,7 @@ namespace CWProfiler
                 }
                 if (ParamName == "ArrayRank")
                 {
-                    int ReturnValue = thisType.GetArrayRank();
-                    return ReturnValue.ToString();
+                    return thisType.GetArrayRank().ToString();
                 }
                 if (ParamName == "GUID")
                 {
@@ -341,8 +340,7 @@ namespace CWProfiler
                 }
                 if (ParamName == "MetadataToken")
                 {
-                    int ReturnValue = thisType.MetadataToken;
-                    return ReturnValue.ToString();
+                    return thisType.MetadataToken.ToString();
                 }
                 if (ParamName == "Name")
                 {
@@ -376,74 +374,62 @@ namespace CWProfiler
                 #region Counts
                 if (ParamName == "EventsCount")
                 {
-                    int ReturnValue = Events.Count;
-                    return ReturnValue.ToString();
+                    return Events.Count.ToString();
 
                 }
                 if (ParamName == "FieldCount")
                 {
-                    int ReturnValue = Fields.Count;
-                    return ReturnValue.ToString();
+                    return Fields.Count.ToString();
 
                 }
                 if (ParamName == "InterfacesCount")
                 {
-                    int ReturnValue = Interfaces.Count;
-                    return ReturnValue.ToString();
+                    return Interfaces.Count.ToString();
 
                 }
                 if (ParamName == "MembersCount")
                 {
-                    int ReturnValue = Members.Count;
-                    return ReturnValue.ToString();
+                    return Members.Count.ToString();
 
                 }
                 if (ParamName == "MethodsCount")
                 {
-                    int ReturnValue = Methods.Count;
-                    return ReturnValue.ToString();
+                    return Methods.Count.ToString();
 
                 }
                 if (ParamName == "NestedClassesCount")
                 {
-                    int ReturnValue = NestedClasses.Count;
-                    return ReturnValue.ToString();
+                    return NestedClasses.Count.ToString();
 
                 }
                 if (ParamName == "NestedEnumerationsCount")
                 {
-                    int ReturnValue = NestedEnumerations.Count;
-                    return ReturnValue.ToString();
+                    return NestedEnumerations.Count.ToString();
 
                 }
                 if (ParamName == "NestedInterfacesCount")
                 {
-                    int ReturnValue = NestedInterfaces.Count;
-                    return ReturnValue.ToString();
+                    return NestedInterfaces.Count.ToString();
 
                 }
                 if (ParamName == "PropertiesCount")
                 {
-                    int ReturnValue = Properties.Count;
-                    return ReturnValue.ToString();
+                    return Properties.Count.ToString();
 
                 }
                 if (ParamName == "EnumValuesCount")
                 {
-                    int ReturnValue = EnumValues.Count;
-                    return ReturnValue.ToString();
+                    return EnumValues.Count.ToString();
 
                 }
 
                 if (ParamName == "CreatedInCount")
                 {
-                    int ReturnValue = CreatedIn.Count;
-                    return ReturnValue.ToString();
+                    return CreatedIn.Count.ToString();
                 }
                 if (ParamName == "AccessedByCount")
                 {
-                    int ReturnValue = AccessedBy.Count;
-                    return ReturnValue.ToString();
+                    return AccessedBy.Count.ToString();
                 }
                 if (ParamName == "AccessesCount")
                 {

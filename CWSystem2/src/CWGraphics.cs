@@ -184,8 +184,7 @@ namespace CWSystem2
         
         static public Icon ExtractIcon(string IconDefinition)
         {
-            string s = IconDefinition;
-            string[] arr = s.Split(',');
+            string[] arr = IconDefinition.Split(',');
             if (arr.Length < 2) return null;
             return ExtractIcon(arr[0], CWString.StrToInt(arr[1]));
         }

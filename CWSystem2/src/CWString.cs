@@ -1359,7 +1359,6 @@ namespace CWSystem2 {
 		int i;
 		char[] tarray;
 		int outchar1,outchar2,outchar3,outchar4;
-		string s;
 		int r;
 		
 			output="";
@@ -1394,8 +1393,7 @@ namespace CWSystem2 {
 					outchar3=(int)(l&4032)>>6;
 					outchar4=(int)(l&63);
 					
-					s=output;
-					output=s + b64str.Substring(outchar1,1) + b64str.Substring(outchar2,1) + (i+1<text.Length-2 ? b64str.Substring(outchar3,1) : "=") + (i+2<text.Length-2 ? b64str.Substring(outchar4,1) : "=");
+					output=output + b64str.Substring(outchar1,1) + b64str.Substring(outchar2,1) + (i+1<text.Length-2 ? b64str.Substring(outchar3,1) : "=") + (i+2<text.Length-2 ? b64str.Substring(outchar4,1) : "=");
 					
 					linelen+=4;
 					totalchars+=4;

@@ -477,8 +477,7 @@ namespace CWSystem2
 		public CWRecord[] GetRecords(string criteria)
 		{
 			//Returns CWRecord object(s) based on the specified criteria.
-			string w = criteria;
-			String[] critsplit = w.Split('&');
+			String[] critsplit = criteria.Split('&');
 			CWRecord[] recordarray = null;
 
 			int subtotal = 0;
@@ -548,8 +547,7 @@ namespace CWSystem2
 			}
 
 			//Returns first CWRecord object based on the specified criteria.
-			string w = criteria;
-			String[] critsplit = w.Split('&');
+			String[] critsplit = criteria.Split('&');
 			for (int J = 0; J < this.arrRecords.Count; J++)
 			{
 				CWRecord record = (CWRecord)this.arrRecords[J];
