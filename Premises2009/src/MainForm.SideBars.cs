@@ -250,16 +250,12 @@ namespace Premises2009
                 var Amount = CWSystem2.CWString.StrToInt( option.MatchValue );
                 if( option.MatchCondition == "TODAY" )
                 {
-                    DateTime D2 = System.DateTime.Today;
-                    DateTime D1 = D2.AddDays( 1 );
-                    DateTo = D1.AddSeconds( -1 );
+                    DateTo = System.DateTime.Today.AddDays( 1 ).AddSeconds( -1 );
                 }
                 if( option.MatchCondition == "TOMORROW" )
                 {
                     DateFrom = System.DateTime.Today.AddDays( 1 );
-                    DateTime D2 = System.DateTime.Today;
-                    DateTime D1 = D2.AddDays( 2 );
-                    DateTo = D1.AddSeconds( -1 );
+                    DateTo = System.DateTime.Today.AddDays( 2 ).AddSeconds( -1 );
                 }
                 if( option.MatchCondition == "NEXTDAYS" )
                 {
@@ -280,32 +276,27 @@ namespace Premises2009
                 if( option.MatchCondition == "YESTERDAY" )
                 {
                     DateFrom = System.DateTime.Today.AddDays( -1 );
-                    DateTime D2 = System.DateTime.Today;
-                    DateTo = D2.AddSeconds( -1 );
+                    DateTo = System.DateTime.Today.AddSeconds( -1 );
                 }
                 if( option.MatchCondition == "LASTDAYS" )
                 {
                     DateFrom = System.DateTime.Today.AddDays( -Amount );
-                    DateTime D2 = System.DateTime.Today;
-                    DateTo = D2.AddSeconds( -1 );
+                    DateTo = System.DateTime.Today.AddSeconds( -1 );
                 }
                 if( option.MatchCondition == "LASTWEEKS" )
                 {
                     DateFrom = System.DateTime.Today.AddDays( -Amount * 7 );
-                    DateTime D2 = System.DateTime.Today;
-                    DateTo = D2.AddSeconds( -1 );
+                    DateTo = System.DateTime.Today.AddSeconds( -1 );
                 }
                 if( option.MatchCondition == "LASTMONTHS" )
                 {
                     DateFrom = System.DateTime.Today.AddMonths( -Amount );
-                    DateTime D2 = System.DateTime.Today;
-                    DateTo = D2.AddSeconds( -1 );
+                    DateTo = System.DateTime.Today.AddSeconds( -1 );
                 }
                 if( option.MatchCondition == "LASTYEARS" )
                 {
                     DateFrom = System.DateTime.Today.AddYears( -Amount );
-                    DateTime D2 = System.DateTime.Today;
-                    DateTo = D2.AddSeconds( -1 );
+                    DateTo = System.DateTime.Today.AddSeconds( -1 );
                 }
             }
             else
