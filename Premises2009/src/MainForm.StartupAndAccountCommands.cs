@@ -428,7 +428,7 @@ namespace Premises2009
                 return;
             }
 
-            if ( invoiceData.Status != InvoiceStatus.Not_printed && invoiceData.Status != default ( InvoiceStatus ) )
+            if ( invoiceData.Status != InvoiceStatus.Not_printed && invoiceData.Status != InvoiceStatus.Not_raised )
             {
                 MessageBox.Show ( "This invoice has been sent to a client, and cannot be deleted. You should create a credit note against this invoice"
                     , "Invoice cannot be deleted" , MessageBoxButtons.OK , MessageBoxIcon.Error );
@@ -456,7 +456,7 @@ namespace Premises2009
                 return;
             }
 
-            if ( invoiceData.Status != InvoiceStatus.Not_printed && invoiceData.Status != default ( InvoiceStatus ) )
+            if ( invoiceData.Status != InvoiceStatus.Not_printed && invoiceData.Status != InvoiceStatus.Not_raised )
             {
                 MessageBox.Show ( "This invoice has been sent to a client, and cannot be voided. You should create a credit note against this invoice"
                     , "Invoice cannot be voided" , MessageBoxButtons.OK , MessageBoxIcon.Error );
@@ -637,7 +637,7 @@ namespace Premises2009
                 return;
             }
 
-            if ( creditNote.Status != InvoiceStatus.Not_printed && creditNote.Status != default ( InvoiceStatus ) )
+            if ( creditNote.Status != InvoiceStatus.Not_printed && creditNote.Status != InvoiceStatus.Not_raised )
             {
                 MessageBox.Show ( "This credit note has been sent to a client, and cannot be deleted." , "Credit note cannot be deleted" , MessageBoxButtons.OK , MessageBoxIcon.Error );
                 return;
@@ -668,7 +668,7 @@ namespace Premises2009
                 return;
             }
 
-            if ( creditNote.Status != InvoiceStatus.Not_printed && creditNote.Status != default ( InvoiceStatus ) )
+            if ( creditNote.Status != InvoiceStatus.Not_printed && creditNote.Status != InvoiceStatus.Not_raised )
             {
                 MessageBox.Show ( "This credit note has been sent to a client, and cannot be voided." , "Credit note cannot be voided" , MessageBoxButtons.OK , MessageBoxIcon.Error );
                 return;
