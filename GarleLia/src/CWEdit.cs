@@ -96,13 +96,13 @@ namespace GarleLia {
         }
 
         private void InitializeComponent() {
-            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler( this.PSSEdit_KeyPress );
-            this.Leave += new System.EventHandler( this.PSSEdit_Leave );
-            this.Enter += new System.EventHandler( this.PSSEdit_Enter );
+            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler( this.CWEdit_KeyPress );
+            this.Leave += new System.EventHandler( this.CWEdit_Leave );
+            this.Enter += new System.EventHandler( this.CWEdit_Enter );
 
         }
 
-        private void PSSEdit_Enter( object sender, System.EventArgs e ) {
+        private void CWEdit_Enter( object sender, System.EventArgs e ) {
             if ( bSelectAllOnFocus ) {
                 this.SelectAll();
             }
@@ -113,7 +113,7 @@ namespace GarleLia {
         /// Setting e.Handled swallows the key. OK starts true and each rule may clear it, but the
         /// minus and percent rules run last and can set it back to true.
         /// </summary>
-        private void PSSEdit_KeyPress( object sender, System.Windows.Forms.KeyPressEventArgs e ) {
+        private void CWEdit_KeyPress( object sender, System.Windows.Forms.KeyPressEventArgs e ) {
             string sChar = e.KeyChar.ToString();
 
             // Control characters such as Backspace are never filtered, so editing keys keep
@@ -189,7 +189,7 @@ namespace GarleLia {
             }
         }
 
-        private void PSSEdit_Leave( object sender, System.EventArgs e ) {
+        private void CWEdit_Leave( object sender, System.EventArgs e ) {
             CheckText();
         }
 

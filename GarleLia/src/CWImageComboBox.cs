@@ -49,9 +49,9 @@ namespace GarleLia
 			// Index is -1 when the box draws with no item, so only the background is cleared.
 			if (e.Index==-1) return;
 
-			var rects = new StringFormat();
-			rects.LineAlignment=StringAlignment.Center;
-			rects.Trimming=StringTrimming.Character;
+			var format = new StringFormat();
+			format.LineAlignment=StringAlignment.Center;
+			format.Trimming=StringTrimming.Character;
 			Brush fg=new SolidBrush(e.ForeColor);
 			Brush fgns=new SolidBrush(fNonSelectableForeColor);
 			var it=this.Items[e.Index] as CWImageComboBoxItem;
@@ -60,8 +60,8 @@ namespace GarleLia
 				// Text starts 20 pixels in, which leaves room for the 16-pixel image slot drawn at
 				// an offset of 2.
 				Rectangle r=new Rectangle(e.Bounds.Left+20,e.Bounds.Top,e.Bounds.Width-20,e.Bounds.Height);
-				if (this.Items[e.Index]==null) e.Graphics.DrawString("(null)",e.Font,fg,r,rects);
-				else e.Graphics.DrawString(this.Items[e.Index].ToString(),e.Font,fg,r,rects);
+				if (this.Items[e.Index]==null) e.Graphics.DrawString("(null)",e.Font,fg,r,format);
+				else e.Graphics.DrawString(this.Items[e.Index].ToString(),e.Font,fg,r,format);
 				if ((e.State & DrawItemState.Focus)==DrawItemState.Focus) e.DrawFocusRectangle();
 			}
 			else
@@ -76,14 +76,14 @@ namespace GarleLia
 				if (it.ItemImage!=null) e.Graphics.DrawImage(it.ItemImage,new Rectangle(e.Bounds.Left+2+it.ItemIndent,e.Bounds.Top+2,16,16));
 				if (it.Selectable)
 				{
-					e.Graphics.DrawString(it.ItemText,e.Font,fg,r,rects);
+					e.Graphics.DrawString(it.ItemText,e.Font,fg,r,format);
 					if ((e.State & DrawItemState.Focus)==DrawItemState.Focus) e.DrawFocusRectangle();
 				}
-				else e.Graphics.DrawString(it.ItemText,e.Font,fgns,r,rects);
+				else e.Graphics.DrawString(it.ItemText,e.Font,fgns,r,format);
 			}
 			fg.Dispose();
 			fgns.Dispose();
-			rects.Dispose();
+			format.Dispose();
 		}
 
 		public int FindObject(object obj)

@@ -788,53 +788,53 @@ namespace GarleLia
 							bool allproc = false;
 							for (int colnum = 0; colnum < reportSettings.arrCols.Count; colnum++)
 							{
-								CWReportColumnData php_cd = (CWReportColumnData)reportSettings.arrCols[colnum];
+								CWReportColumnData cd2 = (CWReportColumnData)reportSettings.arrCols[colnum];
 								string totentry = "";
-								if (php_cd.TotalFlag == "L")
+								if (cd2.TotalFlag == "L")
 								{
 									totentry = "SubTotal";
 								}
-								if (php_cd.TotalFlag == "Y" || php_cd.TotalFlag == "H")
+								if (cd2.TotalFlag == "Y" || cd2.TotalFlag == "H")
 								{
 									allproc = true;
-									if (php_cd.Format == "N")
-										totentry = php_cd.SubTotalInt.ToString();
-									if (php_cd.Format == "C")
-										totentry = String.Format("{0:C}", php_cd.SubTotalDouble);
-									if (php_cd.Format == "A")
+									if (cd2.Format == "N")
+										totentry = cd2.SubTotalInt.ToString();
+									if (cd2.Format == "C")
+										totentry = String.Format("{0:C}", cd2.SubTotalDouble);
+									if (cd2.Format == "A")
 									{
 										// Accounting numbers have negatives in brackets
-										if (php_cd.SubTotalDouble < 0)
-											totentry = "(" + String.Format("{0:C}", -php_cd.SubTotalDouble) + ")";
+										if (cd2.SubTotalDouble < 0)
+											totentry = "(" + String.Format("{0:C}", -cd2.SubTotalDouble) + ")";
 										else
-											totentry = String.Format("{0:C}", php_cd.SubTotalDouble) + " ";
+											totentry = String.Format("{0:C}", cd2.SubTotalDouble) + " ";
 									}
 								}
-								if (php_cd.TotalFlag == "P" || php_cd.TotalFlag == "S")
+								if (cd2.TotalFlag == "P" || cd2.TotalFlag == "S")
 								{
 									allproc = true;
 									totentry = lvReport.Items[lvReport.Items.Count-1].SubItems[colnum].Text;
-									if (php_cd.Format == "C")
-										php_cd.SumSubTotalDouble += CWString.StrToDouble(totentry.Replace("£",""));
-									if (php_cd.Format == "A")
+									if (cd2.Format == "C")
+										cd2.SumSubTotalDouble += CWString.StrToDouble(totentry.Replace("£",""));
+									if (cd2.Format == "A")
 										if (totentry.IndexOf("(")>-1)
 										{
-											php_cd.SumSubTotalDouble -= CWString.StrToDouble(totentry.Replace("£","").Replace("(","").Replace(")",""));
+											cd2.SumSubTotalDouble -= CWString.StrToDouble(totentry.Replace("£","").Replace("(","").Replace(")",""));
 										}
 										else
 										{
-											php_cd.SumSubTotalDouble += CWString.StrToDouble(totentry.Replace("£",""));
+											cd2.SumSubTotalDouble += CWString.StrToDouble(totentry.Replace("£",""));
 										}
-									if (php_cd.Format == "N")
-										php_cd.SumSubTotalInt += CWString.StrToInt(totentry);
+									if (cd2.Format == "N")
+										cd2.SumSubTotalInt += CWString.StrToInt(totentry);
 								}
 								if (colnum == 0)
 									thisItem = new ListViewItem(totentry);
 								else
 									thisItem.SubItems.Add(totentry);
 								thisItem.Font = new Font(thisItem.Font,FontStyle.Bold);
-								php_cd.SubTotalDouble = 0;
-								php_cd.SubTotalInt = 0;
+								cd2.SubTotalDouble = 0;
+								cd2.SubTotalInt = 0;
 							}
 							if (allproc)
 							{

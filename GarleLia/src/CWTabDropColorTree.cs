@@ -788,7 +788,7 @@ namespace GarleLia {
 			RedoExpanded();
 		}
 
-		private void CWTabDropTree_SizeChanged(object sender, EventArgs e) {
+		private void CWTabDropColorTree_SizeChanged(object sender, EventArgs e) {
 			// The combo occupies y 20 with height 21, so the tree fills the area from y 41 to the
 			// bottom.
 			tvView.Size = new Size(this.ClientRectangle.Width, this.ClientRectangle.Height - 41);
@@ -1131,7 +1131,7 @@ namespace GarleLia {
 			this.Controls.Add(this.tvView);
 			this.Name = "CWTabDropColorTree";
 			this.Size = new System.Drawing.Size(385, 141);
-			this.SizeChanged += new System.EventHandler(this.CWTabDropTree_SizeChanged);
+			this.SizeChanged += new System.EventHandler(this.CWTabDropColorTree_SizeChanged);
 			this.ResumeLayout(false);
 
 		}

@@ -51,11 +51,11 @@ namespace Premises2009
                     }
                     else
                     {
-                        HireableItemData hidth = myTag.Data as HireableItemData;
-                        if (hidth != null)
+                        HireableItemData extra = myTag.Data as HireableItemData;
+                        if (extra != null)
                         {
-                            hidth.SetParent(hidth.ParentID);
-                            hidth.Save("Group");
+                            extra.SetParent(extra.ParentID);
+                            extra.Save("Group");
                         }
                     }
                 }
