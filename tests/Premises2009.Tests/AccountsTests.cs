@@ -406,14 +406,9 @@ namespace Premises2009.Tests
             Assert.Equal(92, CustomerBalance());
         }
 
-        /// <summary>
-        /// Booking menu "Credit retainer" on a cancelled booking that needs its retainer back: the retainer is credited
-        /// in full, the booking completed and linked to its credit note, which is written from the templates.
-        /// </summary>
-        [Fact]
-        public void RetainerIsCreditedInFullToACancelledBookingThatNeedsIt()
+        /// <summary>Booking menu "Credit retainer" on the booking, given a retainer of 50 and cancelled so that it needs it back; the booking chosen on the tab.</summary>
+        private EditRetainerCreditView RetainerCredit(BookingData booking)
         {
-            BookingData booking = Booking(3, 2);
             booking.RetainerAmount = 50;
             booking.BookingStatus = BookedStatus.NeedRefund;
             booking.Save("BookingStatus");
@@ -422,6 +417,18 @@ namespace Premises2009.Tests
             Page(view, 0);
             RunningProgram.Find<ListView>(view, "lvBookings").Items[0].Selected = true;
             Page(view, 1);
+            return view;
+        }
+
+        /// <summary>
+        /// Booking menu "Credit retainer" on a cancelled booking that needs its retainer back: the retainer is credited
+        /// in full, the booking completed and linked to its credit note, which is written from the templates.
+        /// </summary>
+        [Fact]
+        public void RetainerIsCreditedInFullToACancelledBookingThatNeedsIt()
+        {
+            BookingData booking = Booking(3, 2);
+            EditRetainerCreditView view = RetainerCredit(booking);
             RunningProgram.Click(view, "btnCreateCreditNote");
             InvoiceData credit = MainForm.DataSystem.CreateInvoiceData((int)Number("SELECT MAX(InvoiceID) FROM Invoice WHERE IsCreditNote = 1"));
             Assert.Equal(-50, credit.GrandTotalAmount);
@@ -434,15 +441,7 @@ namespace Premises2009.Tests
         [Fact]
         public void RetainerPartWithheldIsPostedToRetainersWithheld()
         {
-            BookingData booking = Booking(3, 2);
-            booking.RetainerAmount = 50;
-            booking.BookingStatus = BookedStatus.NeedRefund;
-            booking.Save("BookingStatus");
-            main.ParseCommand("data.creditnote.newretainercredit", booking);
-            EditRetainerCreditView view = RunningProgram.Tab<EditRetainerCreditView>(main, "Retainer Credit");
-            Page(view, 0);
-            RunningProgram.Find<ListView>(view, "lvBookings").Items[0].Selected = true;
-            Page(view, 1);
+            EditRetainerCreditView view = RetainerCredit(Booking(3, 2));
             RunningProgram.Find<RadioButton>(view, "rbWithholdPart").Checked = true;
             RunningProgram.Type(view, "tbAmountWithheld", "20");
             RunningProgram.Click(view, "btnCreateCreditNote");
