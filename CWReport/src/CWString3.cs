@@ -506,28 +506,6 @@ namespace CWReport
 			stop=false;
 			while(!stop)
 			{
-				int pos=text.IndexOf("/");
-				if(pos==-1) stop=true;
-				else
-				{
-					int oppos1=pos;
-					int oppos2=pos;
-					double sleft=this.GetLeftOperand(text, ref oppos1);
-					double sright=this.GetRightOperand(text, ref oppos2);
-					
-					double result=0;
-					if(sright!=0) result=sleft/sright;
-					string sRep="";
-					if(oppos1>-1) sRep=text.Substring(0, oppos1+1);
-					sRep=sRep+result.ToString().Replace("-","m");
-					if(oppos2<text.Length) sRep=sRep+text.Substring(oppos2);
-					text=sRep;
-				}
-			}
-
-			stop=false;
-			while(!stop)
-			{
 				int pos=text.IndexOfAny(new char[] {'+','-'});
 				if(pos==-1) stop=true;
 				else
@@ -538,27 +516,6 @@ namespace CWReport
 					double sright=this.GetRightOperand(text, ref oppos2);
 					
 					double result=(text[pos]=='+') ? sleft+sright : sleft-sright;
-					string sRep="";
-					if(oppos1>-1) sRep=text.Substring(0, oppos1+1);
-					sRep=sRep+result.ToString().Replace("-","m");
-					if(oppos2<text.Length) sRep=sRep+text.Substring(oppos2);
-					text=sRep;
-				}
-			}
-
-			stop=false;
-			while(!stop)
-			{
-				int pos=text.IndexOf("-");
-				if(pos==-1) stop=true;
-				else
-				{
-					int oppos1=pos;
-					int oppos2=pos;
-					double sleft=this.GetLeftOperand(text, ref oppos1);
-					double sright=this.GetRightOperand(text, ref oppos2);
-					
-					double result=sleft-sright;
 					string sRep="";
 					if(oppos1>-1) sRep=text.Substring(0, oppos1+1);
 					sRep=sRep+result.ToString().Replace("-","m");

@@ -631,28 +631,6 @@ namespace CWSystem2 {
 			done=false;
 			while(!done) {
 			
-				int opindex=cleantext.IndexOf("/");
-				
-				if(opindex==-1) {
-					done=true;
-				} else {
-					int lopos=opindex;
-					int ropos=opindex;
-					double cleft=GetLeftOperand(cleantext,ref lopos);
-					double cright=GetRightOperand(cleantext,ref ropos);
-					double sumval2=0.0d;
-					if(cright!=0.0d) sumval2=cleft/cright;
-					string s="";
-					if(lopos>-1) s = cleantext.Substring(0,lopos+1);
-					s += sumval2.ToString().Replace("-","m");
-					if(ropos<cleantext.Length) s += cleantext.Substring(ropos);
-					cleantext=s;
-				}
-			}
-			
-			done=false;
-			while(!done) {
-			
 				int opindex=cleantext.IndexOfAny(new char[] {'+','-'});
 		
 				if(opindex==-1) {
@@ -663,27 +641,6 @@ namespace CWSystem2 {
 					double cleft=GetLeftOperand(cleantext,ref lopos);
 					double cright=GetRightOperand(cleantext,ref ropos);
 					double sumval2=(cleantext[opindex]=='+') ? cleft+cright : cleft-cright;
-					string s="";
-					if(lopos>-1) s = cleantext.Substring(0,lopos+1);
-					s += sumval2.ToString().Replace("-","m");
-					if(ropos<cleantext.Length) s += cleantext.Substring(ropos);
-					cleantext=s;
-				}
-			}
-			
-			done=false;
-			while(!done) {
-			
-				int opindex=cleantext.IndexOf("-");
-				
-				if(opindex==-1) {
-					done=true;
-				} else {
-					int lopos=opindex;
-					int ropos=opindex;
-					double cleft=GetLeftOperand(cleantext,ref lopos);
-					double cright=GetRightOperand(cleantext,ref ropos);
-					double sumval2=cleft-cright;
 					string s="";
 					if(lopos>-1) s = cleantext.Substring(0,lopos+1);
 					s += sumval2.ToString().Replace("-","m");
