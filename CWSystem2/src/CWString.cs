@@ -1312,17 +1312,14 @@ namespace CWSystem2 {
 		long l;
 		string b64str;
 		int linelen;
-		int totalchars;
 		int i;
 		char[] tarray;
 		int outchar1,outchar2,outchar3,outchar4;
-		int r;
 		
 			output="";
 			l=0;
 			b64str="ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/";
 			linelen=0;
-			totalchars=0;
 			
 			text+="\0\0";
 			
@@ -1353,7 +1350,6 @@ namespace CWSystem2 {
 					output=output + b64str.Substring(outchar1,1) + b64str.Substring(outchar2,1) + (i+1<text.Length-2 ? b64str.Substring(outchar3,1) : "=") + (i+2<text.Length-2 ? b64str.Substring(outchar4,1) : "=");
 					
 					linelen+=4;
-					totalchars+=4;
 					if(linelen==76) {
 						output+="\r\n";
 						linelen=0;
@@ -1361,19 +1357,6 @@ namespace CWSystem2 {
 				}
 				
 				i+=3;
-			}
-			
-			r=0;
-			switch(r)
-			{
-				case 1 :
-					output += "==";
-					break;
-				case 2 :
-					output += "=";
-					break;
-				case 0 :
-					break;
 			}
 		
 			return(output + "\r\n\r\n");
