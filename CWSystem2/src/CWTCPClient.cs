@@ -254,6 +254,15 @@ namespace CWSystem2
       return GetMessage(Timeout, sendSkt);
     }
     
+    /// <summary>
+    /// Whether a receive ended because its timeout ran out: TimedOut, or WouldBlock as Mono reports it.
+    /// </summary>
+    private static bool IsReceiveTimeout(Exception e)
+    {
+      SocketException se = e as SocketException;
+      return se != null && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock);
+    }
+    
     private CWTCPReturn GetMessage(int timeouts, Socket theSkt) 
     {
       DateTime whenTimeout = DateTime.Now.AddMinutes(timeouts);
@@ -270,8 +279,7 @@ namespace CWSystem2
         }
         catch (Exception e)
         {
-          SocketException se = e as SocketException;
-          if (se != null && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock)) break;
+          if (IsReceiveTimeout(e)) break;
           LastError = e.Message;
 	        return CWTCPReturn.Read_error;
         }
@@ -329,8 +337,7 @@ namespace CWSystem2
         }
         catch (Exception e) 
         {
-          SocketException se = e as SocketException;
-          if (se != null && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock)) break;
+          if (IsReceiveTimeout(e)) break;
           LastError = e.Message;
 	        return CWTCPReturn.Read_error;
         }
@@ -374,8 +381,7 @@ namespace CWSystem2
         }
         catch (Exception e) 
         {
-          SocketException se = e as SocketException;
-          if (se != null && (se.SocketErrorCode == SocketError.TimedOut || se.SocketErrorCode == SocketError.WouldBlock)) return CWTCPReturn.Timed_out;
+          if (IsReceiveTimeout(e)) return CWTCPReturn.Timed_out;
           LastError = e.Message;
 	        return CWTCPReturn.Read_error;
         }
