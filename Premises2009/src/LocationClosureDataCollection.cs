@@ -127,12 +127,7 @@ namespace Premises2009
 
         private int FindImageIndex(ImageList image, System.Drawing.Color findColor)
         {
-            for (int n = 0; n < image.Images.Count; n++)
-            {
-                if (image.Images.Keys[n] == findColor.ToArgb().ToString()) return n;
-            }
-
-            return -1;
+            return image.Images.IndexOfKey(findColor.ToArgb().ToString());
         }
 
         public void LoadIntoListView(LocationData Location, ListView view)
@@ -147,7 +142,6 @@ namespace Premises2009
                 this[n].ImageIndex = FindImageIndex(images, this[n].Class.ClosureColor);
                 if (this[n].ImageIndex == -1)
                 {
-                    this[n].Class.ColorIconImage.Tag = this[n].Class;
                     images.Images.Add(this[n].Class.ClosureColor.ToArgb().ToString(), this[n].Class.ColorIconImage);
                     this[n].ImageIndex = images.Images.Count - 1;
                 }
