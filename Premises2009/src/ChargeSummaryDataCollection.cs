@@ -429,6 +429,7 @@ namespace Premises2009
 						tempRate = summary.RateText;
 						tempQty = summary.QtyText;
 						tempTotal = summary.TotalText;
+						Section = summary.Section;
 
 						switch(summary.Section)
 						{
