@@ -190,12 +190,12 @@ namespace Premises2009
 											TotalCharges += SlotD.Rate;
 										}
 									}
-								}
 
-								if ((TotalCharges < CurrentTotal) && (TotalCharges < CheapestFlatRate))
-								{
-									CheapestFlatRate = TotalCharges;
-									CheapestLocationCharge = CD;
+									if ((TotalCharges < CurrentTotal) && (TotalCharges < CheapestFlatRate))
+									{
+										CheapestFlatRate = TotalCharges;
+										CheapestLocationCharge = CD;
+									}
 								}
 							}
 						}
