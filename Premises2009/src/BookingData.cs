@@ -428,7 +428,7 @@ namespace Premises2009
                 if (Locations[i].DepositDaysBeforeHire > dueBeforeHire)
                     dueBeforeHire = Locations[i].DepositDaysBeforeHire;
             }
-            DateTime bookedDue = BookedOn.Date.AddDays(dueAfterBooked);
+            DateTime bookedDue = (dueAfterBooked == int.MaxValue) ? DateTime.MaxValue : BookedOn.Date.AddDays(dueAfterBooked);
             DateTime startDue = BookingStart.Date.AddDays(-dueBeforeHire);
 
             DateTime due;
@@ -452,7 +452,7 @@ namespace Premises2009
                 if (Locations[i].FullDaysBeforeHire > dueBeforeHire)
                     dueBeforeHire = Locations[i].FullDaysBeforeHire;
             }
-            DateTime bookedDue = BookedOn.Date.AddDays(dueAfterBooked);
+            DateTime bookedDue = (dueAfterBooked == int.MaxValue) ? DateTime.MaxValue : BookedOn.Date.AddDays(dueAfterBooked);
             DateTime startDue = BookingStart.Date.AddDays(-dueBeforeHire);
 
             DateTime due;
