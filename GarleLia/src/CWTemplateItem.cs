@@ -83,15 +83,15 @@ namespace GarleLia
 
         /// <summary>
         /// Replaces {PATH} with the value of CWCore.GetCWD() first, then fills field placeholders
-        /// from the row when one is given, otherwise from data, so when row is null the caller must
-        /// supply a data object.
+        /// from the row when one is given, otherwise from data; with neither, only the text's codes
+        /// are parsed.
         /// </summary>
         public void ParseRow(DataRow row, CWTabDropTreeData data)
         {
             //parse the {PATH}
             string newtext = text.Replace("{PATH}", CWCore.GetCWD());
             //field parsing
-            if (row == null)
+            if (row == null && data != null)
             {
                 finaltext = data.ParseText(newtext);
             }
