@@ -56,15 +56,6 @@ namespace GarleLia
 			InitializeComponent();
 		}
 
-		/// <summary>
-		/// Saves history only in onDestroy mode; the other modes save from a list choice or the
-		/// leave timer.
-		/// </summary>
-		~CWComboBox()
-		{
-			if (fHistorySaveMode == CWComboBoxSaveHistory.onDestroy) SaveHistory();
-		}
-
 		[DefaultValue(true)]
 		[Description("Defines whether drop-down button in shown.")]
 		public bool ShowDropDown
@@ -397,6 +388,9 @@ namespace GarleLia
 		{
 			if( disposing )
 			{
+				// Saves history only in onDestroy mode; the other modes save from a list choice or
+				// the leave timer.
+				if (fHistorySaveMode == CWComboBoxSaveHistory.onDestroy) SaveHistory();
 				if(components != null)
 				{
 					components.Dispose();

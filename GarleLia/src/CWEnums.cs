@@ -9,7 +9,7 @@ namespace GarleLia
 	public enum CWComboBoxDropDownType {DropDown, History, Predictive}
 	/// <summary>
 	/// Manual makes CWComboBox save nothing itself, leaving SaveHistory to the caller; the others
-	/// save after a list choice, 500 ms after leaving, or at finalization.
+	/// save after a list choice, 500 ms after leaving, or when the control is disposed.
 	/// </summary>
 	public enum CWComboBoxSaveHistory {Manual, onSelect, onLeave, onDestroy}
 	public enum CWReportPeriodEnum {All, ThisMonth, ThisQtr, ThisFY, LastMonth, LastQtr, LastFY, Custom}
