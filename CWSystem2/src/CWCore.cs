@@ -70,7 +70,9 @@ namespace CWSystem2
 			if (UsingLargeFonts() == false) return;
 			try 
 			{
-				ctrl.Font= new System.Drawing.Font(ctrl.Font.Name, (float)(ctrl.Font.Size * 0.8), ctrl.Font.Style, ctrl.Font.Unit, ctrl.Font.GdiCharSet);
+				// a control that inherits its parent's font has it shrunk with the parent already
+				if (ctrl.Parent == null || !object.ReferenceEquals(ctrl.Font, ctrl.Parent.Font))
+					ctrl.Font= new System.Drawing.Font(ctrl.Font.Name, (float)(ctrl.Font.Size * 0.8), ctrl.Font.Style, ctrl.Font.Unit, ctrl.Font.GdiCharSet);
 			}
 			catch (Exception) {}
 			for (int x=0; x<ctrl.Controls.Count; x++)
