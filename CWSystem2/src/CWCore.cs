@@ -157,7 +157,7 @@ namespace CWSystem2
 		public static bool GetStartUp(string ProgramName)
 		{
 			RegistryKey runKey =
-				Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+				Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false);
 			if (runKey.GetValue(ProgramName,"").ToString() != "")
 			{ 
 				return true;
