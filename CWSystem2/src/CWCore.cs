@@ -15,8 +15,8 @@ namespace CWSystem2
 		[ DllImport( "winmm.dll" ) ]
 		private static extern bool PlaySound( 
 			string szSound, 
-			long hMod, 
-			long flags );
+			IntPtr hMod, 
+			uint flags );
 
 		public static bool KillProcess(string ProcessName, bool TestOnly)
 		{
@@ -189,7 +189,7 @@ namespace CWSystem2
 
 		public static bool PlayMediaFile(string filename)
 		{
-			return PlaySound(filename, 0, 0);
+			return PlaySound(filename, IntPtr.Zero, 0);
 		}
 	}
 }
