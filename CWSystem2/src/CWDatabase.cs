@@ -781,7 +781,7 @@ namespace CWSystem2
 						line = line + row.Table.Columns[x].ColumnName + " = " + row.ItemArray[x].ToString() + "\n";
 					}
 					System.Diagnostics.Trace.WriteLine(line);
-					tables += GetString(row, "TABLE_NAME") + "|";
+					tables += GetString(row, "COLUMN_NAME") + "|";
 				}
 				return tables.Split('|');
 			}
