@@ -198,6 +198,9 @@ namespace Premises2009.Tests
                 Assert.Equal(28.5, saved.SalesTaxAmount);
                 Assert.Equal(218.5, saved.TotalAmount);
                 Assert.Equal(180, CWDatabase.GetSingleDouble("SELECT SUM(Total) FROM BookingCharge WHERE Section = 0 AND VATPercentage = 15 AND BookingID = " + saved.ID));
+                // the saved charges, shown and saved again, are written back
+                ChargeSummaryDataCollection.LoadForBooking(saved).ShowInListView(new ListView(), saved, true);
+                Assert.Equal(180, CWDatabase.GetSingleDouble("SELECT SUM(Total) FROM BookingCharge WHERE Section = 0 AND VATPercentage = 15 AND BookingID = " + saved.ID));
                 Assert.Equal("BOOKING " + saved.ID, RunningProgram.Field<Label>(view, "lblTitle").Text);
                 RunningProgram.Click(view, "btnClose");
                 Assert.Null(Tabs.FindTab("Booking"));
@@ -226,6 +229,10 @@ namespace Premises2009.Tests
                 booking.SetDate(day.AddDays(8));
                 Assert.Equal(0, room.GetPrice(booking, false));
                 Assert.Equal(100, hall.GetPrice(booking, false));
+                // a period charge outside its validity dates is not picked over one that applies
+                NewCharge(hall, LocationChargeType.Period, 50, day.AddDays(-7).AddHours(8), day.AddDays(7).AddHours(22));
+                NewCharge(hall, LocationChargeType.Period, 80, CWDateTime.UnassignedDate.Date.AddHours(7), CWDateTime.UnassignedDate.Date.AddHours(21));
+                Assert.Equal(80, hall.GetPrice(booking, false));
                 // an hourly item is charged for the hours booked, over midnight too
                 projector.Basis = ChargeBasis.Hourly;
                 booking.BookingStart = day.AddHours(23);
@@ -361,6 +368,10 @@ namespace Premises2009.Tests
                 BookingData toConfirm = Book(10, 12, BookedStatus.Provisional, hall);
                 BookingData done = Book(13, 14, BookedStatus.Completed, room);
                 InvoiceData invoice = Invoice(Book(15, 16, BookedStatus.Confirmed, room));
+                // an invoiced booking with a balance but no location has its payments listed
+                BookingData unplaced = Book(17, 18, BookedStatus.Confirmed);
+                unplaced.Balance = 50;
+                Invoice(unplaced);
                 RunningProgram.Field<ToolStripMenuItem>(main, "mnuShowToDoList").PerformClick();
                 ToDoListView todo = (ToDoListView)Tabs.FindTab("TO DO");
                 ListView list = RunningProgram.Field<ListView>(todo, "lvBookings");
@@ -372,6 +383,7 @@ namespace Premises2009.Tests
                 };
                 Assert.Equal("Bookings to be confirmed", group(toConfirm));
                 Assert.Equal("Bookings ready to archive", group(done));
+                Assert.Equal("Bookings with outstanding payments", group(unplaced));
 
                 Func<BookingData, BookingContextMenu> select = b =>
                 {

@@ -90,6 +90,29 @@ namespace Premises2009.Tests
             }), Render(template.DrawFromTemplate));
             template.LoadTemplate(file);
             Assert.Equal(Render((g, r) => { }), Render(template.DrawFromTemplate));
+            Assert.Equal(CWTemplateItemType.Text, new CWTemplateItem("TEXT|Arial|10||Black|0|0|80|20|LN|Welcome").type);
+        }
+
+        [Fact]
+        public void ComboBoxSavesItsHistoryWhenDisposed()
+        {
+            CWSystem2.CWRegistry.DefaultRegistryKey = "Company Works\\Premises Tests";
+            CWSystem2.CWRegistry.SetRegValue("Town_0", "");
+            CWComboBox box = new CWComboBox();
+            box.HistoryCode = "Town";
+            box.HistorySaveMode = CWComboBoxSaveHistory.onDestroy;
+            box.Text = "Leeds";
+            box.Dispose();
+            Assert.Equal("Leeds", CWSystem2.CWRegistry.GetRegValue("Town_0"));
+        }
+
+        [Fact]
+        public void PdfViewerShrinksItsFontsOnceOnLargeFonts()
+        {
+            using (CWShowPDFForm viewer = new CWShowPDFForm())
+            {
+                Assert.Same(viewer.Font, viewer.Controls[0].Font);
+            }
         }
 
         [Fact]
