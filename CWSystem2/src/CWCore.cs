@@ -134,7 +134,7 @@ namespace CWSystem2
 				//part of the product ID string
 				RegistryKey key;
 				string ProductID;
-				key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion", true);
+				key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion", false);
 				ProductID = key.GetValue("ProductID", "").ToString();
 				if (ProductID.Length <13) return "";
 				try
