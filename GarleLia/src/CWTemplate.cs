@@ -61,8 +61,6 @@ namespace GarleLia
 			{
 				return;
 			}
-			if (row == null && data == null)
-				row = new DataTable().NewRow();
 			foreach (string line in lines)
 			{
 				string[] sa = line.Split('|');

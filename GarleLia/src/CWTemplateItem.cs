@@ -83,15 +83,17 @@ namespace GarleLia
 
         /// <summary>
         /// Replaces {PATH} with the value of CWCore.GetCWD() first, then fills field placeholders
-        /// from the row when one is given, otherwise from data; with neither, only the text's codes
-        /// are parsed.
+        /// from the row when one is given, otherwise from data; with neither, an empty row leaves
+        /// every field blank.
         /// </summary>
         public void ParseRow(DataRow row, CWTabDropTreeData data)
         {
             //parse the {PATH}
             string newtext = text.Replace("{PATH}", CWCore.GetCWD());
             //field parsing
-            if (row == null && data != null)
+            if (row == null && data == null)
+                row = new DataTable().NewRow();
+            if (row == null)
             {
                 finaltext = data.ParseText(newtext);
             }
